@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class AttachStickmanToRigidbody : MonoBehaviour
+{
+    [SerializeField] private Rigidbody2D rigidbody2D = default;
+
+    private Stickman attachedStickman;
+
+    public void TryAttach()
+    {
+        var stickman = Entry.Instance.stickmanMan.CurrentStickman;
+        // Only one rigidbody can hold the stickman; if it is already attached elsewhere, this
+        // component keeps no reference.
+        if (!stickman.IsAttached)
+        {
+            attachedStickman = stickman;
+            attachedStickman.AttachTo(rigidbody2D);
+        }
+    }
+
+    public void TryDetach()
+    {
+        // Detaching clears no reference, so a second call detaches the same stickman again.
+        if (attachedStickman != null)
+        {
+            attachedStickman.Detach();
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BS
+{
+	public class NewVersionPopupTriggerer : MonoBehaviour
+	{
+		const string BackupNotes = "* Performance improvement\r\n* Minor bug fixes";
+
+		[SerializeField]
+		NewVersionPopup newVersionPopup;
+
+		public void Awake()
+		{
+			// Subscribed in Awake and never removed, so this object should live as long as the
+			// detector.
+			NewVersionDetector.OnNewVersionAvailable += NewVersionDetector_OnNewVersionAvailable;
+		}
+
+		void NewVersionDetector_OnNewVersionAvailable(List<VersionData> newVersionsData)
+		{
+			string allNotes = "";
+			int countVersion = 0;
+
+			for (int k = 0; k < newVersionsData.Count; k++)
+			{
+				string[] notes = newVersionsData[k].notes;
+				foreach (string note in notes)
+				{
+					allNotes += "* " + note + "\r\n";
+					// Counts notes, not versions; the fallback text is used only when every
+					// version has no notes.
+					countVersion++;
+				}
+			}
+
+			// Use the backup notes when no notes were found.
+			if (countVersion == 0)
+			{
+				allNotes = BackupNotes;
+			}
+
+			newVersionPopup.Show(allNotes);
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace BS
+{
+	public class PauseGameController : MonoBehaviour
+	{
+		[SerializeField]
+		UnityEvent onPaused;
+		[SerializeField]
+		UnityEvent onUnpaused;
+
+		/// <summary>
+		/// Subscribed in Awake and never removed, so this object should outlive the static pause
+		/// event.
+		/// </summary>
+		public void Awake()
+		{
+			PauseGameManager.OnStateChanged += this.PauseGameManager_OnStateChanged;
+		}
+
+		void PauseGameManager_OnStateChanged()
+		{
+			if (PauseGameManager.IsPausing)
+			{
+				this.onPaused?.Invoke();
+			}
+			else
+			{
+				this.onUnpaused?.Invoke();
+			}
+		}
+
+		public void SwitchState()
+		{
+			PauseGameManager.SwitchState();
+		}
+
+		public void Pause()
+		{
+			PauseGameManager.IsPausing = true;
+		}
+
+		public void Unpause()
+		{
+			PauseGameManager.IsPausing = false;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using BigNumber;
+using System;
+using UI.CardList;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Marked obsolete and has no members; kept only so existing references still resolve.
+/// </summary>
+[Obsolete]
+public class CardBallsSpawner : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace FMod
+{
+    public class SaveScreenshotToPC : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// Shows how many lucky wheel spins the player made.
+/// </summary>
+public class LuckyWheelSpinsCountDisplayer : FMod.ValueDisplayer<int> {
+    private PlayerData playerData;
+
+    public void Awake () {
+        this.playerData = Entry.Instance.playerDataObject.Data;
+    }
+
+    protected override int GetCurrentValue () {
+        return this.playerData.LuckyWheelSpinsCount;
+    }
+}

@@ -1,0 +1,68 @@
+using FMod;
+using SL;
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.UI;
+
+public class MuteAudioOnFullAds : MonoBehaviour {
+
+    private float savedMusicVolumeScale = 1.0f;
+    private float savedSfxVolumeScale = 1.0f;
+
+    /// <summary>
+    /// Volumes are restored on close only if a show was seen, so a close with no matching show
+    /// leaves the volume alone.
+    /// </summary>
+    private bool adShowed = false;
+
+
+    public void Awake() {
+        FMod.InterstitialAds.OnShowAds += () => OnShowAds();
+        FMod.InterstitialAds.OnClosedAds += () => OnClosedAds();
+        FMod.RewardedAds.OnClosedAds += (rs) => {
+            // The rewarded ad with id AdCoinRewarded does not mute or restore the sound.
+            if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
+                OnClosedAds();
+            }
+        };
+        FMod.RewardedAds.OnShowAds += () => { if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
+                OnShowAds();
+            } };
+
+        FMod.AdmobReward.OnAdmobRewardedAdsClosed += () => OnClosedAds();
+
+        // Defaults taken at start, in case a close arrives before any show.
+        savedMusicVolumeScale = SoundManager.MusicVolumeScale;
+        savedSfxVolumeScale = SoundManager.EffectVolumeScale;
+    }
+
+
+    private void OnClosedAds() {
+
+        if (!adShowed) {
+            return;
+        }
+
+        SoundManager.MusicVolumeScale = savedMusicVolumeScale;
+        SoundManager.EffectVolumeScale = savedSfxVolumeScale;
+
+        adShowed = false;
+    }
+
+    private void OnShowAds() {
+
+        adShowed = true;
+
+        // The current volumes are saved just before muting, so closing restores the player's
+        // settings at that moment.
+        savedMusicVolumeScale = SoundManager.MusicVolumeScale;
+        savedSfxVolumeScale = SoundManager.EffectVolumeScale;
+
+        SoundManager.MusicVolumeScale = 0;
+        SoundManager.EffectVolumeScale = 0;
+        
+    }
+
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SaveRawImageToPC : MonoBehaviour
+{
+    [SerializeField]
+    private RawImage rawImage;
+
+}

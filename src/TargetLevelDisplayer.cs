@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TELRANOR;
+
+/// <summary>
+/// Shows TargetLevel.CurrentTargetLevel and refreshes whenever the list is updated.
+/// </summary>
+public class TargetLevelDisplayer : MonoBehaviour
+{
+    [SerializeField]
+    private FormatedText text;
+
+    public void Awake()
+    {
+        UpdateText();
+
+        // Subscribes in Awake with no matching unsubscribe, so the handler stays attached to the
+        // static event.
+        TargetLevel.OnUpdatedList += TargetLevel_OnUpdatedList;
+    }
+
+    private void TargetLevel_OnUpdatedList()
+    {
+        UpdateText();
+    }
+
+    private void UpdateText()
+    {
+        text.SetText(Entry.Instance.targetLevel.CurrentTargetLevel.ToString());
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using FENRADEX.Core;
+
+namespace Test
+{
+    public class BalancingTestManager : MonoBehaviour
+    {
+    }
+}

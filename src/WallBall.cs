@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.Serialization;
+using Upgrades;
+
+
+/// <summary>
+/// A Ball with no behavior beyond the base class.
+/// </summary>
+public class WallBall : Ball
+{
+
+}
