@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GD.Pool;
 using FMod;
-using GD.Core;
 
 /// <summary>
 /// Rains drops across the play field width; each drop carries an equal share of the activation's

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GD.Pool;
 using FMod;
 
 /// <summary>

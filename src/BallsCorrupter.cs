@@ -1,6 +1,4 @@
 using UnityEngine;
-using GD.Core;
-using GD.Pool;
 
 public class BallsCorrupter : MonoBehaviour
 {

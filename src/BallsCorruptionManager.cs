@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GD.Core;
 using UnityEngine.Events;
 using FMod;
 using TELRANOR;

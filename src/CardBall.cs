@@ -1,7 +1,3 @@
-using BigNumber;
-using FENRADEX.Core.Architecture.ResetHandler;
-using FloatingStick;
-using GameScene_RankSystem;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

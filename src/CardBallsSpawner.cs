@@ -1,6 +1,4 @@
-using BigNumber;
 using System;
-using UI.CardList;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,3 @@
-using FENRADEX.Core.Architecture.ResetHandler;
-using FloatingStick;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

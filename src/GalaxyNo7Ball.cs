@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using GD.Pool;
 using FMod;
-using GD.Core;
 
 /// <summary>
 /// Attaches a phone to the current stickman's hand. After chargeTime it explodes: a living stickman

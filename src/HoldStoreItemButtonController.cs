@@ -1,5 +1,4 @@
 using TELRANOR;
-using GD.Rewards;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using FMod;
-using GDE.Playfab;
 using UnityEngine;
 using UnityEngine.UI;
 

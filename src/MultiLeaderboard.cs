@@ -20,7 +20,7 @@ public class MultiLeaderboard : MonoBehaviour {
 
     public static void ReportLevelToLeaderboards() {
         
-        ReportToLeaderBoard(Entry.Instance.playerDataObject.Data.PlayerLevel, "LEADERBOARD_ID_LEVEL", "Level");
+        ReportToLeaderBoard((long)Entry.Instance.playerDataObject.Data.PlayerLevel, "LEADERBOARD_ID_LEVEL", "Level");
     }
 
     public static void ReportKillsToLeaderboards() {

@@ -35,7 +35,7 @@ public class SocialPopups : MonoBehaviour
         IsShowingAnyPopup = GetSocialUi.CreateActivityDetailsView(activityPost.Id)
             .SetActionListener(action =>
             {
-                SocialActionHandler.Handle(action);
+                SocialActionHandler.Handle(action, null);
                 return true;
             })
             .SetUiActionListener(UiActionListener)
@@ -53,7 +53,7 @@ public class SocialPopups : MonoBehaviour
             .SetUiActionListener(UiActionListener)
             .SetActionListener(action =>
             {
-                SocialActionHandler.Handle(action);
+                SocialActionHandler.Handle(action, null);
                 return true;
             })
             .SetViewStateCallbacks(() => { }, () =>

@@ -35,8 +35,8 @@ namespace BS
 			else
 			{
 				Entry.Instance.askLoginFacebookPopupController.Show(
-					onYesButtonTapped: () => TryLoginToFacebook(true), 
-					onNoButtonTapped: ShowCommunityChannels
+					onAccept: () => TryLoginToFacebook(true), 
+					onDeny: ShowCommunityChannels
 				);
 			}
 		}
@@ -77,7 +77,7 @@ namespace BS
 					Entry.Instance.rewardAdCoinPopup.Show(
 						AdCoinsRewardForLoggingIntoFacebook, 
 						"You've been rewarded AdCoins for login with Facebook", 
-						onDone: showFeedPopupAfterDone ? (Action)ShowCommunityChannels : null
+						closeCallback: showFeedPopupAfterDone ? (Action)ShowCommunityChannels : null
 					);
                 }
 				else if (showFeedPopupAfterDone)

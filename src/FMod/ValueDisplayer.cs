@@ -35,7 +35,7 @@ namespace FMod
 		public virtual void Update()
 		{
 			var newValue = GetCurrentValue();
-			if (IsDifferentValue(newValue, lastValue))
+			if (IsDifferentValue(lastValue, newValue))
 			{
 				lastValue = newValue;
 				Display(newValue);

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+namespace Play
+{
+    /// <summary>
+    /// Does what the engine's inspector and asset files did: makes objects and components and sets
+    /// their serialized fields by name.
+    /// </summary>
+    public static class Inspector
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        public static GameObject Obj(string name, Transform parent = null, bool active = true)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent, false);
+            go.SetActive(active);
+            return go;
+        }
+
+        public static T Add<T>(GameObject go, object fields = null) where T : Component
+            => Set(go.AddComponent<T>(), fields);
+
+        /// <summary>Sets each property of fields on the field of target that has its name.</summary>
+        public static T Set<T>(T target, object fields)
+        {
+            if (fields == null) return target;
+            foreach (var p in fields.GetType().GetProperties())
+                Field(target.GetType(), p.Name).SetValue(target, p.GetValue(fields));
+            return target;
+        }
+
+        static FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+                if (t.GetField(name, Flags) is FieldInfo f) return f;
+            throw new MissingFieldException(type.Name, name);
+        }
+
+        /// <summary>A settings asset read from src/Data/NAME.json.</summary>
+        public static T Settings<T>(string name) where T : ScriptableObject
+        {
+            var asset = ScriptableObject.CreateInstance<T>();
+            asset.name = name;
+            JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")), asset);
+            return asset;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace Play
+{
+    /// <summary>
+    /// The start: dotnet run --project play -- --data DIR. Reads commands, one a line, from standard
+    /// input: wait SECONDS, tap X Y, hold X Y SECONDS, click NAME, focus on|off, show, quit.
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int i = Array.IndexOf(args, "--data");
+            var session = new Session(i >= 0 && i + 1 < args.Length ? args[i + 1] : "save");
+            string line;
+            while ((line = Console.ReadLine()) != null)
+                if (!session.Command(line.Trim(), Console.Out)) return 0;
+            UnityEngine.Host.Quit();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using FMod;
+using TELRANOR;
+using UnityEngine;
+using UnityEngine.UI;
+using static Play.Inspector;
+
+namespace Play
+{
+    /// <summary>
+    /// The game's scenes as the engine would load them from their files: the consent scene, the
+    /// splash scene and the main scene.
+    /// </summary>
+    public static class Scenes
+    {
+        public const string First = "gdpr";
+
+        public static void Build(string name)
+        {
+            switch (name)
+            {
+                case First: Consent(); break;
+                case "splash": Add<MiniFunLoadNextScene>(Obj("Loader")); break;
+                case GameConst.MainSceneName: MainScene.Build(); break;
+                default: throw new ArgumentException("no scene " + name);
+            }
+        }
+
+        static void Consent()
+        {
+            var popup = Add<GDPRPopupController>(Obj("GDPRPopup"));
+            Button(popup.transform, "Accept", () => { popup.SetConsent(true); popup.LoadMainScene(); });
+            Button(popup.transform, "Decline", () => { popup.SetConsent(false); popup.LoadMainScene(); });
+        }
+
+        /// <summary>A button with a label that says its name; onClick runs the handler.</summary>
+        public static Button Button(Transform parent, string name, Action onClick)
+        {
+            var button = Add<Button>(Obj(name, parent));
+            Label(button.transform, name + "Label", name);
+            button.onClick.AddListener(() => onClick());
+            return button;
+        }
+
+        public static Text Label(Transform parent, string name, string text = "")
+        {
+            var label = Add<Text>(Obj(name, parent));
+            label.text = text;
+            return label;
+        }
+
+        /// <summary>A Text with a FormatedText over it, as the HUD's formatted numbers have.</summary>
+        public static FormatedText Formatted(Transform parent, string name, string format)
+        {
+            var text = Label(parent, name);
+            return Add<FormatedText>(text.gameObject, new { text, format });
+        }
+    }
+}

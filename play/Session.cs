@@ -1,0 +1,88 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using BS;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Play
+{
+    /// <summary>
+    /// The engine's part of a run of the game: it loads the first scene, runs frames at 60 a second
+    /// of game time and passes the player's commands on.
+    /// </summary>
+    public sealed class Session
+    {
+        public const float Frame = 1f / 60f;
+
+        public Session(string dataDir)
+        {
+            Host.Reset();
+            Directory.CreateDirectory(dataDir);
+            Host.DataPath = dataDir;
+            Host.SceneBuilder = Scenes.Build;
+            Host.LoadScene(Scenes.First, () => Scenes.Build(Scenes.First));
+            // The engine's start: a few frames, in which a scene that moves straight on does so.
+            Wait(0.1f);
+        }
+
+        public void Wait(float seconds) => Host.Run(seconds);
+
+        /// <summary>Runs one command line; false once the game has quit.</summary>
+        public bool Command(string line, TextWriter output)
+        {
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+            switch (words[0])
+            {
+                case "wait": Wait(Number(1)); break;
+                case "tap": Hold(new Vector2(Number(1), Number(2)), 0f); break;
+                case "hold": Hold(new Vector2(Number(1), Number(2)), Number(3)); break;
+                case "click":
+                    if (!Click(string.Join(" ", words.Skip(1)))) output.WriteLine("no button " + string.Join(" ", words.Skip(1)));
+                    break;
+                case "focus":
+                    Host.Focus(words.Length < 2 || words[1] == "on");
+                    Host.Step(Frame);
+                    break;
+                case "show": Show(output); break;
+                case "quit": Host.Quit(); return false;
+                default: output.WriteLine("unknown command " + words[0]); break;
+            }
+            return true;
+        }
+
+        /// <summary>Presses at a screen point, keeps it down for seconds, then releases it.</summary>
+        public void Hold(Vector2 point, float seconds)
+        {
+            Input.SetMouse(point, true);
+            Host.Step(Frame);
+            Host.Run(seconds);
+            Input.SetMouse(point, false);
+            Host.Step(Frame);
+        }
+
+        /// <summary>Invokes the active Button of that name, as a tap on it would.</summary>
+        public bool Click(string name)
+        {
+            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable);
+            if (button == null) return false;
+            button.onClick.Invoke();
+            Host.Step(Frame);
+            return true;
+        }
+
+        /// <summary>Prints each active Text's object name and text, then the active popup.</summary>
+        public void Show(TextWriter output)
+        {
+            output.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+                output.WriteLine($"{text.name}: {Regex.Replace(text.text ?? "", "<[^>]*>", "")}");
+            var popup = Entry.Instance != null && Entry.Instance.popupManager != null ? Entry.Instance.popupManager.ActivePopup : null;
+            if (popup != null) output.WriteLine("popup: " + popup.name);
+        }
+    }
+}

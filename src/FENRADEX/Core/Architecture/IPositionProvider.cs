@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace FENRADEX.Core.Architecture
+{
+    public interface IPositionProvider
+    {
+        Vector3 Position { get; }
+    }
+}

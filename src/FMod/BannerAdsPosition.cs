@@ -1,0 +1,8 @@
+namespace FMod
+{
+    public enum BannerAdsPosition
+    {
+        Top,
+        Bottom
+    }
+}

@@ -1,0 +1,85 @@
+// Stand-in for the engine's Quaternion: unit rotations, Euler angles in degrees applied Z, then X, then Y.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Quaternion : IEquatable<Quaternion>
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+        public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
+
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            double half = angle * Mathf.Deg2Rad / 2;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
+
+        public static Quaternion Euler(float x, float y, float z) =>
+            AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, new Vector3(0f, 0f, 1f));
+
+        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
+
+        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+
+        // Angles in degrees, each in [0, 360), such that Euler(eulerAngles) gives this rotation back.
+        public Vector3 eulerAngles
+        {
+            get {
+                // Entries of the rotation matrix Ry * Rx * Rz: m12 = -sin x, m10 = cos x sin z, m11 = cos x cos z.
+                double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
+                double cx = Math.Sqrt(m10 * m10 + m11 * m11);
+                double ax = Math.Atan2(-m12, cx), ay, az;
+                if (cx > 1e-5) {
+                    ay = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                    az = Math.Atan2(m10, m11);
+                } else {
+                    ay = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+                    az = 0;
+                }
+                return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
+            }
+            set { this = Euler(value); }
+        }
+
+        static float Wrap(double rad) => Mathf.Repeat((float)(rad * Mathf.Rad2Deg), 360f);
+
+        public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
+            a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+            a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
+            a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
+            a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+
+        public static Vector3 operator *(Quaternion q, Vector3 v)
+        {
+            // v + w t + q x t, with t = 2 (q x v)
+            float tx = 2 * (q.y * v.z - q.z * v.y);
+            float ty = 2 * (q.z * v.x - q.x * v.z);
+            float tz = 2 * (q.x * v.y - q.y * v.x);
+            return new Vector3(
+                v.x + q.w * tx + (q.y * tz - q.z * ty),
+                v.y + q.w * ty + (q.z * tx - q.x * tz),
+                v.z + q.w * tz + (q.x * ty - q.y * tx));
+        }
+
+        // Equal when they rotate the same way (q and -q included).
+        public static bool operator ==(Quaternion a, Quaternion b) =>
+            Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 1f - 1e-6f;
+        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
+
+        public bool Equals(Quaternion o) => x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
+        public override bool Equals(object obj) => obj is Quaternion q && Equals(q);
+        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
+        public override string ToString() =>
+            string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
+    }
+}

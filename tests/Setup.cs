@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using Play;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>A fresh data folder and a session started in it as the player starts the game.</summary>
+    public abstract class GameTest : IDisposable
+    {
+        protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>Starts the game; on the first launch the consent is answered, reaching the main scene.</summary>
+        protected Session Start()
+        {
+            var session = new Session(DataDir);
+            session.Click("Accept");
+            session.Wait(0.1f);
+            return session;
+        }
+
+        protected static PlayerData Data => Entry.Instance.playerDataObject.Data;
+
+        public void Dispose()
+        {
+            UnityEngine.Host.Reset();
+            Directory.Delete(DataDir, true);
+        }
+    }
+}
