@@ -40,13 +40,30 @@ namespace Play
             throw new MissingFieldException(type.Name, name);
         }
 
+        /// <summary>Blank placeholder art: the game's sprites are not here.</summary>
+        public static Sprite Blank(string name = "blank")
+        {
+            var sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+            sprite.name = name;
+            return sprite;
+        }
+
+        /// <summary>A silent placeholder clip: the game's sounds are not here.</summary>
+        public static AudioClip Silence(string name, float seconds = 1f) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
         /// <summary>A settings asset read from src/Data/NAME.json.</summary>
         public static T Settings<T>(string name) where T : ScriptableObject
         {
             var asset = ScriptableObject.CreateInstance<T>();
             asset.name = name;
-            JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")), asset);
-            return asset;
+            return FromData(asset, name);
+        }
+
+        /// <summary>Overwrites target's serialized fields from src/Data/NAME.json, as its asset or scene file would set them.</summary>
+        public static T FromData<T>(T target, string name)
+        {
+            JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")), target);
+            return target;
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Play
     {
         public static void Build()
         {
+            // Entry is made first, so it wakes first.
             var entryObject = Obj("Entry");
             var playerDataObject = Settings<PlayerDataObject>("PlayerData");
             var saver = Add<PlayerDataSaver>(Obj("PlayerDataSaver"));
@@ -17,11 +18,49 @@ namespace Play
                 tapSkinsSetting = Settings<TapSkinsSetting>("TapSkinsSetting"),
             });
 
+            var entry = entryObject.GetComponent<Entry>();
             var hud = Obj("HUD").transform;
+            Popups(entry);
+            PlayFieldScene.Build(entry, hud);
+            StickmanScene.Build(entry, hud);
+            Levels(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });
             Add<AppLifeTimeDisplayer>(Obj("AppLifeTimeDisplayer", hud), new { text = Label(hud, "AppLifeTime"), formatString = "0.00" });
+        }
+    
+        /// <summary>The popup manager, and what asks whether any popup is showing.</summary>
+        static void Popups(Entry entry)
+        {
+            var root = Obj("Popups").transform;
+            var background = Obj("BlackBackground", root);
+            var blackBackground = Add<BS.BlackBackground>(background, new {
+                image = Add<UnityEngine.UI.Image>(background), button = Add<UnityEngine.UI.Button>(background) });
+            Set(entry, new {
+                popupManager = Add<BS.PopupManager>(Obj("PopupManager"), new { popupRoot = root, blackBackground }),
+                socialPopups = Add<SocialPopups>(Obj("SocialPopups")),
+                timedBonusManager = Add<TimedBonusManager>(Obj("TimedBonusManager")),
+            });
+        }
+
+        /// <summary>Levels: exp bar, level-up rewards, the target level and the level-up ads.</summary>
+        static void Levels(Entry entry, Transform hud)
+        {
+            var bar = Add<UnityEngine.UI.Image>(Obj("ExpBar", hud));
+            bar.type = UnityEngine.UI.Image.Type.Filled;
+            Add<PlayerExpBarDisplayer>(bar.gameObject, new { barImage = bar });
+            var levels = Obj("Levels");
+            Add<LevelUpRewardController>(levels);
+            TargetLevel.TargetLevelItem Item(string title) => new TargetLevel.TargetLevelItem { title = title };
+            Set(entry, new {
+                levelUpInterAdsController = Add<LevelUpInterAdsController>(levels),
+                targetLevel = Add<TargetLevel>(levels, new {
+                    levelItem_NoLevelUpAds = Item("No level-up ads"), levelItem_FreeUpgrades = Item("Free upgrades"),
+                    levelItem_FreeMultiplier = Item("Free multipliers"), levelItem_FreeAdCoins = Item("Free ad coins"),
+                    levelItem_TrialAdCoin = Item("Trial ad coins") }),
+            });
+            Add<TargetLevelDisplayer>(Obj("TargetLevelDisplayer", hud), new { text = Formatted(hud, "TargetLevel", "Next reward at level {0}") });
         }
     }
 }

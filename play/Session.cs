@@ -75,12 +75,14 @@ namespace Play
             return true;
         }
 
-        /// <summary>Prints each active Text's object name and text, then the active popup.</summary>
+        /// <summary>Prints each active Text's object name and text, the fill of each bar, then the active popup.</summary>
         public void Show(TextWriter output)
         {
             output.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
                 output.WriteLine($"{text.name}: {Regex.Replace(text.text ?? "", "<[^>]*>", "")}");
+            foreach (var bar in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.type == Image.Type.Filled))
+                output.WriteLine($"{bar.name}: {bar.fillAmount:P0}");
             var popup = Entry.Instance != null && Entry.Instance.popupManager != null ? Entry.Instance.popupManager.ActivePopup : null;
             if (popup != null) output.WriteLine("popup: " + popup.name);
         }

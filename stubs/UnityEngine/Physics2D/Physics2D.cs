@@ -15,7 +15,17 @@ namespace UnityEngine
             new Dictionary<(Collider2D, Collider2D), (ContactPoint2D, bool)>();
 
         [ModuleInitializer]
-        internal static void Hook() => Host.PhysicsStep += Step;
+        internal static void Hook()
+        {
+            Host.PhysicsStep += Step;
+            Host.BeforeUpdate += RestInactive;
+        }
+
+        static void RestInactive()
+        {
+            foreach (var b in Rigidbody2D.all)
+                if (Alive(b) && !b.Live) b.Rest();
+        }
 
         static bool Alive(Component c) => c != null && !c.gameObject.IsAsset;
 

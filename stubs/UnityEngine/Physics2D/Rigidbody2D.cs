@@ -25,6 +25,9 @@ namespace UnityEngine
 
         internal bool Live => this != null && gameObject.activeInHierarchy;
 
+        // A body whose object is inactive is out of the simulation, and comes back at rest.
+        internal void Rest() { velocity = Vector2.zero; angularVelocity = 0f; force = Vector2.zero; }
+
         internal void Step(float dt)
         {
             if (bodyType == RigidbodyType2D.Dynamic)

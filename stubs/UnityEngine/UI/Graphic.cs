@@ -21,7 +21,10 @@ namespace UnityEngine.UI
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
+        [SerializeField] Type m_Type;
 
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public Type type { get => m_Type; set => m_Type = value; }
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
     }
