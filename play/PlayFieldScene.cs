@@ -12,7 +12,7 @@ namespace Play
     /// <summary>The main scene's play field: camera, walls, the brick thrower, sound, music and vibration.</summary>
     public static class PlayFieldScene
     {
-        /// <summary>The scene's temporary music and its triggerer, for the events of other parts to play.</summary>
+        /// <summary>The scene's temporary music and its triggerer, which a special stickman's spawn plays.</summary>
         public static TemporaryMusicTriggerer TemporaryMusicTriggerer { get; private set; }
         public static ScaledAudioClip TemporaryMusic { get; private set; }
 

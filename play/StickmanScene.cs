@@ -46,7 +46,9 @@ namespace Play
             var managerObject = Obj("StickmanManager");
             var manager = Add<StickmanManager>(managerObject, new {
                 stickmanHealthCalculator = Add<StickmanHealthCalculator>(managerObject),
-                onSpawnAnyStickman = new UnityEvent(), onSpawnSpecialStickman = new UnityEvent(),
+                onSpawnAnyStickman = new UnityEvent(),
+                // A special stickman comes with its own music for a while.
+                onSpawnSpecialStickman = Listen(() => PlayFieldScene.TemporaryMusicTriggerer.Play(PlayFieldScene.TemporaryMusic)),
             });
             Add<StickmanLifeTimeLogger>(managerObject);
             Add<DamageRateLogger>(managerObject);

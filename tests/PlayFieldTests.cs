@@ -55,20 +55,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TemporaryMusicDucksTheMusicUntilItIsStopped()
+        public void ASpecialStickmanDucksTheMusicForItsOwnUntilThatEnds()
         {
             var session = Start();
             var music = LifeTimeMusic.Instance.GetComponent<AudioSource>();
             var track = PlayFieldScene.TemporaryMusic;
 
-            PlayFieldScene.TemporaryMusicTriggerer.Play(track);
+            Entry.Instance.stickmanMan.SpawnNewStickman(true, 1);
             session.Wait(1f);
             Assert.Equal(0f, music.volume);
             Assert.True(track.IsPlaying);
-            Assert.Equal(1f, track.GetComponent<AudioSource>().volume);
 
-            PlayFieldScene.TemporaryMusicTriggerer.StopTemporaryMusic();
-            session.Wait(1f);
+            session.Wait(track.GetComponent<AudioSource>().clip.length + 2f);
             Assert.Equal(1f, music.volume);
             Assert.False(track.IsPlaying);
         }

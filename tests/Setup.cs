@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Play;
 using Xunit;
 
@@ -25,8 +26,10 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            var errors = UnityEngine.Host.Errors.ToArray();
             UnityEngine.Host.Reset();
             Directory.Delete(DataDir, true);
+            Assert.Empty(errors);
         }
     }
 }

@@ -19,6 +19,7 @@ namespace UnityEngine
 
         internal static event Action<float> PhysicsStep;
         internal static event Action BeforeUpdate;
+        internal static event Action Resetting;
 
         /// <summary>Builds the named scene's objects; SceneManager.LoadScene hands names here.</summary>
         public static Action<string> SceneBuilder { get; set; }
@@ -267,6 +268,7 @@ namespace UnityEngine
             pendingScene = null;
             pendingSceneOperations.Clear();
             Errors.Clear();
+            Resetting?.Invoke();
             Time.Reset();
             SceneManager.SetActive("");
             PlayerPrefs.Reload();

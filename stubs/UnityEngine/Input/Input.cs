@@ -25,7 +25,19 @@ namespace UnityEngine
         static Collider2D pressedCollider, hovered;
 
         [ModuleInitializer]
-        internal static void Hook() => Host.BeforeUpdate += Frame;
+        internal static void Hook()
+        {
+            Host.BeforeUpdate += Frame;
+            Host.Resetting += () =>
+            {
+                pressed = wasPressed = down = up = false;
+                fingers.Clear();
+                lastFingers.Clear();
+                released.Clear();
+                touchList = new Touch[0];
+                pressedCollider = hovered = null;
+            };
+        }
 
         // For the host: where the pointer is and whether the button is held.
         public static void SetMouse(Vector2 position, bool down)
