@@ -68,7 +68,7 @@ namespace Play
         /// <summary>Invokes the active Button of that name, as a tap on it would.</summary>
         public bool Click(string name)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable);
+            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable && b.isActiveAndEnabled);
             if (button == null) return false;
             button.onClick.Invoke();
             Host.Step(Frame);
@@ -79,7 +79,7 @@ namespace Play
         public void Show(TextWriter output)
         {
             output.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
                 output.WriteLine($"{text.name}: {Regex.Replace(text.text ?? "", "<[^>]*>", "")}");
             foreach (var bar in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.type == Image.Type.Filled))
                 output.WriteLine($"{bar.name}: {bar.fillAmount:P0}");
