@@ -83,12 +83,12 @@ namespace Game.Tests
             Current.AddElectricShockTime(1f);
             session.Wait(0.1f);
             Assert.Equal(RigidbodyType2D.Kinematic, body.bodyType);
-            Assert.True(Current.body.transform.Find("Stung").localScale.x > 0f);
-            Assert.True(Current.body.transform.Find("Decay").localScale.x > 0f);
+            Assert.True(Current.body.GetComponentInChildren<StickmanStungPart>().transform.localScale.x > 0f);
+            Assert.True(Current.body.GetComponentInChildren<StickmanDecayPart>().transform.localScale.x > 0f);
             session.Wait(1f);
             Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
             Assert.Equal(Current.normalColor, Current.body.GetComponent<SpriteRenderer>().color);
-            Assert.Equal(0f, Current.body.transform.Find("Stung").localScale.x);
+            Assert.Equal(0f, Current.body.GetComponentInChildren<StickmanStungPart>().transform.localScale.x);
             Assert.Equal(0, Current.body.GetComponent<SpriteRenderer>().sortingOrder);
 
             // The booster takes a share of the health to storage.

@@ -14,13 +14,7 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool isPlaying => true;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
-        public static string lastOpenedURL { get; private set; }
-
-        public static void OpenURL(string url)
-        {
-            lastOpenedURL = url;
-            Debug.Log("OpenURL " + url);
-        }
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback) => false;
 

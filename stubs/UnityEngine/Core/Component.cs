@@ -14,22 +14,17 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => gameObject.GetComponents(results);
         public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
         public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => gameObject.BroadcastMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -59,10 +54,8 @@ namespace UnityEngine
         internal sealed class Invocation
         {
             public string method;
-            public float due, rate;
+            public float due;
         }
-
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -76,10 +69,6 @@ namespace UnityEngine
             co.Advance();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-            => StartCoroutine((IEnumerator)Messages.Invoke(this, methodName, value));
-
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopCoroutine(IEnumerator routine)
         {
@@ -90,15 +79,6 @@ namespace UnityEngine
             foreach (var co in coroutines.ToList()) co.Stop();
         }
 
-        public void Invoke(string methodName, float time)
-            => invocations.Add(new Invocation { method = methodName, due = Time.time + time, rate = -1f });
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-            => invocations.Add(new Invocation { method = methodName, due = Time.time + time, rate = repeatRate });
-        public void CancelInvoke() => invocations.Clear();
-        public void CancelInvoke(string methodName) => invocations.RemoveAll(i => i.method == methodName);
-        public bool IsInvoking() => invocations.Count > 0;
-        public bool IsInvoking(string methodName) => invocations.Any(i => i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
+        public void Invoke(string methodName, float time) => invocations.Add(new Invocation { method = methodName, due = Time.time + time });
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -41,32 +40,12 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; private set; }
         public float progress => isDone ? 1f : 0f;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
-        internal void SetDone()
-        {
-            isDone = true;
-            completed?.Invoke(this);
-        }
+        internal void SetDone() => isDone = true;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -85,8 +64,6 @@ namespace UnityEngine
         }
 
         internal bool Runs(IEnumerator routine) => stack.Contains(routine);
-        internal bool WaitsForEndOfFrame => waiting is WaitForEndOfFrame;
-        internal bool WaitsForFixedUpdate => waiting is WaitForFixedUpdate;
 
         internal void Stop()
         {
@@ -103,7 +80,6 @@ namespace UnityEngine
                 case null: return !endOfFrame && !fixedStep;
                 case WaitForSeconds _: return !endOfFrame && !fixedStep && Time.time >= waitUntil;
                 case WaitForEndOfFrame _: return endOfFrame;
-                case WaitForFixedUpdate _: return fixedStep;
                 case Coroutine c: return c.done && !endOfFrame && !fixedStep;
                 case AsyncOperation op: return op.isDone && !endOfFrame && !fixedStep;
                 default: return !endOfFrame && !fixedStep;

@@ -149,7 +149,6 @@ namespace UnityEngine
                 foreach (var c in go.components.ToArray())
                     if (c is Behaviour b && !b.destroyed && go.activeInHierarchy) Wake(b);
             }
-            Time.timeSinceLevelLoad = 0f;
         }
 
         internal static void RequestScene(string name, AsyncOperation operation)
@@ -226,8 +225,7 @@ namespace UnityEngine
                 foreach (var inv in mb.invocations.ToList())
                 {
                     if (inv.due > Time.time || !mb.invocations.Contains(inv) || mb.destroyed) continue;
-                    if (inv.rate > 0f) inv.due += inv.rate;
-                    else mb.invocations.Remove(inv);
+                    mb.invocations.Remove(inv);
                     Messages.Invoke(mb, inv.method, null);
                 }
             }

@@ -44,8 +44,6 @@ namespace UnityEngine
             Prefs.strings.Remove(key);
         }
 
-        public static void DeleteAll() => store = new Store();
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);

@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get; private set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
 
@@ -21,14 +20,13 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * scale;
             time += deltaTime;
-            timeSinceLevelLoad += deltaTime;
             unscaledTime += dt;
             realtimeSinceStartup += dt;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = fixedTime = timeSinceLevelLoad = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = fixedTime = 0f;
             frameCount = 0;
             scale = 1f;
         }
