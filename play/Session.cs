@@ -81,7 +81,7 @@ namespace Play
             output.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled))
                 output.WriteLine($"{text.name}: {Regex.Replace(text.text ?? "", "<[^>]*>", "")}");
-            foreach (var bar in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.type == Image.Type.Filled))
+            foreach (var bar in UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.type == Image.Type.Filled))
                 output.WriteLine($"{bar.name}: {bar.fillAmount:P0}");
             var popup = Entry.Instance != null && Entry.Instance.popupManager != null ? Entry.Instance.popupManager.ActivePopup : null;
             if (popup != null) output.WriteLine("popup: " + popup.name);

@@ -46,7 +46,7 @@ namespace FMod
         /// </summary>
         internal static List<T> FindSources<T>() where T : class
         {
-            return Object.FindObjectsOfType<MonoBehaviour>().OfType<T>().ToList();
+            return Object.FindObjectsOfType<MonoBehaviour>().Where(source => source.enabled).OfType<T>().ToList();
         }
     }
 }

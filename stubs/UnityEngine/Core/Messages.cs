@@ -21,8 +21,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name) => Find(mb.GetType(), name) != null;
-
         // Calls the message; returns whether the object has it. A coroutine message is started as one.
         internal static bool Send(MonoBehaviour mb, string name, object arg = null)
         {
