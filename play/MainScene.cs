@@ -21,6 +21,7 @@ namespace Play
             var entry = entryObject.GetComponent<Entry>();
             var hud = Obj("HUD").transform;
             Popups(entry);
+            AdsScene.Build(entry, hud);
             PlayFieldScene.Build(entry, hud);
             StickmanScene.Build(entry, hud);
             Levels(entry, hud);
