@@ -28,6 +28,7 @@ namespace Play
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });
             Add<AppLifeTimeDisplayer>(Obj("AppLifeTimeDisplayer", hud), new { text = Label(hud, "AppLifeTime"), formatString = "0.00" });
+            SettingsScene.Build(entry, hud);
         }
     
         /// <summary>The popup manager, and what asks whether any popup is showing.</summary>

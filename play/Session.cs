@@ -44,6 +44,11 @@ namespace Play
                 case "click":
                     if (!Click(string.Join(" ", words.Skip(1)))) output.WriteLine("no button " + string.Join(" ", words.Skip(1)));
                     break;
+                case "slide":
+                    var slider = UnityEngine.Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name == words[1] && s.isActiveAndEnabled);
+                    if (slider == null) output.WriteLine("no slider " + words[1]);
+                    else { slider.value = Number(2); Host.Step(Frame); }
+                    break;
                 case "focus":
                     Host.Focus(words.Length < 2 || words[1] == "on");
                     Host.Step(Frame);

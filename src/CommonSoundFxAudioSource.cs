@@ -82,7 +82,7 @@ public class CommonSoundFxAudioSource : GeneralPoolMember
     {
         // Clip volume × effect volume × channel scale, e.g. 0.5 × 0.8 × 0.5 = 0.2. Before any
         // Play, the channel scale counts as 1.
-        return currentPlayVolume * SoundManager.EffectVolume * (channelVolume == null ? 1.0f : channelVolume.VolumeScale);
+        return currentPlayVolume * SoundManager.EffectVolume * SoundManager.EffectVolumeScale * (channelVolume == null ? 1.0f : channelVolume.VolumeScale);
 
     }
 }

@@ -176,7 +176,7 @@ public class LifeTimeMusic : MonoBehaviour
     /// </summary>
     private float GetVolume()
     {
-        return MaxVolume * SoundManager.MusicVolume * volumeScale;
+        return MaxVolume * SoundManager.MusicVolume * SoundManager.MusicVolumeScale * volumeScale;
     }
 
     /// <summary>
@@ -185,7 +185,7 @@ public class LifeTimeMusic : MonoBehaviour
     /// </summary>
     private float GetTemporaryMusicVolumeScale()
     {
-        return (1 - volumeScale) * SoundManager.MusicVolume;
+        return (1 - volumeScale) * SoundManager.MusicVolume * SoundManager.MusicVolumeScale;
     }
 
     private void PlayAllTemporaryMusic()

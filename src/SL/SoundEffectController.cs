@@ -49,7 +49,7 @@ namespace SL
 
         private void UpdateVolume()
         {
-            this.AudioSource.volume = this.maxVolume * SoundManager.EffectVolume;
+            this.AudioSource.volume = this.maxVolume * SoundManager.EffectVolume * SoundManager.EffectVolumeScale;
         }
     }
 }

@@ -24,20 +24,20 @@ namespace SL
         public static event Action OnMusicIdChanged;
 
         /// <summary>
-        /// The stored volume times MusicVolumeScale; setting it stores the value given.
+        /// The stored volume, as set; what is heard is this times MusicVolumeScale.
         /// </summary>
         public static float MusicVolume
         {
-            get { return PlayerPrefs.GetFloat(MusicVolumeKey, 1f) * musicVolumeScale; }
+            get { return PlayerPrefs.GetFloat(MusicVolumeKey, 1f); }
             set { SaveVolume(MusicVolumeKey, value); }
         }
 
         /// <summary>
-        /// The stored volume times EffectVolumeScale; setting it stores the value given.
+        /// The stored volume, as set; what is heard is this times EffectVolumeScale.
         /// </summary>
         public static float EffectVolume
         {
-            get { return PlayerPrefs.GetFloat(EffectVolumeKey, 1f) * effectVolumeScale; }
+            get { return PlayerPrefs.GetFloat(EffectVolumeKey, 1f); }
             set { SaveVolume(EffectVolumeKey, value); }
         }
 
