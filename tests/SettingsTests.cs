@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using BS;
 using SL;
@@ -49,17 +48,9 @@ namespace Game.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            using var server = new HttpListener();
-            server.Prefixes.Add($"http://127.0.0.1:{port}/");
-            server.Start();
-            server.BeginGetContext(result => {
-                var context = server.EndGetContext(result);
-                var body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/sys/androidvers.json"
-                    ? "{\"versions\":[{\"versionId\":11,\"notes\":[\"Faster weapons\"]},{\"versionId\":10,\"notes\":[\"Old\"]}]}" : "");
-                context.Response.StatusCode = body.Length > 0 ? 200 : 404;
-                context.Response.OutputStream.Write(body);
-                context.Response.Close();
-            }, null);
+            var versions = Path.GetTempFileName();
+            File.WriteAllText(versions, "{\"versions\":[{\"versionId\":11,\"notes\":[\"Faster weapons\"]},{\"versionId\":10,\"notes\":[\"Old\"]}]}");
+            using var server = WebServices.Start(port.ToString(), versions);
             var before = Environment.GetEnvironmentVariable("GAME_WEB_SERVICES");
             Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", $"http://127.0.0.1:{port}");
             try
