@@ -2,6 +2,7 @@ using System;
 using FMod;
 using TELRANOR;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Play.Inspector;
 
@@ -33,12 +34,12 @@ namespace Play
             Button(popup.transform, "Decline", () => { popup.SetConsent(false); popup.LoadMainScene(); });
         }
 
-        /// <summary>A button with a label that says its name; onClick runs the handler.</summary>
-        public static Button Button(Transform parent, string name, Action onClick)
+        /// <summary>A button with a label that says its name; onClick runs the handler (on a prefab, a clone's handler).</summary>
+        public static Button Button(Transform parent, string name, UnityAction onClick)
         {
             var button = Add<Button>(Obj(name, parent));
             Label(button.transform, name + "Label", name);
-            button.onClick.AddListener(() => onClick());
+            button.onClick.AddListener(onClick);
             return button;
         }
 

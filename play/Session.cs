@@ -65,14 +65,23 @@ namespace Play
             Host.Step(Frame);
         }
 
-        /// <summary>Invokes the active Button of that name, as a tap on it would.</summary>
+        /// <summary>Invokes the active Button of that name, as a tap on it would; a card's button also answers to its name and the card's title ("Upgrade Tap").</summary>
         public bool Click(string name)
         {
-            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable && b.isActiveAndEnabled);
+            var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => (b.name == name || b.name + " " + CardTitle(b) == name) && b.interactable && b.isActiveAndEnabled);
             if (button == null) return false;
             button.onClick.Invoke();
             Host.Step(Frame);
             return true;
+        }
+
+        /// <summary>The text of the nearest "Title" beside the button or above it.</summary>
+        static string CardTitle(Component button)
+        {
+            for (var t = button.transform.parent; t != null; t = t.parent)
+                foreach (Transform child in t)
+                    if (child.name == "Title" && child.GetComponent<Text>() is Text title) return title.text;
+            return null;
         }
 
         /// <summary>Prints each active Text's object name and text, the fill of each bar, then the active popup.</summary>
