@@ -45,16 +45,6 @@ namespace Play
 #pragma warning disable CS0618 // kept in the scene though it does nothing, as the game's scene has it
             Add<LogLocalNotification>(reminders);
 #pragma warning restore CS0618
-            // The collect reminder asks the background miner, unless the offline earnings part made it.
-            if (entry.backgroundMiner == null)
-            {
-                var panel = Obj("CollectPanel", hud, false);
-                var coins = Label(panel.transform, "CollectCoins");
-                entry.backgroundMiner = Add<BackgroundMiner>(Obj("BackgroundMiner"), new {
-                    collectPanel = panel,
-                    coinsValueText = Add<CountingText>(coins.gameObject, new { text = coins, onStartCounting = new UnityEvent(), onFinishCounting = new UnityEvent() }),
-                });
-            }
         }
 
         static void NewVersion(Transform root)
