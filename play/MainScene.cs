@@ -23,6 +23,7 @@ namespace Play
             Popups(entry);
             PlayFieldScene.Build(entry, hud);
             StickmanScene.Build(entry, hud);
+            StickmanPartsScene.Build(entry);
             Levels(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using FENRADEX.Core.Architecture.Pool;
 using SL;
 using TELRANOR;
 using UnityEngine;
@@ -86,6 +87,11 @@ namespace Play
             var body = Add<Rigidbody2D>(go, new { gravityScale = 0f });
             Add<BoxCollider2D>(go, new { size = new Vector2(0.4f, 0.2f) });
             var brick = Add<Brick>(go, new { forceMagnitude = 150f, rigidbody2D = body });
+            Set(brick, new { stickmanTarget = new StickmanTargetProvider() });
+            // A brick that hits the stickman leaves its silhouette on the part it hit.
+            var silhouette = Add<GeneralPoolMember>(Host.MakeAsset(Obj(name + "Silhouette")));
+            Add<SpriteRenderer>(silhouette.gameObject).sprite = Blank(name + "Silhouette");
+            Add<BrickStickToStickman>(go, new { silhouettePrototype = silhouette, onFailedToStick = new UnityEvent() });
             var onHit = new UnityEvent();
             onHit.AddListener(Add<CommonSoundFxHelper>(go, new { audioClip = Silence(name + "Hit", 0.3f), channel = SoundFxChannel.Default }).Play);
             if (vibrates) onHit.AddListener(Add<CameraVibratorHelper>(go).VibrateTheCamera);

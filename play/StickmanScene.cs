@@ -64,6 +64,7 @@ namespace Play
             Add<StickmanKillsDisplayer>(kills.gameObject, new { text = kills.GetComponent<Text>(), formatedText = kills });
             var bar = Add<Image>(Obj("StickmanHealthBar", hud));
             Add<StickmanHealthBarDisplayer>(bar.gameObject, new { healthBar = bar });
+            Add<StickmanHealthColor>(bar.gameObject, new { graphic = bar });
             var animatedBar = Add<Image>(Obj("StickmanAnimatedHealthBar", hud));
             Add<StickmanAnimatedHealthBar>(animatedBar.gameObject, new { healthBar = animatedBar, timeToFull = 1f });
 

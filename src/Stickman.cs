@@ -146,9 +146,8 @@ public class Stickman : MonoBehaviour
     public void Die(bool destroyImmediately = false)
     {
         DiedFlag = true;
-        // Zeroed before OnDie so the parts count up from a clean state. A part can increase it
-        // during this same call.
-        DyingParts = 0;
+        // DyingParts is kept: limbs that came off earlier and still shrink stay counted, and the
+        // parts that die now count up during this same call.
         CurrentFreezeTime = 0;
 
         OnDie();
