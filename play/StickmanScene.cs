@@ -76,7 +76,7 @@ namespace Play
         static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
 
         /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
-        static UnityEvent Listen(params UnityAction[] calls)
+        public static UnityEvent Listen(params UnityAction[] calls)
         {
             var e = new UnityEvent();
             foreach (var call in calls) e.AddListener(call);
@@ -108,6 +108,8 @@ namespace Play
             var body = Part(stickman, "Body", new Vector2(0f, 0f), new Vector2(0.3f, 1.2f), color, hitEffect, null);
             var bodyRigidbody = body.GetComponent<Rigidbody2D>();
             var head = Part(stickman, "Head", new Vector2(0f, 0.95f), new Vector2(0.7f, 0.7f), color, hitEffect, bodyRigidbody);
+            // The blood trail that hits may leave on the body or head, once bought.
+            StoreScene.Bloodtrail(stickman, body, head);
             var leftArm = Part(stickman, "LeftArm", new Vector2(-0.45f, 0.3f), new Vector2(0.6f, 0.15f), color, hitEffect, bodyRigidbody);
             var rightArm = Part(stickman, "RightArm", new Vector2(0.45f, 0.3f), new Vector2(0.6f, 0.15f), color, hitEffect, bodyRigidbody);
             var leftLeg = Part(stickman, "LeftLeg", new Vector2(-0.2f, -1f), new Vector2(0.15f, 0.8f), color, hitEffect, bodyRigidbody);
