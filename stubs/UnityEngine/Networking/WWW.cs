@@ -22,6 +22,6 @@ namespace UnityEngine
         // The downloaded bytes are not decoded, so the texture keeps its blank content.
         public void LoadImageIntoTexture(Texture2D texture) { }
 
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+        public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s);
     }
 }
