@@ -49,6 +49,9 @@ namespace Facebook.Unity
         const string LocalUserId = "local-user";
         static readonly string LocalUserName = Environment.UserName;
 
+        // A new run of the game in a new data folder is a new install: nobody is logged in.
+        static FB() => Host.Resetting += () => AccessToken.CurrentAccessToken = null;
+
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 

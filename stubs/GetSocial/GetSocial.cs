@@ -16,6 +16,7 @@ namespace GetSocialSdk.Core
         static readonly List<Action> whenInitialized = new List<Action>();
         static readonly Dictionary<string, List<ActivityPost>> feeds = new Dictionary<string, List<ActivityPost>>();
         static readonly List<Notification> notifications = new List<Notification>();
+        static NotificationListener notificationListener;
 
         public static void Init()
         {
@@ -41,10 +42,22 @@ namespace GetSocialSdk.Core
             Debug.Log("GetSocial: registered for push notifications");
         }
 
-        // Nothing here fails and no notification arrives from outside, so these listeners are never called.
+        // Nothing here fails, so this listener is never called.
         public static void SetGlobalErrorListener(Action<GetSocialError> onError) { }
 
-        public static bool SetNotificationListener(NotificationListener listener) => true;
+        public static bool SetNotificationListener(NotificationListener listener)
+        {
+            notificationListener = listener;
+            return true;
+        }
+
+        /// <summary>What the service's side would do: a notification arrives, unread, and the listener hears of it.</summary>
+        public static void ReceiveNotification(string title, string text, GetSocialAction action)
+        {
+            var notification = new Notification(Guid.NewGuid().ToString("N"), title, text, action);
+            notifications.Add(notification);
+            notificationListener?.Invoke(notification, false);
+        }
 
         public static void ProcessAction(GetSocialAction action)
         {
@@ -136,13 +149,26 @@ namespace GetSocialSdk.Core
         public class Builder
         {
             readonly string type;
+            readonly Dictionary<string, string> data = new Dictionary<string, string>();
 
             internal Builder(string type)
             {
                 this.type = type;
             }
 
-            public GetSocialAction Build() => new GetSocialAction(type);
+            public Builder AddActionData(string key, string value)
+            {
+                data[key] = value;
+                return this;
+            }
+
+            public GetSocialAction Build()
+            {
+                var action = new GetSocialAction(type);
+                foreach (var pair in data)
+                    action.Data[pair.Key] = pair.Value;
+                return action;
+            }
         }
     }
 
@@ -151,8 +177,16 @@ namespace GetSocialSdk.Core
         public string Id { get; }
         public string Title { get; }
         public string Text { get; }
-        public string Status { get; internal set; }
+        public string Status { get; internal set; } = "unread";
         public GetSocialAction NotificationAction { get; }
+
+        internal Notification(string id, string title, string text, GetSocialAction action)
+        {
+            Id = id;
+            Title = title;
+            Text = text;
+            NotificationAction = action;
+        }
     }
 
     public class NotificationsQuery

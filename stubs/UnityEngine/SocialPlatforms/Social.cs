@@ -55,6 +55,7 @@ namespace UnityEngine
             {
                 if (!scores.TryGetValue(board, out var list)) scores[board] = list = new List<long>();
                 list.Add(score);
+                Debug.Log("Social: reported " + score + " to " + board);
             }
             callback?.Invoke(user.authenticated);
         }

@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using Facebook.Unity;
+using GetSocialSdk.Core;
+using GetSocialSdk.Ui;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SocialTests : GameTest
+    {
+        // What the game logs (the stand-ins log what reaches the outside services).
+        readonly StringWriter log = new StringWriter();
+
+        public SocialTests()
+        {
+            Console.SetError(log);
+            // A new process starts with these statics clear; the tests share one process.
+            Clear(typeof(UnlockGetSocial), "inited", "unlocked");
+            Clear(typeof(MultiLeaderboard), "sentOnce");
+        }
+
+        static void Clear(Type type, params string[] fields)
+        {
+            foreach (var name in fields)
+                type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
+        }
+
+        static string Show(Play.Session session)
+        {
+            var output = new StringWriter();
+            session.Show(output);
+            return output.ToString();
+        }
+
+        [Fact]
+        public void SocialButtonAsksToLogInThenLoginPaysOnceAndSharingGivesFreeUpgradesOnce()
+        {
+            var session = Start();
+            Assert.True(session.Click("Social"));
+            Assert.True(Entry.Instance.askLoginFacebookPopupController.gameObject.activeSelf);
+            int adCoins = Data.AdCoins, upgrades = Data.UnusedFreeUpgradesCount;
+
+            session.Click("LoginFacebook");
+            Assert.True(FB.IsLoggedIn);
+            Assert.Contains("PlayerName: " + Environment.UserName, Show(session));
+            Assert.True(session.Click("GetReward"));
+            Assert.False(session.Click("GetReward"));
+            Assert.Equal(adCoins + 5, Data.AdCoins);
+            Assert.Equal(Entry.Instance.communityChannelsPopup, Entry.Instance.popupManager.ActivePopup);
+            Assert.False(session.Click("LoginWithFacebook"));
+
+            // Logged in, the button goes straight to the community and pays nothing more.
+            session.Click("CloseCommunity");
+            session.Click("Social");
+            Assert.False(Entry.Instance.rewardAdCoinPopup.gameObject.activeSelf);
+            Assert.Equal(adCoins + 5, Data.AdCoins);
+
+            Assert.True(session.Click("ShareForFreeUpgrades"));
+            Assert.False(session.Click("ShareForFreeUpgrades"));
+            Assert.Equal(upgrades + 10, Data.UnusedFreeUpgradesCount);
+            Assert.True(Data.SharedFacebookForFreeUpgrade);
+        }
+
+        [Fact]
+        public void CommunityUnlocksWithFiveWeaponsOpensItsFeedAndLimitsPosts()
+        {
+            var session = Start();
+            session.Click("Social");
+            session.Click("NotNow");
+            Assert.Equal(Entry.Instance.communityChannelsPopup, Entry.Instance.popupManager.ActivePopup);
+            Assert.Contains("CommunityLocked", Show(session));
+            Assert.False(session.Click("OpenChannelGeneral"));
+
+            for (int i = Data.BallsCount; i < 5; i++) Data.UnlockBall(i);
+            Assert.True(UnlockGetSocial.Unlocked);
+            Assert.True(session.Click("OpenChannelGeneral"));
+            Assert.Contains("showing activity feed Chanel-General", log.ToString());
+
+            int posted = 0;
+            SocialPopups.UiActionListener(UiAction.PostActivity, () => posted++);
+            SocialPopups.UiActionListener(UiAction.PostActivity, () => posted++);
+            Assert.Equal(1, posted);
+            Assert.Contains("Alert: Activity limited", log.ToString());
+        }
+
+        [Fact]
+        public void KilledSpecialStickmanWonWheelAndHatAreSharableAndSharingPostsAndRemovesThem()
+        {
+            var session = Start();
+            UnlockGetSocial.Unlocked = true;
+            int before = SharableCenter.Count;
+            var manager = Entry.Instance.stickmanMan;
+            manager.SpawnNewStickman(false, 1);
+            session.Wait(1f);
+            manager.KillNow();
+            var builder = Entry.Instance.sharableContentBuilder;
+            SharableCenter.TryAddSharableContent(builder.WonLuckyWheel(50, 1000));
+            SharableCenter.TryAddSharableContent(builder.CollectedHat(0));
+            // The newest first (earlier tests' scenes still listen for the kill, so it may be added more than once).
+            Assert.StartsWith("collected", SharableCenter.GetSharableContent(0).sharingText);
+            Assert.Contains("at the Lucky wheel", SharableCenter.GetSharableContent(1).sharingText);
+            Assert.Contains("has beaten Big Stickman", SharableCenter.GetSharableContent(2).sharingText);
+            int count = SharableCenter.Count;
+            Assert.True(count >= before + 3);
+
+            Assert.True(session.Click("SharableCenter"));
+            var shown = Show(session);
+            Assert.Contains("SharableText: has beaten Big Stickman", shown);
+            Assert.Contains("SharableCount: " + count, shown);
+
+            Assert.True(session.Click("ShareItem"));
+            Assert.Equal(count - 1, SharableCenter.Count);
+            Assert.Contains("GetSocial: posted", log.ToString());
+        }
+
+        [Fact]
+        public void RewardNotificationTappedPaysOnceAndTheUnreadCountFalls()
+        {
+            var session = Start();
+            session.Click("Social");
+            session.Click("NotNow");
+            GetSocial.ReceiveNotification("Gift", "Ad coins for you", GetSocialAction.CreateBuilder("custom")
+                .AddActionData("CustomType", "RewardAdCoin").AddActionData("Amount", "7").Build());
+            int unread = NotificationCenter.UnreadCount, adCoins = Data.AdCoins;
+            Assert.True(unread > 0);
+            Assert.Contains("UnreadCount: " + unread, Show(session));
+
+            Assert.True(session.Click("OpenNotifications"));
+            Assert.Contains("NotificationText: Ad coins for you", Show(session));
+            Assert.True(session.Click("OpenNotification"));
+            Assert.True(session.Click("GetReward"));
+            session.Click("OpenNotification");
+            Assert.False(Entry.Instance.rewardAdCoinPopup.gameObject.activeSelf);
+            Assert.Equal(adCoins + 7, Data.AdCoins);
+            session.Click("CloseNotificationsPopup");
+            Assert.Equal(unread - 1, NotificationCenter.UnreadCount);
+        }
+
+        [Fact]
+        public void ScoresReachTheLeaderboardsAndTheButtonShowsThem()
+        {
+            var session = Start();
+            session.Wait(10.5f);
+            foreach (var board in new[] { "LEVEL", "KILLS", "HAT", "DEBRIS" })
+                Assert.Contains("to LEADERBOARD_ID_" + board, log.ToString());
+            Entry.Instance.stickmanMan.KillNow();
+            Assert.Contains("Social: reported 1 to LEADERBOARD_ID_KILLS", log.ToString());
+            Assert.True(session.Click("Leaderboard"));
+            Assert.Contains("Social: leaderboard UI shown", log.ToString());
+        }
+    }
+}
