@@ -33,7 +33,9 @@ namespace Play
             Button(open.transform, "SharableCenter", () => center.SetActive(true));
             Add<OpenSharableCenterButtonController>(open, new { button = open, countText = Label(open.transform, "SharableCount") });
 
-            // A photo of the play field, previewed, then shared to the community or natively.
+            // A photo of the play field, previewed, then shared to the community or natively (with the app's hashtag).
+            if (Object.FindObjectsOfType<FMod.AppInfo>().Length == 0)
+                Add<FMod.AppInfo>(Obj("AppInfo"), new { appHashTag = "#BeatStickman" });
             var photoPopup = Obj("GameplayScreenshotSharingPopup", popups, false);
             var photo = Add<GameplayPhotoSharer>(Obj("GameplayPhotoSharer"), new {
                 screenShotcamera = Camera.main, startTakingScreenShot = new UnityEvent(), finishTakingScreenShot = new UnityEvent() });

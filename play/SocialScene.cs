@@ -52,7 +52,7 @@ namespace Play
             Add<InitGetSocial>(getSocial, new { waitingScreen = Obj("GetSocialWaitingScreen", popups, false) });
             Add<LogInToGetSocial>(getSocial);
 
-            // The community popup: locked until UnlockGetSocial opens it, then its channels and invites.
+            // The community popup: its channels locked until UnlockGetSocial opens them; invites, the fan page.
             var community = Obj("CommunityChannelsPopup", popups, false);
             var content = Obj("CommunityContent", community.transform);
             entry.communityChannelsPopup = Add<DumbPopup>(community, new { content });
@@ -61,8 +61,8 @@ namespace Play
             var channel = Add<CommunityChannelButton>(Obj("ChannelGeneral", channels.transform), new {
                 channelId = "Chanel-General", channelTitle = "Community", newPostsText = Formatted(channels.transform, "NewPosts", "{0} new") });
             Button(channels.transform, "OpenChannelGeneral", channel.ShowChanel);
-            var invite = Add<InviteFriendsPopup>(Obj("InviteFriends", channels.transform));
-            Button(channels.transform, "InviteFriends", invite.ShowInvitePopup);
+            var invite = Add<InviteFriendsPopup>(Obj("InviteFriends", content.transform));
+            Button(content.transform, "InviteFriends", invite.ShowInvitePopup);
             var fanPage = Add<UrlLauncher>(Obj("FanPage", content.transform), new { url = "https://game.example/community" });
             Button(content.transform, "OpenFanPage", fanPage.Launch);
             Button(content.transform, "CloseCommunity", entry.communityChannelsPopup.Close);
