@@ -7,10 +7,17 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class SocialTests : GameTest
+    public class SocialTests : GameTest, IDisposable
     {
         // What the game logs (the stand-ins log what reaches the outside services).
         readonly StringWriter log = new StringWriter();
+        readonly TextWriter stderr = Console.Error;
+
+        public new void Dispose()
+        {
+            Console.SetError(stderr);
+            base.Dispose();
+        }
 
         public SocialTests()
         {
@@ -63,6 +70,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NeverAskAgainShowsFromTheFourthAskAndThenTheSocialButtonGoesStraightToTheCommunity()
+        {
+            var session = Start();
+            for (int i = 0; i < 3; i++)
+            {
+                session.Click("Social");
+                Assert.False(session.Click("NeverAskAgain"));
+                session.Click("NotNow");
+                session.Click("CloseCommunity");
+            }
+            session.Click("Social");
+            Assert.True(session.Click("NeverAskAgain"));
+            session.Click("CloseCommunity");
+            session.Click("Social");
+            Assert.False(Entry.Instance.askLoginFacebookPopupController.gameObject.activeSelf);
+            Assert.Equal(Entry.Instance.communityChannelsPopup, Entry.Instance.popupManager.ActivePopup);
+            Assert.False(FB.IsLoggedIn);
+        }
+
+        [Fact]
         public void CommunityUnlocksWithFiveWeaponsOpensItsFeedAndLimitsPosts()
         {
             var session = Start();
@@ -112,6 +139,23 @@ namespace Game.Tests
             Assert.True(session.Click("ShareItem"));
             Assert.Equal(count - 1, SharableCenter.Count);
             Assert.Contains("GetSocial: posted", log.ToString());
+        }
+
+        [Fact]
+        public void NothingIsSharableWhileLockedAndAGameplayPhotoIsPostedAndSavedToShare()
+        {
+            var session = Start();
+            int before = SharableCenter.Count;
+            SharableCenter.TryAddSharableContent(Entry.Instance.sharableContentBuilder.WonLuckyWheel(50, 1000));
+            Assert.Equal(before, SharableCenter.Count);
+
+            Assert.True(session.Click("TakeScreenshot"));
+            session.Wait(0.1f);
+            Assert.True(session.Click("ShareScreenshotToCommunity"));
+            Assert.Contains("GetSocial: posted", log.ToString());
+            Assert.True(UnlockGetSocial.Unlocked);
+            Assert.True(session.Click("ShareScreenshot"));
+            Assert.True(File.Exists(Path.Combine(DataDir, "BeatStickman.png")));
         }
 
         [Fact]
