@@ -42,7 +42,8 @@ namespace Play
             settingsTab = Add<LoginWithFacebookButtonInSettingTab>(settingsLogin, new { button = settingsButton.gameObject });
             Add<LastKnownPlayerNameDisplayer>(Obj("PlayerNameDisplayer", hud), new {
                 text = Label(hud, "PlayerName"), onNameEmpty = new UnityEvent(), onNameNotEmpty = new UnityEvent() });
-            Add<FacebookAvatars>(Obj("PlayerAvatar", hud), new { defaultTexture = new Texture2D(4, 4) });
+            var avatar = Add<RawImage>(Obj("PlayerAvatar", hud)).gameObject;
+            Add<FacebookAvatars>(avatar, new { defaultTexture = new Texture2D(4, 4) });
             ShareFbForFreeUpgrade share = null;
             var shareButton = Button(hud, "ShareForFreeUpgrades", () => share.Share());
             share = Add<ShareFbForFreeUpgrade>(shareButton.gameObject, new { urlToShare = "https://game.example/" });
