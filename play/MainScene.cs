@@ -27,6 +27,8 @@ namespace Play
             WeaponsScene.Build(entry, hud);
             StickmanPartsScene.Build(entry);
             Levels(entry, hud);
+            SocialScene.Build(entry, hud);
+            SharingScene.Build(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });
