@@ -16,13 +16,6 @@ namespace Play
         public static void Build(Entry entry, Transform hud)
         {
             var popups = entry.popupManager.PopupRoot;
-            if (entry.rewardAdCoinPopup == null)
-            {
-                var reward = Obj("RewardAdCoinPopup", popups, false);
-                entry.rewardAdCoinPopup = Add<RewardAdCoinPopup>(reward, new {
-                    amountText = Label(reward.transform, "RewardAmount"), descriptionText = Label(reward.transform, "RewardDescription") });
-                Button(reward.transform, "GetReward", entry.rewardAdCoinPopup.CloseAndGetIt);
-            }
 
             // Facebook: the service, the login asked for by the social button, the player's name and picture.
             Add<FacebookService>(Obj("FacebookService"), new {

@@ -51,8 +51,8 @@ namespace Game.Tests
             session.Click("LoginFacebook");
             Assert.True(FB.IsLoggedIn);
             Assert.Contains("PlayerName: " + Environment.UserName, Show(session));
-            Assert.True(session.Click("GetReward"));
-            Assert.False(session.Click("GetReward"));
+            Assert.True(session.Click("GetRewardAdCoins"));
+            Assert.False(session.Click("GetRewardAdCoins"));
             Assert.Equal(adCoins + 5, Data.AdCoins);
             Assert.Equal(Entry.Instance.communityChannelsPopup, Entry.Instance.popupManager.ActivePopup);
             Assert.False(session.Click("LoginWithFacebook"));
@@ -173,7 +173,7 @@ namespace Game.Tests
             Assert.True(session.Click("OpenNotifications"));
             Assert.Contains("NotificationText: Ad coins for you", Show(session));
             Assert.True(session.Click("OpenNotification"));
-            Assert.True(session.Click("GetReward"));
+            Assert.True(session.Click("GetRewardAdCoins"));
             session.Click("OpenNotification");
             Assert.False(Entry.Instance.rewardAdCoinPopup.gameObject.activeSelf);
             Assert.Equal(adCoins + 7, Data.AdCoins);
