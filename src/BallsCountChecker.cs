@@ -2,14 +2,13 @@ using BS;
 
 internal class BallsCountChecker : ConditionChecker
 {
-    private PlayerData playerData;
+    // Read at each check: the checkers live for the process, the player data for its scene.
+    private PlayerData playerData => Entry.Instance.playerDataObject.Data;
     private int ballsCount;
 
     public BallsCountChecker(int ballsCount)
     {
         this.ballsCount = ballsCount;
-
-        playerData = Entry.Instance.playerDataObject.Data;
 
         // Subscribed to a static event for the checker's whole life; any unlock triggers a
         // recheck.

@@ -184,6 +184,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false, false);
             Broadcast("LateUpdate");
+            Visibility();
             RunCoroutines(true, false);
 
             foreach (var d in destroyLater.Where(d => d.due <= Time.time).ToList())
@@ -204,6 +205,18 @@ namespace UnityEngine
                 foreach (var op in pendingSceneOperations.ToList()) op.SetDone();
                 pendingSceneOperations.Clear();
             }
+        }
+
+        // A renderer becomes visible when it is shown and invisible when hidden: the camera sees the whole scene.
+        static void Visibility()
+        {
+            foreach (var go in LiveObjects())
+                foreach (var r in go.components.OfType<Renderer>().ToList())
+                {
+                    if (r.visible == (r.enabled && go.activeInHierarchy)) continue;
+                    r.visible = !r.visible;
+                    foreach (var mb in go.components.OfType<MonoBehaviour>().ToList()) Messages.Send(mb, r.visible ? "OnBecameVisible" : "OnBecameInvisible");
+                }
         }
 
         /// <summary>Runs frames of 1/60 s until seconds of unscaled time have passed.</summary>

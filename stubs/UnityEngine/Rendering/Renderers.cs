@@ -7,6 +7,7 @@ namespace UnityEngine
         [SerializeField] int m_SortingOrder;
         [SerializeField] Material m_Material;
         bool ownsMaterial;
+        internal bool visible;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }

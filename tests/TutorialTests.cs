@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using FENRADEX.Core.Architecture.WritableData;
+using Play;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialTests : GameTest
+    {
+        static string Screen(Session session)
+        {
+            var screen = new StringWriter();
+            session.Show(screen);
+            return screen.ToString();
+        }
+
+        [Fact]
+        public void HintShowsUntilItsBallsAreUnlockedAndStoryAdvancesOnTaps()
+        {
+            var session = Start();
+            Assert.Contains("TutorialHintUnlock_1_Ball", Screen(session));
+            Assert.False(Entry.Instance.brickThrower.enabled);
+            Assert.True(session.Click("StoryNext"));
+            Assert.Contains("StoryText: Throw bricks at him.", Screen(session));
+            session.Click("StoryNext");
+            session.Click("StoryNext");
+            Assert.DoesNotContain("StoryText", Screen(session));
+            Assert.True(Entry.Instance.brickThrower.enabled);
+
+            Data.UnlockBall(0);
+            session.Wait(0.1f);
+            Assert.DoesNotContain("TutorialHintUnlock_1_Ball", Screen(session));
+            Assert.Contains("TutorialHintUnlock_2_Ball", Screen(session));
+            Host.Quit();
+
+            var again = new Session(DataDir);
+            Assert.DoesNotContain("TutorialHintUnlock_1_Ball", Screen(again));
+            Assert.DoesNotContain("StoryText", Screen(again));
+        }
+
+        [Fact]
+        public void RatingPromptAppearsAtItsBallsThresholdOnceAndRateOpensTheStore()
+        {
+            var session = Start();
+            Assert.False(session.Click("Rate"));
+            for (int i = 0; i < 3; i++) Data.UnlockBall(i);
+            session.Wait(0.1f);
+
+            var log = new StringWriter();
+            var stderr = Console.Error;
+            Console.SetError(log);
+            try { Assert.True(session.Click("Rate")); }
+            finally { Console.SetError(stderr); }
+            Assert.Contains("OpenURL market://details?id=", log.ToString());
+            session.Wait(0.1f);
+            Assert.False(session.Click("Rate"));
+        }
+
+        [Fact]
+        public void OldSaveIsTakenOverOnceWithItsCappedCoins()
+        {
+            // The old game wrote its data with the same data manager, under its own key.
+            Directory.CreateDirectory(DataDir);
+            Host.DataPath = DataDir;
+            var old = JsonUtility.FromJson<PlayerData>("{\"adCoinsMobile\":50,\"rawPresCoins\":300,\"presCoins\":400,\"hatsCount\":[0,30]}");
+            WritableDataManagerProvider.GetManager().SaveData(TutorialScene.OldSaveKey, old);
+
+            Start();
+            Assert.Equal(50, Data.AdCoins);
+            Assert.Equal(500, Data.RawPresCoins);
+            Assert.Equal(20, Data.HatsCount[1]);
+            Assert.False(File.Exists(Path.Combine(DataDir, TutorialScene.OldSaveKey + ".dat")));
+            Host.Quit();
+
+            new Session(DataDir);
+            Assert.Equal(50, Data.AdCoins);
+        }
+    }
+}
