@@ -25,6 +25,7 @@ namespace Play
             StickmanScene.Build(entry, hud);
             Levels(entry, hud);
             TutorialScene.Build(entry, hud);
+            DevScene.Build(hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });

@@ -16,7 +16,12 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 
-        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback) => false;
+        // No advertising identifier on this machine: the callback gets an empty id, tracking off and the reason.
+        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback)
+        {
+            callback("", false, "no advertising identifier on this machine");
+            return true;
+        }
 
         public static void Quit() => Host.Quit();
     }
