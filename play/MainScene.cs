@@ -26,6 +26,7 @@ namespace Play
             Levels(entry, hud);
             TutorialScene.Build(entry, hud);
             DevScene.Build(hud);
+            HelpersScene.Build(hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });
