@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using FENRADEX.Core.Architecture;
 using FENRADEX.Core.HelperComponent;
-using TELRANOR;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
+using UnityEngine.Events;
+using TELRANOR;
 using static Play.Inspector;
 using static Play.Scenes;
 
@@ -105,13 +105,13 @@ namespace Play
             return Set(swap, new { mainObject, targetGraphic });
         }
 
-        static UnityEvent Listen(params UnityAction[] calls)
+        public static UnityEvent Listen(params UnityAction[] calls)
         {
             var e = new UnityEvent();
             foreach (var call in calls) e.AddListener(call);
             return e;
         }
 
-        static OrderedEventDispatcher Dispatcher(UnityEvent e) => Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { e } });
+        public static OrderedEventDispatcher Dispatcher(UnityEvent e) => Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { e } });
     }
 }

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using static Play.Inspector;
 using static Play.Scenes;
+using static Play.HelpersScene;
 
 namespace Play
 {
@@ -51,13 +52,6 @@ namespace Play
                 logic = Add<GameAskRatingLogic>(rating, new { ballsUnlockedThresholds = new List<int> { 3, 6 } }), prompt });
         }
 
-        static UnityEvent Listen(UnityAction call)
-        {
-            var e = new UnityEvent();
-            e.AddListener(call);
-            return e;
-        }
-
         /// <summary>The story prefab: blocks shown one at a time, a tap on StoryNext moves on; taps throw no bricks meanwhile.</summary>
         static GameObject Story()
         {
@@ -65,11 +59,7 @@ namespace Play
             var tap = Add<StoryBlockTap>(story);
             Add<SpriteRenderer>(story).sprite = Blank("Story");
             var end = Add<ObjectActivationSwitcher>(story, new { targetObject = story });
-            var shown = new UnityEvent();
-            shown.AddListener(tap.DisableTap);
-            var hidden = new UnityEvent();
-            hidden.AddListener(tap.EnableTap);
-            Add<RendererVisibilityTriggerer>(story, new { onVisible = Dispatcher(shown), onInvisible = Dispatcher(hidden) });
+            Add<RendererVisibilityTriggerer>(story, new { onVisible = Dispatcher(Listen(tap.DisableTap)), onInvisible = Dispatcher(Listen(tap.EnableTap)) });
             string[] texts = { "A stickman stands in your way.", "Throw bricks at him.", "Buy balls to hurt him for you." };
             ObjectActivationSwitcher last = null;
             for (int i = texts.Length - 1; i >= 0; i--)
@@ -84,7 +74,5 @@ namespace Play
             }
             return story;
         }
-
-        static OrderedEventDispatcher Dispatcher(UnityEvent e) => Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { e } });
     }
 }

@@ -14,7 +14,6 @@ namespace Game.Tests
         public void HelperComponentsDoTheirPartInTheRunningScene()
         {
             var session = Start();
-            for (int i = 0; i < 3; i++) session.Click("StoryNext");
             Assert.Equal(Entry.Instance.playField.HalftHeight, Camera.main.orthographicSize);
             Assert.Equal(9.6f, Find<Camera>("UICamera").orthographicSize, 3);
             Assert.Equal(540f, Find<RectTransform>("LoadingBar").sizeDelta.x);

@@ -14,9 +14,11 @@ namespace Game.Tests
         protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>Starts the game; on the first launch the consent is answered, reaching the main scene.</summary>
-        protected Session Start()
+        protected Session Start(bool storySeen = true)
         {
             var session = new Session(DataDir);
+            // The story of the first launch stops taps until it is read; a test starts past it unless it asks.
+            if (storySeen) UnityEngine.PlayerPrefs.SetInt("StoryControllerKey", 1);
             session.Click("Accept");
             session.Wait(0.1f);
             return session;

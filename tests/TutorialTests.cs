@@ -19,7 +19,7 @@ namespace Game.Tests
         [Fact]
         public void HintShowsUntilItsBallsAreUnlockedAndStoryAdvancesOnTaps()
         {
-            var session = Start();
+            var session = Start(storySeen: false);
             Assert.Contains("TutorialHintUnlock_1_Ball", Screen(session));
             Assert.False(Entry.Instance.brickThrower.enabled);
             Assert.True(session.Click("StoryNext"));
