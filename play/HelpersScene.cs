@@ -36,8 +36,6 @@ namespace Play
             Add<RendererVisibilityTriggerer>(background, new { onVisible = Dispatcher(shown), onInvisible = Dispatcher(new UnityEvent()) });
             var dust = Add<ParticleSystem>(Obj("BackgroundDust", background.transform));
             Add<ParticleStartCorlorSync>(dust.gameObject, new { sourceSprite = backgroundSprite, targetParticles = dust });
-            var shade = Add<SpriteRenderer>(Obj("BackgroundShade", background.transform));
-            Add<SpriteColorSync>(shade.gameObject, new { sourceSprite = backgroundSprite, targetSprite = shade });
 
             // A tap marks where the player taps, and makes the marker a little bigger.
             var tapMarker = Obj("TapMarker", hud);

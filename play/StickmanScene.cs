@@ -200,7 +200,10 @@ namespace Play
         static GameObject EffectPart(string name, Transform body)
         {
             var go = Obj(name, body);
-            Add<SpriteRenderer>(go).sprite = Blank(name);
+            var renderer = Add<SpriteRenderer>(go);
+            renderer.sprite = Blank(name);
+            // It takes the body's colour, so the freeze tint shows on it too.
+            Add<SpriteColorSync>(go, new { sourceSprite = body.GetComponent<SpriteRenderer>(), targetSprite = renderer });
             return go;
         }
     }

@@ -29,6 +29,11 @@ namespace Game.Tests
             Assert.True(OnShown("Tab2"));
             Assert.Equal("Tab2On", Find<Image>("Tab2").sprite.name);
 
+            var tint = new Color(0.5f, 0.8f, 1f, 1f);
+            Find<SpriteRenderer>("Body").color = tint;
+            session.Wait(0.1f);
+            Assert.Equal(tint, Find<SpriteRenderer>("Decay").color);
+
             session.Command("tap 540 900", System.IO.TextWriter.Null);
             Assert.Equal(1.2f, Find<Transform>("TapMarker").localScale.x, 3);
             session.Click("CrateStatic");
