@@ -77,5 +77,19 @@ namespace Game.Tests
             new Session(DataDir);
             Assert.Equal(50, Data.AdCoins);
         }
+
+        [Fact]
+        public void SaveWithBallsButNoPresCoinsGetsThemRebuiltAtStart()
+        {
+            Start();
+            Data.UnlockBall(0);
+            Data.UnlockBall(1);
+            Assert.Equal(0, Data.RawPresCoins);
+            Host.Quit();
+
+            var session = new Session(DataDir);
+            session.Wait(0.1f);
+            Assert.Equal(2 + 2 * RewardRawPresCoinOnUpgrade.GetPresCoins(1), Data.RawPresCoins);
+        }
     }
 }
