@@ -3,8 +3,7 @@ using System.Collections.Generic;
 public static class TutorialConditionCheckers
 {
     /// <summary>
-    /// Built on first use of this class, so each checker's constructor needs Entry and player data
-    /// already set up.
+    /// Built on first use of this class; each checker reads the player data when it checks.
     /// </summary>
     public static Dictionary<TutorialTopic, ConditionChecker> checkers =
         new Dictionary<TutorialTopic, ConditionChecker>()
