@@ -49,9 +49,6 @@ namespace Play
 
         static void NewVersion(Transform root)
         {
-            // The store page that Update now opens, unless the rating part made it.
-            if (Object.FindObjectsOfType<FMod.AppInfo>().Length == 0)
-                Add<FMod.AppInfo>(Obj("AppInfo"), new { packageName = "com.example.BeatStickman" });
             var popup = Popup(root, "NewVersionPopup", PopupQueueOption.ShowLast);
             var content = popup.Content.transform;
             var newVersionPopup = Add<NewVersionPopup>(popup.gameObject, new {
