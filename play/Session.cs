@@ -48,6 +48,7 @@ namespace Play
                     Host.Focus(words.Length < 2 || words[1] == "on");
                     Host.Step(Frame);
                     break;
+                case "slide": Slide(words[1], Number(2)); break;
                 case "show": Show(output); break;
                 case "quit": Host.Quit(); return false;
                 default: output.WriteLine("unknown command " + words[0]); break;
@@ -73,6 +74,13 @@ namespace Play
             button.onClick.Invoke();
             Host.Step(Frame);
             return true;
+        }
+
+        /// <summary>Sets the value of the active Slider of that name, as a drag of its handle would.</summary>
+        public void Slide(string name, float value)
+        {
+            UnityEngine.Object.FindObjectsOfType<Slider>().First(s => s.name == name && s.isActiveAndEnabled).value = value;
+            Host.Step(Frame);
         }
 
         /// <summary>Prints each active Text's object name and text, the fill of each bar, then the active popup.</summary>
