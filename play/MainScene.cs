@@ -26,6 +26,7 @@ namespace Play
             StickmanScene.Build(entry, hud);
             Levels(entry, hud);
             LuckyWheelScene.Build(entry, hud);
+            DailyRewardScene.Build(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using UnityEngine.UI;
 
@@ -28,6 +30,42 @@ namespace Game.Tests
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.name.StartsWith("Slot") && t.text == ((int)(slot * 100)).ToString("+#;-#;0") + "%");
             Assert.Equal(slot > 0 ? 1 : 0, Data.LuckyWheelWinCount);
             Assert.Equal(slot > 0 ? 0 : 1, Data.LuckyWheelLoseCount);
+        }
+    
+        [Fact]
+        public void WithTheWebServicesTheDailyRewardIsDuePaysThatDayAndTheNextIsDueTheDayAfter()
+        {
+            var services = WebServices.Start("8766", System.IO.Path.Combine(AppContext.BaseDirectory, "versions.json"));
+            var prior = Environment.GetEnvironmentVariable("GAME_WEB_SERVICES");
+            Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", "http://127.0.0.1:8766");
+            try
+            {
+                // The first launch counts as collected; the date comes from the stand-in.
+                var session = Start();
+                for (int i = 0; i < 500 && InternetTime.LastUpdated < 0; i++) { Thread.Sleep(10); session.Wait(0.02f); }
+                Assert.False(session.Click("DailyReward"));
+                UnityEngine.Host.Quit();
+
+                session = new Play.Session(DataDir);
+                session.Click("DailyReward");
+                Assert.True(session.Click("CollectDailyReward"));
+                Assert.Equal(Entry.Instance.dailyRewardDataSetting.GetRewardData(0).amount, Data.AdCoins);
+                Assert.Equal(InternetTime.UpdatedDateTime.Date, Data.LastTimeCollectedDailyReward);
+                Assert.False(session.Click("DailyReward"));
+
+                // A day later, the next day's reward is due.
+                Data.LastTimeCollectedDailyReward = Data.LastTimeCollectedDailyReward.AddDays(-1);
+                UnityEngine.Host.Quit();
+                session = new Play.Session(DataDir);
+                Assert.Equal(DailyRewardStatus.NotCollected, DailyRewardTracker.Status);
+                Assert.Equal(1, DailyRewardTracker.CurrentConsecutiveDay);
+                Assert.True(session.Click("DailyReward"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", prior);
+                services.Stop();
+            }
         }
     }
 }
