@@ -35,6 +35,8 @@ namespace Game.Tests
         [Fact]
         public void WithTheWebServicesTheDailyRewardIsDuePaysThatDayAndTheNextIsDueTheDayAfter()
         {
+            // A new process starts with no request in flight; an earlier test's session may have left one.
+            typeof(InternetTime).GetField("isUpdating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             var services = WebServices.Start("8766", System.IO.Path.Combine(AppContext.BaseDirectory, "versions.json"));
             var prior = Environment.GetEnvironmentVariable("GAME_WEB_SERVICES");
             Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", "http://127.0.0.1:8766");
@@ -47,7 +49,7 @@ namespace Game.Tests
                 UnityEngine.Host.Quit();
 
                 session = new Play.Session(DataDir);
-                session.Click("DailyReward");
+                Assert.True(session.Click("DailyReward"));
                 Assert.True(session.Click("CollectDailyReward"));
                 Assert.Equal(Entry.Instance.dailyRewardDataSetting.GetRewardData(0).amount, Data.AdCoins);
                 Assert.Equal(InternetTime.UpdatedDateTime.Date, Data.LastTimeCollectedDailyReward);
