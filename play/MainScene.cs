@@ -27,6 +27,7 @@ namespace Play
             Levels(entry, hud);
             LuckyWheelScene.Build(entry, hud);
             DailyRewardScene.Build(entry, hud);
+            TimedBonusScene.Build(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });

@@ -69,5 +69,23 @@ namespace Game.Tests
                 services.Stop();
             }
         }
+    
+        [Fact]
+        public void ATimedBonusIsOfferedAndAcceptedAfterItsAdPays()
+        {
+            var session = Start();
+            Data.AddExp(Entry.Instance.gameBalance.GetLevelMaxExp(0));
+            session.Wait(91f);
+            var manager = Entry.Instance.timedBonusManager;
+            Assert.NotNull(manager.ActiveBonus);
+            double storage = Data.coinsStorage, health = Entry.Instance.stickmanMan.CurrentHealth;
+
+            Assert.True(session.Click("AcceptTimedBonus"));
+            session.Wait(0.1f);
+            Assert.True(Data.coinsStorage > storage);
+            Assert.True(Entry.Instance.stickmanMan.CurrentHealth < health);
+            Assert.Null(manager.ActiveBonus);
+            Assert.False(session.Click("AcceptTimedBonus"));
+        }
     }
 }
