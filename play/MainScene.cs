@@ -28,6 +28,8 @@ namespace Play
             LuckyWheelScene.Build(entry, hud);
             DailyRewardScene.Build(entry, hud);
             TimedBonusScene.Build(entry, hud);
+            BossfightScene.Build(entry, hud);
+            InfoPopupScene.Build(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });

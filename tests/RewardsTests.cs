@@ -87,5 +87,25 @@ namespace Game.Tests
             Assert.Null(manager.ActiveBonus);
             Assert.False(session.Click("AcceptTimedBonus"));
         }
+    
+        [Fact]
+        public void ABossFightEndsAfterItsDurationAndOpensTheRewardPopupWhereAGiftCostsBossCoins()
+        {
+            var session = Start();
+            Data.BossCoins = 150;
+            Assert.True(session.Click("StartBossfight"));
+            session.Wait(2.5f);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.name == "BossfightTitle" && t.isActiveAndEnabled);
+            Assert.False(session.Click("PickGiftBox1"));
+
+            session.Wait(20f);
+            Assert.True(session.Click("PickGiftBox1"));
+            Assert.Equal(50, Data.BossCoins);
+            session.Wait(5.1f);
+            double coins = Data.Coins;
+            Assert.True(session.Click("GetTheGift"));
+            Assert.True(Data.Coins > coins);
+            Assert.False(session.Click("GetTheGift"));
+        }
     }
 }
