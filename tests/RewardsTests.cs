@@ -33,6 +33,21 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void TheLawfulEvilStickmanRaisesTheSlotsFiveTimesForFiveSpinsEvenWhileTheWheelIsClosed()
+        {
+            var session = Start();
+            Data.NextStickmanId = Entry.Instance.stickmanPrototypesManager.Stickmans.FindIndex(s => s.name == "Lawful Evil Stickman");
+            Entry.Instance.stickmanMan.KillNow();
+            session.Wait(0.5f);
+            session.Click("LuckyWheel");
+            session.Click("CloseLuckyWheel");
+            session.Click("LuckyWheel");
+
+            Assert.Equal(5f, Entry.Instance.luckyWheelSpinner.SlotFactor);
+            Assert.Equal("+1000%", Shown("Slot9"));
+        }
+
+        [Fact]
         public void WithTheWebServicesTheDailyRewardIsDuePaysThatDayAndTheNextIsDueTheDayAfter()
         {
             // A new process starts with no request in flight; an earlier test's session may have left one.
