@@ -59,9 +59,7 @@ namespace Play
                     if (!Click(string.Join(" ", words.Skip(1)))) output.WriteLine("no button " + string.Join(" ", words.Skip(1)));
                     break;
                 case "slide":
-                    var slider = UnityEngine.Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name == words[1] && s.isActiveAndEnabled);
-                    if (slider == null) output.WriteLine("no slider " + words[1]);
-                    else { slider.value = Number(2); Host.Step(Frame); }
+                    if (!Slide(words[1], Number(2))) output.WriteLine("no slider " + words[1]);
                     break;
                 case "focus":
                     Host.Focus(words.Length < 2 || words[1] == "on");
@@ -101,6 +99,16 @@ namespace Play
                 foreach (Transform child in t)
                     if (child.name == "Title" && child.GetComponent<Text>() is Text title) return title.text;
             return null;
+        }
+
+        /// <summary>Sets the value of the active Slider of that name, as a drag of its handle would.</summary>
+        public bool Slide(string name, float value)
+        {
+            var slider = UnityEngine.Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name == name && s.isActiveAndEnabled);
+            if (slider == null) return false;
+            slider.value = value;
+            Host.Step(Frame);
+            return true;
         }
 
         /// <summary>Prints each active Text's object name and text, the fill of each bar, then the active popup.</summary>
