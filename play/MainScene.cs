@@ -25,6 +25,7 @@ namespace Play
             PlayFieldScene.Build(entry, hud);
             StickmanScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
+            CollectionsScene.Build(entry, hud);
             Levels(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });

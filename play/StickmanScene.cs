@@ -75,6 +75,9 @@ namespace Play
 
         static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
 
+        static void Drop(this Collider2D hat) { hat.transform.SetParent(null, true); hat.enabled = true; }
+        static void Collect(this Collider2D hat) => Object.Destroy(hat.gameObject);
+
         /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
         static UnityEvent Listen(params UnityAction[] calls)
         {
@@ -137,12 +140,15 @@ namespace Play
             var hats = Obj("Hats", head.transform);
             hats.transform.localPosition = new Vector3(0f, 0.4f, 0f);
             var hatControllers = new List<StickmanHatController>();
+            // A dropped hat (hat 0 is none) leaves the head and is tapped through its collider; tapped, it goes.
+            var hatCollider = Add<CircleCollider2D>(hats, new { radius = 0.4f, isTrigger = true });
+            hatCollider.enabled = false;
             for (int i = 0; i < hatsSetting.hats.Count; i++)
             {
                 var hat = Obj(hatsSetting.hats[i].name, hats.transform, false);
                 Add<SpriteRenderer>(hat).sprite = Blank(hatsSetting.hats[i].name);
                 hatControllers.Add(Add<StickmanHatController>(hat, new {
-                    hatId = i, scaleWhenDetach = 1.2f, onDetach = new UnityEvent(), onTapped = new UnityEvent(),
+                    hatId = i, scaleWhenDetach = 1.2f, onDetach = i > 0 ? Listen(hatCollider.Drop) : new UnityEvent(), onTapped = Listen(hatCollider.Collect),
                 }));
             }
             var hatsManager = Add<StickmanHatsManager>(hats, new { stickmanHatControllers = hatControllers, detachedZ = -5f, minKillsToWearHat = 12 });

@@ -24,6 +24,14 @@ namespace Game.Tests
 
         protected static PlayerData Data => Entry.Instance.playerDataObject.Data;
 
+        /// <summary>What the show command prints.</summary>
+        protected static string Show(Session session)
+        {
+            var output = new StringWriter();
+            session.Show(output);
+            return output.ToString();
+        }
+
         public void Dispose()
         {
             var errors = UnityEngine.Host.Errors.ToArray();

@@ -142,13 +142,6 @@ namespace Game.Tests
             Assert.Equal(health - Data.TapValue * Entry.Instance.gameBalance.tapBoostPower, Manager.CurrentHealth);
             Press(Current.body.transform.position, false);
         }
-
-        static string Show(Play.Session session)
-        {
-            var output = new StringWriter();
-            session.Show(output);
-            return output.ToString();
-        }
     }
 }
 

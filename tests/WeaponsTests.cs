@@ -9,13 +9,6 @@ namespace Game.Tests
     {
         static GameBalance Balance => Entry.Instance.gameBalance;
 
-        static string Show(Play.Session session)
-        {
-            var screen = new StringWriter();
-            session.Show(screen);
-            return screen.ToString();
-        }
-
         [Fact]
         public void CardsUnlockAndUpgradeAWeaponOnlyWithEnoughCoinsAndTheMultiplierBuysMoreLevels()
         {
