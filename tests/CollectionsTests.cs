@@ -29,8 +29,7 @@ namespace Game.Tests
             session.Wait(0.6f);
 
             var hats = Manager.CurrentStickman.GetComponentInChildren<StickmanHatsManager>();
-            Tap(hats.transform.position); // worn, it is not a button
-            Assert.False(Entry.Instance.hatRewardPopup.gameObject.activeSelf);
+            Assert.False(hats.GetComponent<Collider2D>().enabled); // worn, it is not a button
             Manager.CurrentStickman.head.GetComponent<StickmanDetachableHead>().Detach();
             session.Wait(2.5f); // the head shrinks away; the hat stays
             Assert.True(hats != null && hats.transform.parent == null);

@@ -43,6 +43,9 @@ namespace UnityEngine
             if (rotation != null) t.rotation = rotation.Value;
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
+            // A component switched off in the original stays off, as the engine keeps its enabled flag.
+            foreach (var pair in map.ToList())
+                if (pair.Key is Behaviour b) ((Behaviour)pair.Value).enabled = b.enabled;
             Host.Wake(clone);
             return (Object)map[original];
         }
