@@ -28,6 +28,7 @@ namespace Play
             StickmanScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
             StickmanPartsScene.Build(entry);
+            CollectionsScene.Build(entry, hud);
             Levels(entry, hud);
             SocialScene.Build(entry, hud);
             SharingScene.Build(entry, hud);
