@@ -35,8 +35,7 @@ namespace Play
 
             // ActiveBallsManager takes its weapons from its children, one for each card in order.
             var manager = Obj("ActiveBallsManager");
-            foreach (var info in entry.ballsSetting.Balls)
-                Add<Ball>(Obj(info.name, manager.transform, false));
+            BallsScene.Build(entry, manager.transform);
             entry.activeBallsManager = Add<ActiveBallsManager>(manager, new { maxActiveWeight = 3 });
 
             var list = Obj("WeaponsList", hud);
