@@ -43,10 +43,11 @@ namespace Play
             go.tag = "ball";
             go.transform.localPosition = new Vector3(0f, -6f, 0f);
             var body = Add<Rigidbody2D>(go, new { gravityScale = 0f });
-            Add<CircleCollider2D>(go, new { radius = 0.5f });
+            Add<CircleCollider2D>(go, new { radius = 1.2f });
             var ball = Add<BounceBall>(go, new { addForceIntervalRange = new RandomFloat(1f, 2f), forceMagnitudeRange = new RandomFloat(300f, 500f) });
             Add<HitPlayerTriggerer>(go, new { onCollisionEnter = Listen(ball.CauseDamage) });
-            var inward = Add<PlayfieldInwardForce>(go, new { rigidbody2D = body });
+            // A wall sends it back inwards, as its bounce did.
+            var inward = Add<PlayfieldInwardForce>(go, new { rigidbody2D = body, forceMagnitude = 1500f });
             Add<HitWallTriggerer>(go, new { onCollisionEnter = Listen(inward.ApplyDelay) });
             Add<ColorBySpeed>(go, new { rigidbody2D = body, spriteRenderer = go.GetComponent<SpriteRenderer>(), maxSpeed = 10f, colorMinH = 0.6f, colorS = 1f, colorV = 1f });
             return ball;
