@@ -74,7 +74,7 @@ namespace Play
             Button(hud, "ReduceHealth", booster.ReduceHealth);
         }
 
-        static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
+        internal static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
 
         static void Drop(this Collider2D hat) { hat.transform.SetParent(null, true); hat.enabled = true; }
         static void Collect(this Collider2D hat) => Object.Destroy(hat.gameObject);
