@@ -110,7 +110,7 @@ namespace UnityEngine
         static void WakeTree(Transform t, bool live)
         {
             var go = t.gameObject;
-            if (go.activeInHierarchy != live || go.destroyed) return;
+            if ((live && !go.activeInHierarchy) || go.destroyed) return;
             foreach (var c in go.components.ToArray())
             {
                 if (!(c is Behaviour b) || b.destroyed) continue;
