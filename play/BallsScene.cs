@@ -20,7 +20,7 @@ namespace Play
     public static class BallsScene
     {
         static readonly Func<GameObject, Ball>[] Kinds = {
-            Throwing, Bounce, Thunder, Laser<RedLaserBall>, Landmines, AcidRain, FreezeBeam, AirStrike, Decay, Liquid, TippedSaw, GalaxyNo7,
+            Bounce, Throwing, Thunder, Laser<RedLaserBall>, Landmines, AcidRain, FreezeBeam, AirStrike, Decay, Liquid, TippedSaw, GalaxyNo7,
         };
 
         public static void Build(Entry entry, Transform manager)

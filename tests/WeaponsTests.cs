@@ -20,19 +20,19 @@ namespace Game.Tests
         public void CardsUnlockAndUpgradeAWeaponOnlyWithEnoughCoinsAndTheMultiplierBuysMoreLevels()
         {
             var session = Start();
-            Assert.False(session.Click("Unlock Throwing Ball"));
+            Assert.False(session.Click("Unlock Bounce Ball"));
             Data.AddCoins(Balance.GetBallUnlockCost(0) + Balance.GetBallUpgradeCost(0, 0));
             session.Wait(0.05f);
-            Assert.False(session.Click("Unlock Bounce Ball"));
-            Assert.True(session.Click("Unlock Throwing Ball"));
+            Assert.False(session.Click("Unlock Throwing Ball"));
+            Assert.True(session.Click("Unlock Bounce Ball"));
             Assert.Equal(1, Data.BallsCount);
             Assert.Equal(Balance.GetBallUpgradeCost(0, 0), Data.Coins, 6);
 
-            Assert.True(session.Click("Upgrade Throwing Ball"));
+            Assert.True(session.Click("Upgrade Bounce Ball"));
             Assert.Equal(1, Data.GetBallLevel(0));
             Assert.Equal(0, Data.Coins, 6);
             Assert.Contains("UpgradeCost: " + BigNumberStringUnited.ToLargeNumberString(Balance.GetBallUpgradeCost(0, 1)), Show(session));
-            Assert.False(session.Click("Upgrade Throwing Ball"));
+            Assert.False(session.Click("Upgrade Bounce Ball"));
             Assert.Equal(1, Data.GetBallLevel(0));
 
             session.Click("Multiplier");
@@ -40,7 +40,7 @@ namespace Game.Tests
             Data.AddCoins(fiveLevels);
             session.Wait(0.05f);
             Assert.Contains("Multiplier: Buy x5", Show(session));
-            Assert.True(session.Click("Upgrade Throwing Ball"));
+            Assert.True(session.Click("Upgrade Bounce Ball"));
             Assert.Equal(6, Data.GetBallLevel(0));
             Assert.Equal(0, Data.Coins, 6);
         }
