@@ -11,6 +11,9 @@ namespace Play
         public static int Main(string[] args)
         {
             int i = Array.IndexOf(args, "--data");
+            // The link the app was launched through, as a device hands it on (a promotion's link offers its ad coins).
+            int link = Array.IndexOf(args, "--deeplink");
+            if (link >= 0 && link + 1 < args.Length) DeepLinkListener.LaunchingDeeplink = args[link + 1];
             var session = new Session(i >= 0 && i + 1 < args.Length ? args[i + 1] : "save");
             string line;
             while ((line = Console.ReadLine()) != null)
