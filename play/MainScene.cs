@@ -21,12 +21,20 @@ namespace Play
             var entry = entryObject.GetComponent<Entry>();
             var hud = Obj("HUD").transform;
             Popups(entry);
+            // The app's store identity: its store and rating pages, and the hashtag of what it shares.
+            Add<FMod.AppInfo>(Obj("AppInfo"), new { packageName = "com.example.BeatStickman", appHashTag = "#BeatStickman" });
             AdsScene.Build(entry, hud);
             PlayFieldScene.Build(entry, hud);
             StickmanScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
+            StickmanPartsScene.Build(entry);
             CollectionsScene.Build(entry, hud);
             Levels(entry, hud);
+            SocialScene.Build(entry, hud);
+            SharingScene.Build(entry, hud);
+            TutorialScene.Build(entry, hud);
+            DevScene.Build(hud);
+            HelpersScene.Build(hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });

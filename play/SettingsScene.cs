@@ -45,23 +45,10 @@ namespace Play
 #pragma warning disable CS0618 // kept in the scene though it does nothing, as the game's scene has it
             Add<LogLocalNotification>(reminders);
 #pragma warning restore CS0618
-            // The collect reminder asks the background miner, unless the offline earnings part made it.
-            if (entry.backgroundMiner == null)
-            {
-                var panel = Obj("CollectPanel", hud, false);
-                var coins = Label(panel.transform, "CollectCoins");
-                entry.backgroundMiner = Add<BackgroundMiner>(Obj("BackgroundMiner"), new {
-                    collectPanel = panel,
-                    coinsValueText = Add<CountingText>(coins.gameObject, new { text = coins, onStartCounting = new UnityEvent(), onFinishCounting = new UnityEvent() }),
-                });
-            }
         }
 
         static void NewVersion(Transform root)
         {
-            // The store page that Update now opens, unless the rating part made it.
-            if (Object.FindObjectsOfType<FMod.AppInfo>().Length == 0)
-                Add<FMod.AppInfo>(Obj("AppInfo"), new { packageName = "com.example.BeatStickman" });
             var popup = Popup(root, "NewVersionPopup", PopupQueueOption.ShowLast);
             var content = popup.Content.transform;
             var newVersionPopup = Add<NewVersionPopup>(popup.gameObject, new {

@@ -64,6 +64,7 @@ namespace Play
             Add<StickmanKillsDisplayer>(kills.gameObject, new { text = kills.GetComponent<Text>(), formatedText = kills });
             var bar = Add<Image>(Obj("StickmanHealthBar", hud));
             Add<StickmanHealthBarDisplayer>(bar.gameObject, new { healthBar = bar });
+            Add<StickmanHealthColor>(bar.gameObject, new { graphic = bar });
             var animatedBar = Add<Image>(Obj("StickmanAnimatedHealthBar", hud));
             Add<StickmanAnimatedHealthBar>(animatedBar.gameObject, new { healthBar = animatedBar, timeToFull = 1f });
 
@@ -79,7 +80,7 @@ namespace Play
         static void Collect(this Collider2D hat) => Object.Destroy(hat.gameObject);
 
         /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
-        static UnityEvent Listen(params UnityAction[] calls)
+        public static UnityEvent Listen(params UnityAction[] calls)
         {
             var e = new UnityEvent();
             foreach (var call in calls) e.AddListener(call);
@@ -111,6 +112,8 @@ namespace Play
             var body = Part(stickman, "Body", new Vector2(0f, 0f), new Vector2(0.3f, 1.2f), color, hitEffect, null);
             var bodyRigidbody = body.GetComponent<Rigidbody2D>();
             var head = Part(stickman, "Head", new Vector2(0f, 0.95f), new Vector2(0.7f, 0.7f), color, hitEffect, bodyRigidbody);
+            // The blood trail that hits may leave on the body or head, once bought.
+            StoreScene.Bloodtrail(stickman, body, head);
             var leftArm = Part(stickman, "LeftArm", new Vector2(-0.45f, 0.3f), new Vector2(0.6f, 0.15f), color, hitEffect, bodyRigidbody);
             var rightArm = Part(stickman, "RightArm", new Vector2(0.45f, 0.3f), new Vector2(0.6f, 0.15f), color, hitEffect, bodyRigidbody);
             var leftLeg = Part(stickman, "LeftLeg", new Vector2(-0.2f, -1f), new Vector2(0.15f, 0.8f), color, hitEffect, bodyRigidbody);
@@ -206,7 +209,10 @@ namespace Play
         static GameObject EffectPart(string name, Transform body)
         {
             var go = Obj(name, body);
-            Add<SpriteRenderer>(go).sprite = Blank(name);
+            var renderer = Add<SpriteRenderer>(go);
+            renderer.sprite = Blank(name);
+            // It takes the body's colour, so the freeze tint shows on it too.
+            Add<SpriteColorSync>(go, new { sourceSprite = body.GetComponent<SpriteRenderer>(), targetSprite = renderer });
             return go;
         }
     }
