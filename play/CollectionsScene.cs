@@ -21,10 +21,6 @@ namespace Play
         /// <summary>A tapped hat opens its reward popup; the collection lists the hats collected and the hat score.</summary>
         static void Hats(Entry entry, Transform hud)
         {
-            // The reward offers the hat for sharing, unless the sharing part made the builder.
-            if (entry.sharableContentBuilder == null)
-                entry.sharableContentBuilder = Add<SharableContentBuilder>(Obj("SharableContentBuilder"));
-
             var popup = Obj("HatRewardPopup", entry.popupManager.PopupRoot, false);
             var reward = Add<HatRewardPopup>(popup, new {
                 titleText = Label(popup.transform, "HatTitle"), rewardValueText = Formatted(popup.transform, "HatReward", "+{0} coins"),

@@ -33,13 +33,6 @@ namespace Game.Tests
                 type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
         }
 
-        static string Show(Play.Session session)
-        {
-            var output = new StringWriter();
-            session.Show(output);
-            return output.ToString();
-        }
-
         [Fact]
         public void SocialButtonAsksToLogInThenLoginPaysOnceAndSharingGivesFreeUpgradesOnce()
         {
