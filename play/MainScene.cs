@@ -24,6 +24,7 @@ namespace Play
             AdsScene.Build(entry, hud);
             PlayFieldScene.Build(entry, hud);
             StickmanScene.Build(entry, hud);
+            PrestigeScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
             Levels(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });

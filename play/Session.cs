@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using BS;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Play
@@ -74,8 +75,21 @@ namespace Play
         public bool Click(string name)
         {
             var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => (b.name == name || b.name + " " + CardTitle(b) == name) && b.interactable && b.isActiveAndEnabled);
-            if (button == null) return false;
+            if (button == null) return Point(name);
             button.onClick.Invoke();
+            Host.Step(Frame);
+            return true;
+        }
+
+        /// <summary>A tap on the shown picture of that name: the event system sends it to the nearest pointer handler at or above it (a toggle, a corrupted weapon's card).</summary>
+        bool Point(string name)
+        {
+            var image = UnityEngine.Object.FindObjectsOfType<Image>().FirstOrDefault(i => (i.name == name || i.name + " " + CardTitle(i) == name) && i.isActiveAndEnabled
+                && (i.GetComponentInParent<IPointerDownHandler>() != null || i.GetComponentInParent<IPointerClickHandler>() != null));
+            if (image == null) return false;
+            var data = new PointerEventData(EventSystem.current);
+            image.GetComponentInParent<IPointerDownHandler>()?.OnPointerDown(data);
+            image.GetComponentInParent<IPointerClickHandler>()?.OnPointerClick(data);
             Host.Step(Frame);
             return true;
         }

@@ -76,7 +76,7 @@ namespace Play
         static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
 
         /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
-        static UnityEvent Listen(params UnityAction[] calls)
+        internal static UnityEvent Listen(params UnityAction[] calls)
         {
             var e = new UnityEvent();
             foreach (var call in calls) e.AddListener(call);

@@ -1,0 +1,33 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PrestigeTests : GameTest
+    {
+        [Fact]
+        public void ConfirmedResetBanksTheRawPresCoinsForADamageBonusAndKeepsTheAdCoins()
+        {
+            var session = Start();
+            double tap = Data.TapValue;
+            Data.UnlockBall(0);
+            Data.AddCoins(500);
+            Data.AddAdCoins(3);
+            Data.RawPresCoins = 10;
+            int adCoins = Data.AdCoins;
+
+            Assert.True(session.Click("Prestige"));
+            Assert.True(session.Click("Reset"));
+            Assert.Equal(0, Data.PresCoins);
+            Assert.True(session.Click("Reset"));
+
+            Assert.Equal(10, Data.PresCoins);
+            Assert.Equal(0, Data.RawPresCoins);
+            Assert.Equal(0, Data.BallsCount);
+            Assert.Equal(0, Data.Coins);
+            Assert.Equal(adCoins, Data.AdCoins);
+            Assert.Equal(1, Data.ResetsCount);
+            Assert.Equal(tap * (1 + 10 * Entry.Instance.gameBalance.extraProfitPerPresCoin), Data.TapValue, 6);
+            Assert.False(session.Click("Reset"));
+        }
+    }
+}
