@@ -26,6 +26,7 @@ namespace Play
             StickmanScene.Build(entry, hud);
             PrestigeScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
+            UpgradesScene.Build(entry, hud);
             Levels(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });

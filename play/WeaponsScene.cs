@@ -79,7 +79,7 @@ namespace Play
             Set(card, new {
                 titleText = title, levelText = Label(t, "Level"), coinsValueText = Label(t, "CoinsPerTap"),
                 costText = Label(upgrade.transform, "UpgradeCost"), upgradeButton = upgrade, weaponRankView = Rank(t),
-                freeMultiplierButton = Button(t, "FreeMultiplier", card.ApplyMultiplier).gameObject,
+                freeMultiplierButton = UpgradesScene.FreeMultiplier(t, card.ApplyMultiplier),
                 freeUpgradeButton = free.gameObject, freeUpgradeText = free.levels, freeUpgradeNormalCost = free.normalCost,
                 freeUpgradeLeftText = free.left, onStartNewCycle = new UnityEvent(),
             });
@@ -104,7 +104,7 @@ namespace Play
                 blackcirlce = Add<Image>(Obj("BlackCircle", t)), unlockEffectImage = Add<Image>(Obj("UnlockEffect", t)),
                 upgradeButton = upgrade, upgradeCostText = Label(upgrade.transform, "UpgradeCost"),
                 unlockButton = unlock, unlockCostText = Label(unlock.transform, "UnlockCost"),
-                freeMultiplierButton = Button(t, "FreeMultiplier", card.ApplyMultiplier).gameObject,
+                freeMultiplierButton = UpgradesScene.FreeMultiplier(t, card.ApplyMultiplier),
                 onButton = Button(t, "On", card.SwitchState).gameObject, offButton = Button(t, "Off", card.SwitchState).gameObject,
                 killNowButton = Button(t, "KillNow", card.KillNow).gameObject, weaponRankView = Rank(t),
                 ballCorruptionController = Add<BallCorruptionController>(Obj("Corruption", t), new { themes = new List<BallCorruptionTheme>() }),

@@ -35,7 +35,7 @@ namespace Game.Tests
             Assert.True(music.isPlaying);
             Assert.Same(Entry.Instance.musicCollection.musics[0].audioClip, music.clip);
             session.Wait(2f);
-            Data.IsTapBoosted = true;
+            Entry.Instance.updatableObjects.OfType<CardTapBooster>().First().StartBoost();
             var camera = Camera.main.transform;
             var home = camera.position;
 
