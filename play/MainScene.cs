@@ -27,6 +27,7 @@ namespace Play
             PrestigeScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
             UpgradesScene.Build(entry, hud);
+            CorruptionScene.Build(entry, hud);
             Levels(entry, hud);
             Add<PlayerCoinsDisplayer>(Obj("CoinsDisplayer", hud), new { text = Label(hud, "Coins") });
             Add<PlayerLevelDisplayer>(Obj("LevelDisplayer", hud), new { text = Formatted(hud, "Level", "Level {0}") });

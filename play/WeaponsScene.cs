@@ -107,7 +107,7 @@ namespace Play
                 freeMultiplierButton = UpgradesScene.FreeMultiplier(t, card.ApplyMultiplier),
                 onButton = Button(t, "On", card.SwitchState).gameObject, offButton = Button(t, "Off", card.SwitchState).gameObject,
                 killNowButton = Button(t, "KillNow", card.KillNow).gameObject, weaponRankView = Rank(t),
-                ballCorruptionController = Add<BallCorruptionController>(Obj("Corruption", t), new { themes = new List<BallCorruptionTheme>() }),
+                ballCorruptionController = CorruptionScene.Controller(t),
                 lockPad, ballLockedIcon = Add<Image>(Obj("LockedIcon", lockPad.transform)),
                 unavailablePrompt = Label(t, "Unavailable", "Coming soon").gameObject, unavailableStartIndex = GameConst.AllBallsCount,
                 freeUpgradeButton = free.gameObject, freeUpgradeText = free.levels, freeUpgradeNormalCost = free.normalCost,

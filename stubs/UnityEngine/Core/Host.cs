@@ -270,6 +270,21 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.SetActive("");
             PlayerPrefs.Reload();
+            DropStaticListenersOfObjects();
+        }
+
+        /// <summary>
+        /// A fresh start is a fresh process to the game: its static events keep no listener that is an object of
+        /// the engine, all of which are gone now.
+        /// </summary>
+        static void DropStaticListenersOfObjects()
+        {
+            const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+            var game = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == typeof(Host).Assembly.GetName().Name));
+            foreach (var field in game.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(statics))
+                .Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !f.IsLiteral))
+                if (field.GetValue(null) is Delegate listeners)
+                    field.SetValue(null, Delegate.Combine(listeners.GetInvocationList().Where(l => !(l.Target is Object)).ToArray()));
         }
 
         internal static void DestroyAtEndOfFrame(Object obj)
