@@ -73,7 +73,7 @@ namespace Play
             Button(hud, "ReduceHealth", booster.ReduceHealth);
         }
 
-        static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
+        internal static GameObject Prefab(string name) => Host.MakeAsset(Obj(name));
 
         /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
         internal static UnityEvent Listen(params UnityAction[] calls)
