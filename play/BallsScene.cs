@@ -34,6 +34,9 @@ namespace Play
             }
         }
 
+        /// <summary>A weapon that does not stop by itself leaves the field when switched off or corrupted.</summary>
+        static UnityEngine.Events.UnityEvent Hide(GameObject go) => Listen(() => go.SetActive(false));
+
         /// <summary>Throws a handful of bricks at the stickman from around the field.</summary>
         static Ball Throwing(GameObject go) => Add<ThrowingBall>(go, new { brickPrototype = Brick("ThrownBrick") });
 
@@ -44,7 +47,7 @@ namespace Play
             go.transform.localPosition = new Vector3(0f, -6f, 0f);
             var body = Add<Rigidbody2D>(go, new { gravityScale = 0f });
             Add<CircleCollider2D>(go, new { radius = 1.2f });
-            var ball = Add<BounceBall>(go, new { addForceIntervalRange = new RandomFloat(1f, 2f), forceMagnitudeRange = new RandomFloat(300f, 500f) });
+            var ball = Add<BounceBall>(go, new { addForceIntervalRange = new RandomFloat(1f, 2f), forceMagnitudeRange = new RandomFloat(300f, 500f), onSwitchToDisable = Hide(go) });
             Add<HitPlayerTriggerer>(go, new { onCollisionEnter = Listen(ball.CauseDamage) });
             // A wall sends it back inwards, as its bounce did.
             var inward = Add<PlayfieldInwardForce>(go, new { rigidbody2D = body, forceMagnitude = 1500f });
@@ -173,7 +176,7 @@ namespace Play
         /// <summary>A saw on a long tip that runs round the field's edges, reaching the stickman in the middle as it passes the sides.</summary>
         static Ball TippedSaw(GameObject go)
         {
-            var ball = Add<WallBall>(go);
+            var ball = Add<WallBall>(go, new { onSwitchToDisable = Hide(go) });
             Add<CircleCollider2D>(go, new { radius = 5.6f, isTrigger = true });
             Add<global::TippedSaw>(go, new { edgeTime = 2f });
             Add<HitPlayerTriggerer>(go, new { onTriggerEnter = Listen(ball.CauseDamage) });

@@ -19,16 +19,23 @@ namespace Game.Tests
 
             Assert.Equal(1, Entry.Instance.ballsCorruptionManager.CorruptedBallsCount);
             int id = Data.IsBallCorrupted(0) ? 0 : 1;
-            Assert.False(Data.IsBallEnable(id));
+            var balls = Entry.Instance.ballsSetting.Balls;
+            Assert.True(session.Click("Switch " + balls[1 - id].name));
+            session.Wait(5f);
+            double storage = Data.coinsStorage;
+            session.Wait(10f);
+            Assert.Equal(storage, Data.coinsStorage);
             double coins = Data.Coins, raw = Data.RawPresCoins;
             double reward = Entry.Instance.backgroundMiner.GetBackgroundCoins(600f, true);
-            string card = "Corrupted " + Entry.Instance.ballsSetting.Balls[id].name;
+            string card = "Corrupted " + balls[id].name;
             for (int taps = 0; taps < 25 && Data.IsBallCorrupted(id); taps++) Assert.True(session.Click(card));
             Assert.False(Data.IsBallCorrupted(id));
             Assert.True(Data.IsBallEnable(id));
             Assert.Equal(coins + reward, Data.Coins, 6);
             Assert.Equal(raw + 1, Data.RawPresCoins);
             Assert.False(session.Click(card));
+            session.Wait(15f);
+            Assert.True(Data.coinsStorage > storage);
 
             Entry.Instance.ballsCorruptionManager.CorruptAllBalls();
             session.Wait(0.05f);
