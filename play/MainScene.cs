@@ -26,9 +26,12 @@ namespace Play
             AdsScene.Build(entry, hud);
             PlayFieldScene.Build(entry, hud);
             StickmanScene.Build(entry, hud);
+            PrestigeScene.Build(entry, hud);
             WeaponsScene.Build(entry, hud);
             StickmanPartsScene.Build(entry);
             CollectionsScene.Build(entry, hud);
+            UpgradesScene.Build(entry, hud);
+            CorruptionScene.Build(entry, hud);
             Levels(entry, hud);
             SocialScene.Build(entry, hud);
             SharingScene.Build(entry, hud);
