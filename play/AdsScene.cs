@@ -59,7 +59,7 @@ namespace Play
             var watchVideo = Button(hud, "WatchRewardedVideo", () => launcher.TryShowAds());
             var watched = Add<AnalyticsLogger>(watchVideo.gameObject, new { eventName = "WatchedRewardedVideo", valueToSum = 1f });
             launcher = Add<UnityRewardedAdsLauncher>(watchVideo.gameObject, new {
-                onCompleted = Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { StickmanScene.Listen(watched.LogEvent) } }),
+                onCompleted = Dispatcher(Listen(watched.LogEvent)),
                 onSkipped = new OrderedEventDispatcher(),
             });
             Add<UnityRewardedAdsButton>(watchVideo.gameObject, new {
@@ -105,6 +105,6 @@ namespace Play
             return text;
         }
 
-        static UnityEvent Interactable(Button button, bool value) => StickmanScene.Listen(() => button.interactable = value);
+        static UnityEvent Interactable(Button button, bool value) => Listen(() => button.interactable = value);
     }
 }

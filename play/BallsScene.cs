@@ -9,6 +9,7 @@ using TELRANOR;
 using UnityEngine;
 using UnityEngine.UI;
 using static Play.Inspector;
+using static Play.Scenes;
 using static Play.StickmanScene;
 
 namespace Play

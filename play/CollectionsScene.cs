@@ -51,7 +51,7 @@ namespace Play
             var item = Add<TapSkinListItem>(cell);
             Set(item, new {
                 skinIcon = Add<Image>(cell), nameText = Label(cell.transform, "SkinName"),
-                unlockButton = CellButton(cell.transform, "UnlockSkin", item.TryUnlock), useButton = CellButton(cell.transform, "UseSkin", item.Use),
+                unlockButton = Button(cell.transform, "UnlockSkin", item.TryUnlock).gameObject, useButton = Button(cell.transform, "UseSkin", item.Use).gameObject,
                 activePrompt = Label(cell.transform, "SkinInUse", "In use").gameObject,
             });
             Add<TapSkinList>(panel.gameObject, new { itemPrototype = item, enhancedScroller = scroller, cellSize = 100f });
@@ -71,14 +71,14 @@ namespace Play
             var scroller = Add<EnhancedScroller>(Obj("SummonScroller", panel));
             var cell = Obj("SummonCell", scroller.transform);
             var item = Add<SummonItemView>(cell);
-            var summonButton = CellButton(cell.transform, "Summon", item.TrySummon);
+            var summonButton = Button(cell.transform, "Summon", item.TrySummon).gameObject;
             Set(item, new {
                 thumbnailImage = Add<Image>(cell), unavailableThumbnailMaterial = new Material(Shader.Find("Greyscale")),
                 nameText = Label(cell.transform, "StickmanName"), availableNameColor = Color.white, unavailableNameColor = new Color(0.5f, 0.5f, 0.5f, 1f),
                 summonButton, summonCostText = Label(summonButton.transform, "SummonCost"),
                 summonedPrompt = Label(cell.transform, "Summoned", "Summoned").gameObject,
                 unavailablePrompt = Label(cell.transform, "Unavailable", "Not met yet").gameObject,
-                infoButton = CellButton(cell.transform, "StickmanInfo", item.ShowInfoPopup),
+                infoButton = Button(cell.transform, "StickmanInfo", item.ShowInfoPopup).gameObject,
                 currentPrompt = Label(cell.transform, "Current", "Now fighting").gameObject,
                 unsummonablePrompt = Label(cell.transform, "Unsummonable", "Meet another stickman first").gameObject,
             });
@@ -98,13 +98,5 @@ namespace Play
             return panel.transform;
         }
 
-        /// <summary>A button in a list cell: its handler is the cell's own, so each copy of the cell calls its copy.</summary>
-        static GameObject CellButton(Transform cell, string name, UnityAction onClick)
-        {
-            var button = Button(cell, name, null);
-            button.onClick.RemoveAllListeners();
-            button.onClick.AddListener(onClick);
-            return button.gameObject;
-        }
     }
 }

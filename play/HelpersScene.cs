@@ -103,13 +103,5 @@ namespace Play
             return Set(swap, new { mainObject, targetGraphic });
         }
 
-        public static UnityEvent Listen(params UnityAction[] calls)
-        {
-            var e = new UnityEvent();
-            foreach (var call in calls) e.AddListener(call);
-            return e;
-        }
-
-        public static OrderedEventDispatcher Dispatcher(UnityEvent e) => Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { e } });
     }
 }

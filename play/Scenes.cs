@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using FENRADEX.Core.Architecture;
 using FMod;
 using TELRANOR;
 using UnityEngine;
@@ -49,6 +51,17 @@ namespace Play
             label.text = text;
             return label;
         }
+
+        /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
+        public static UnityEvent Listen(params UnityAction[] calls)
+        {
+            var e = new UnityEvent();
+            foreach (var call in calls) e.AddListener(call);
+            return e;
+        }
+
+        /// <summary>An ordered dispatcher that raises the event.</summary>
+        public static OrderedEventDispatcher Dispatcher(UnityEvent e) => Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { e } });
 
         /// <summary>A Text with a FormatedText over it, as the HUD's formatted numbers have.</summary>
         public static FormatedText Formatted(Transform parent, string name, string format)

@@ -102,11 +102,5 @@ namespace Play
                 statusImage = image, onSprite = Blank(name + "On"), offSprite = Blank(name + "Off") });
         }
 
-        static UnityEvent Listen(UnityAction call)
-        {
-            var e = new UnityEvent();
-            e.AddListener(call);
-            return e;
-        }
     }
 }

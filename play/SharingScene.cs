@@ -26,8 +26,8 @@ namespace Play
                 text = Label(item.transform, "SharableText"), rawImage = Add<RawImage>(Obj("SharableTexture", item.transform)),
                 image = Add<Image>(Obj("SharableImage", item.transform)), onSetData = new UnityEvent(), onOtherConfirmationShowed = new UnityEvent(),
                 onStartSharing = new UnityEvent(), onSucceededSharing = new UnityEvent(), onFailedSharing = new UnityEvent() });
-            CellButton(item.transform, "ShareItem", item.Share);
-            CellButton(item.transform, "DeleteItem", item.Delete);
+            Button(item.transform, "ShareItem", item.Share);
+            Button(item.transform, "DeleteItem", item.Delete);
             Add<SharableListView>(scroller.gameObject, new { enhancedScroller = scroller, sharableItemViewPrototype = item });
             var open = Obj("OpenSharableCenter", hud);
             Button(open.transform, "SharableCenter", () => center.SetActive(true));
@@ -54,7 +54,7 @@ namespace Play
             Set(cell, new {
                 wrappedView = wrapped, highlightedBackground = Obj("Unread", wrapped.transform),
                 titleText = Label(wrapped.transform, "NotificationTitle"), contentText = Label(wrapped.transform, "NotificationText") });
-            CellButton(wrapped.transform, "OpenNotification", cell.HandleTap);
+            Button(wrapped.transform, "OpenNotification", cell.HandleTap);
             var list = Add<NotificationsListView>(scroller.gameObject, new { notificationItemViewPrototype = cell, enhancedScroller = scroller });
             Button(notifications.transform, "ClearNotifications", list.ClearAllNotifications);
             var bell = Obj("Notifications", hud);
@@ -72,12 +72,5 @@ namespace Play
             return popup;
         }
 
-        /// <summary>A button in a list cell: its call goes to the cell's own copy when the list clones the cell.</summary>
-        static void CellButton(Transform cell, string name, UnityAction call)
-        {
-            var button = Add<Button>(Obj(name, cell));
-            Label(button.transform, name + "Label", name);
-            button.onClick.AddListener(call);
-        }
     }
 }

@@ -79,14 +79,6 @@ namespace Play
         static void Drop(this Collider2D hat) { hat.transform.SetParent(null, true); hat.enabled = true; }
         static void Collect(this Collider2D hat) => Object.Destroy(hat.gameObject);
 
-        /// <summary>An event with listeners as the inspector stores them: Instantiate points them at the clone's parts.</summary>
-        public static UnityEvent Listen(params UnityAction[] calls)
-        {
-            var e = new UnityEvent();
-            foreach (var call in calls) e.AddListener(call);
-            return e;
-        }
-
         /// <summary>A piece of debris that pays when tapped, then goes back to the pool.</summary>
         static GeneralPoolMember Debris()
         {

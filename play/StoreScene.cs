@@ -35,7 +35,7 @@ namespace Play
             var setting = Obj("BloodtrailSettingPopup", popups, false);
             var state = Label(setting.transform, "BloodtrailState");
             var switcher = Add<BloodtrailSettingController>(setting, new {
-                onDelegate = StickmanScene.Listen(() => state.text = "On"), offDelegate = StickmanScene.Listen(() => state.text = "Off"),
+                onDelegate = Listen(() => state.text = "On"), offDelegate = Listen(() => state.text = "Off"),
             });
             Button(setting.transform, "SwitchBloodtrail", switcher.Switch);
             Button(setting.transform, "CloseBloodtrailSetting", () => setting.SetActive(false));

@@ -91,6 +91,6 @@ namespace Play
         /// <summary>Shows a rewarded ad and, once watched to the end, rewards.</summary>
         static UnityRewardedAdsLauncher Launcher(Transform parent, UnityAction reward)
             => Add<UnityRewardedAdsLauncher>(parent.gameObject, new {
-                onCompleted = Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { Listen(reward) } }) });
+                onCompleted = Dispatcher(Listen(reward)) });
     }
 }
