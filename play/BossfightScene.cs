@@ -67,6 +67,9 @@ namespace Play
             });
             foreach (var image in giftBoxImages) Button(image.transform, "Pick" + image.name, () => popup.PickGift(image));
             Button(receivingGiftStage.transform, "GetTheGift", popup.GetTheGift);
+            // Or, after a rewarded ad, the gift doubled (the rewarder's DoubleValue before GetGift).
+            Button(receivingGiftStage.transform, "DoubleGift", Add<FMod.UnityRewardedAdsLauncher>(receivingGiftStage, new {
+                onCompleted = Dispatcher(Listen(rewarder.DoubleValue, popup.GetTheGift)) }).TryShowAds);
         }
     }
 }

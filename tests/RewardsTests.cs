@@ -107,7 +107,7 @@ namespace Game.Tests
         public void ABossFightEndsAfterItsDurationAndOpensTheRewardPopupWhereAGiftCostsBossCoins()
         {
             var session = Start();
-            Data.BossCoins = 150;
+            Data.BossCoins = 250;
             Assert.True(session.Click("StartBossfight"));
             session.Wait(2.5f);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.name == "BossfightTitle" && t.isActiveAndEnabled);
@@ -115,11 +115,17 @@ namespace Game.Tests
 
             session.Wait(20f);
             Assert.True(session.Click("PickGiftBox1"));
-            Assert.Equal(50, Data.BossCoins);
+            Assert.Equal(150, Data.BossCoins);
             session.Wait(5.1f);
             double coins = Data.Coins;
             Assert.True(session.Click("GetTheGift"));
-            Assert.True(Data.Coins > coins);
+            Assert.InRange(Data.Coins - coins, 55, 75); // 50 and a share of the first weapon's 50
+
+            Assert.True(session.Click("PickGiftBox1"));
+            session.Wait(5.1f);
+            coins = Data.Coins;
+            Assert.True(session.Click("DoubleGift")); // after its ad, the gift doubled
+            Assert.InRange(Data.Coins - coins, 110, 150);
             Assert.False(session.Click("GetTheGift"));
         }
     }
