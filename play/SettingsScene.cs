@@ -68,6 +68,9 @@ namespace Play
             var content = settings.Content.transform;
             Button(hud, "Settings", () => settings.gameObject.SetActive(true));
             Button(content, "CloseSettings", settings.Close);
+            LoginWithFacebookButtonInSettingTab loginTab = null;
+            var login = Button(content, "LoginWithFacebook", () => loginTab.OnTapped());
+            loginTab = Add<LoginWithFacebookButtonInSettingTab>(Obj("LoginWithFacebookInSettings", content), new { button = login.gameObject });
             Volume<MusicSettingController>(content, "Music");
             Volume<SoundSettingController>(content, "Sound");
             Add<TemporaryMuter>(Obj("TemporaryMuter"));

@@ -29,10 +29,6 @@ namespace Play
             entry.askLoginFacebookPopupController = askController;
             var social = Add<SocialButtonController>(Obj("SocialButtonController", hud));
             Button(hud, "Social", social.HandleTap);
-            var settingsLogin = Obj("LoginWithFacebookInSettings", hud);
-            LoginWithFacebookButtonInSettingTab settingsTab = null;
-            var settingsButton = Button(settingsLogin.transform, "LoginWithFacebook", () => settingsTab.OnTapped());
-            settingsTab = Add<LoginWithFacebookButtonInSettingTab>(settingsLogin, new { button = settingsButton.gameObject });
             Add<LastKnownPlayerNameDisplayer>(Obj("PlayerNameDisplayer", hud), new {
                 text = Label(hud, "PlayerName"), onNameEmpty = new UnityEvent(), onNameNotEmpty = new UnityEvent() });
             var avatar = Add<RawImage>(Obj("PlayerAvatar", hud)).gameObject;
