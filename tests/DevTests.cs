@@ -19,8 +19,10 @@ namespace Game.Tests
             Console.SetError(log);
             try
             {
-                foreach (var button in new[] { "PostToGlobalVideo", "ShareFb", "SendTenjinTestEvent", "ShowIDFA", "Ads" })
+                foreach (var button in new[] { "PostToGlobalVideo", "ShareFb", "SendTenjinTestEvent", "ShowIDFA", "Ads",
+                    "ShareWonLuckyWheel", "ShareBeatSpecialStickman", "Schedule30sNotification" })
                     Assert.True(session.Click(button));
+                session.Command("focus off", TextWriter.Null);
             }
             finally { Console.SetError(stderr); }
 
@@ -28,6 +30,7 @@ namespace Game.Tests
             Assert.Contains("FB: feed share", log.ToString());
             Assert.Contains("Tenjin event: Test", log.ToString());
             Assert.Contains("Android Advertising ID:", log.ToString());
+            Assert.Contains("scheduled in 00:00:30: Test Title", log.ToString());
             Assert.True(FMod.Ads.EnableInterAndBanner);
             var screen = new StringWriter();
             session.Show(screen);
