@@ -20,7 +20,7 @@ namespace Game.Tests
             try
             {
                 foreach (var button in new[] { "PostToGlobalVideo", "ShareFb", "SendTenjinTestEvent", "ShowIDFA", "Ads",
-                    "ShareWonLuckyWheel", "ShareBeatSpecialStickman", "Schedule30sNotification" })
+                    "ShareWonLuckyWheel", "ShareCollectedHat", "ShareBeatSpecialStickman", "Schedule30sNotification" })
                     Assert.True(session.Click(button));
                 session.Command("focus off", TextWriter.Null);
             }
