@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -51,11 +52,16 @@ namespace Play
         /// <summary>A silent placeholder clip: the game's sounds are not here.</summary>
         public static AudioClip Silence(string name, float seconds = 1f) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
-        /// <summary>A settings asset read from src/Data/NAME.json.</summary>
+        /// <summary>The settings assets loaded in this run: the engine keeps an asset, and what it holds, across scene loads.</summary>
+        public static readonly Dictionary<string, ScriptableObject> Assets = new Dictionary<string, ScriptableObject>();
+
+        /// <summary>A settings asset read from src/Data/NAME.json, once a run.</summary>
         public static T Settings<T>(string name) where T : ScriptableObject
         {
+            if (Assets.TryGetValue(name, out var loaded)) return (T)loaded;
             var asset = ScriptableObject.CreateInstance<T>();
             asset.name = name;
+            Assets[name] = asset;
             return FromData(asset, name);
         }
 

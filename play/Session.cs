@@ -21,6 +21,7 @@ namespace Play
         public Session(string dataDir)
         {
             Host.Reset();
+            Inspector.Assets.Clear();
             ClearStaticEvents();
             Directory.CreateDirectory(dataDir);
             Host.DataPath = dataDir;
