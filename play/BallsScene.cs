@@ -57,12 +57,13 @@ namespace Play
             return ball;
         }
 
-        /// <summary>Strikes the stickman with thunder a few times, shocking it, with a sound.</summary>
+        /// <summary>Strikes the stickman with thunder a few times, shocking it, with a sound; it holds the stickman still meanwhile.</summary>
         static Ball Thunder(GameObject go)
         {
             var shock = Add<AddElectricShockTime>(go);
             var sound = Sound(go.transform, "ThunderSound");
-            return Add<ThunderBall>(go, new { onActivate = Listen(() => shock.AddTime(1f), sound.Play) });
+            var hold = Add<AttachStickmanToRigidbody>(go, new { rigidbody2D = Add<Rigidbody2D>(Obj("Hold", go.transform), new { gravityScale = 0f }) });
+            return Add<ThunderBall>(go, new { onActivate = Listen(() => shock.AddTime(1f), sound.Play, hold.TryAttach), onDeactivate = Listen(hold.TryDetach) });
         }
 
         /// <summary>A laser that circles the field and burns the stickman when its ray meets it.</summary>
@@ -148,11 +149,18 @@ namespace Play
             });
         }
 
-        /// <summary>Hurts the stickman a little every frame for a while, decaying it.</summary>
+        /// <summary>Hurts the stickman a little every frame for a while, decaying it; flies settle on one of its parts meanwhile.</summary>
         static Ball Decay(GameObject go)
         {
             var decay = Add<AddDecayTime>(go);
-            return Add<DamageOverTimeBall>(go, new { onStart = Listen(() => decay.AddTime(5f)) });
+            var flies = Prefab("DecayFlies");
+            Add<SpriteRenderer>(flies).sprite = Blank("DecayFlies");
+            Add<AttachToStickman>(flies, new { stickmanTarget = new StickmanTargetProvider() });
+            GameObject swarm = null;
+            return Add<DamageOverTimeBall>(go, new {
+                onStart = Listen(() => decay.AddTime(5f), () => (swarm = UnityEngine.Object.Instantiate(flies)).GetComponent<AttachToStickman>().Attach()),
+                onFinish = Listen(() => UnityEngine.Object.Destroy(swarm)),
+            });
         }
 
         /// <summary>Pours boiling water over the stickman from above.</summary>

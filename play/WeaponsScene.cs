@@ -92,14 +92,16 @@ namespace Play
             var card = Add<CardBall>(go);
             var t = go.transform;
             var title = Label(t, "Title");
-            // A tap on the weapon's picture switches it on or off.
-            var ballImage = Add<Image>(Button(t, "Switch", card.SwitchState).gameObject);
+            // A tap on the weapon's picture switches it on or off; while locked, the lock pad over it takes the tap,
+            // so here the picture sits under the level text, which the card shows only while unlocked.
+            var level = Label(t, "Level");
+            var ballImage = Add<Image>(Button(level.transform, "Switch", card.SwitchState).gameObject);
             var upgrade = Button(t, "Upgrade", card.UpgradeBall);
             var unlock = Button(t, "Unlock", card.UnlockBall);
             var lockPad = Obj("LockPad", t);
             var free = FreeUpgrade(t, card.FreeUpgrade);
             Set(card, new {
-                titleText = title, levelText = Label(t, "Level"), coinsValueText = Label(t, "CoinsPerHit"), ballImage,
+                titleText = title, levelText = level, coinsValueText = Label(t, "CoinsPerHit"), ballImage,
                 blackcirlce = Add<Image>(Obj("BlackCircle", t)), unlockEffectImage = Add<Image>(Obj("UnlockEffect", t)),
                 upgradeButton = upgrade, upgradeCostText = Label(upgrade.transform, "UpgradeCost"),
                 unlockButton = unlock, unlockCostText = Label(unlock.transform, "UnlockCost"),

@@ -127,7 +127,9 @@ namespace UnityEngine
             }
             bool deep = t.Assembly == engine || t.IsSerializable && t.Assembly != typeof(object).Assembly;
             if (!deep) return value;
-            var clone = RuntimeHelpers.GetUninitializedObject(t);
+            // A game's serializable class is made through its constructor, so its unserialized fields keep their initial values.
+            var clone = t.Assembly != engine && !t.IsValueType && t.GetConstructor(Flags, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
             for (var type = t; type != null && type != typeof(object) && type != typeof(ValueType); type = type.BaseType)
                 foreach (var f in type.GetFields(Flags))
                     if (!f.IsLiteral && (type.Assembly == engine || IsSerialized(f) || t.IsValueType))
