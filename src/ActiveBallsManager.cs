@@ -103,10 +103,14 @@ public class ActiveBallsManager : MonoBehaviour
         for (int i = 0; i < balls.Count; i++)
         {
             Ball ball = balls[i];
+            // An owned ball gets its damage even while hidden, so it hurts once switched on or cleaned.
+            if (i < count)
+            {
+                ball.MaxDamageValue = gameBalance.GetBallCoinsValue(i, playerData.GetBallLevel(i));
+            }
             // A ball index at or past BallsCount is hidden, as is a disabled or corrupted one.
             if (i < count && playerData.IsBallEnable(i) && !playerData.IsBallCorrupted(i))
             {
-                ball.MaxDamageValue = gameBalance.GetBallCoinsValue(i, playerData.GetBallLevel(i));
                 ball.gameObject.SetActive(true);
             }
             else

@@ -43,5 +43,18 @@ namespace Game.Tests
             Assert.False(Data.IsBallCorrupted(0) || Data.IsBallCorrupted(1));
             Assert.False(session.Click("ClearAllCorruption"));
         }
+
+        [Fact]
+        public void WeaponCorruptedBeforeTheStartHurtsAgainOnceTappedClean()
+        {
+            Start();
+            Data.UnlockBall(0);
+            Data.CorruptBall(0, 0);
+            UnityEngine.Host.Quit();
+            var session = Start();
+            for (int taps = 0; taps < 25 && Data.IsBallCorrupted(0); taps++) session.Click("Corrupted " + Entry.Instance.ballsSetting.Balls[0].name);
+            Assert.False(Data.IsBallCorrupted(0));
+            Assert.True(Entry.Instance.activeBallsManager.GetComponentsInChildren<Ball>()[0].EffectiveDamage > 0);
+        }
     }
 }
