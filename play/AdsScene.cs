@@ -104,7 +104,5 @@ namespace Play
             Add<IAPPriceDisplayer>(text.gameObject, new { productId, text });
             return text;
         }
-
-        static UnityEvent Interactable(Button button, bool value) => Listen(() => button.interactable = value);
     }
 }

@@ -60,6 +60,9 @@ namespace Play
             return e;
         }
 
+        /// <summary>An event that makes the button interactable or not.</summary>
+        public static UnityEvent Interactable(Button button, bool value) => Listen(() => button.interactable = value);
+
         /// <summary>An ordered dispatcher that raises the event.</summary>
         public static OrderedEventDispatcher Dispatcher(UnityEvent e) => Set(new OrderedEventDispatcher(), new { listeners = new List<UnityEvent> { e } });
 

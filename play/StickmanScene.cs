@@ -15,19 +15,13 @@ namespace Play
         public static void Build(Entry entry, Transform hud)
         {
             entry.hatsSetting = Settings<HatsSetting>("HatsSetting");
-            // The head's hat drop asks whether a full ad shows; the scene's ads part may have made the tracker already.
-            if (entry.showingFullAdsTracker == null)
-                entry.showingFullAdsTracker = Add<ShowingFullAdsTracker>(Obj("ShowingFullAdsTracker"));
-            // Collected debris shows its coins on the HUD's collected coins effect, unless the storage part made it.
-            if (entry.collectedCoinsEffect == null)
-            {
-                var collected = Label(hud, "CollectedCoins");
-                entry.collectedCoinsEffect = Add<CollectedCoinEffect>(collected.gameObject, new {
-                    text = Add<CountingText>(collected.gameObject, new {
-                        text = collected, minDelta = 1d, duration = 1f, onStartCounting = new UnityEvent(), onFinishCounting = new UnityEvent(),
-                    }),
-                });
-            }
+            // Collected debris and the storage show their coins on the HUD's collected coins effect.
+            var collected = Label(hud, "CollectedCoins");
+            entry.collectedCoinsEffect = Add<CollectedCoinEffect>(collected.gameObject, new {
+                text = Add<CountingText>(collected.gameObject, new {
+                    text = collected, minDelta = 1d, duration = 1f, onStartCounting = new UnityEvent(), onFinishCounting = new UnityEvent(),
+                }),
+            });
 
             var hitEffect = Add<GeneralPoolMember>(Prefab("HitEffect"));
             hitEffect.gameObject.AddComponent<ParticleSystem>();

@@ -83,7 +83,7 @@ namespace Play
             var card = Add<T>(t.gameObject);
             var button = Button(t, "Boost", Launcher(t, card.StartBoost).TryShowAds);
             Add<UnityRewardedAdsButton>(t.gameObject, new {
-                setAvailableState = Listen(() => button.interactable = true), setUnavailableState = Listen(() => button.interactable = false) });
+                setAvailableState = Interactable(button, true), setUnavailableState = Interactable(button, false) });
             Set(card, new { durationText = Label(t, "Duration"), boostButtonText = button.GetComponentInChildren<Text>(), staticDurationText });
             return button;
         }

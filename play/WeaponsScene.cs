@@ -25,10 +25,6 @@ namespace Play
                 info.sprite = Blank(info.name);
                 entry.ballsSetting.Balls[i] = info;
             }
-            // An unlock pays a raw pres coin; the prestige part may have made the effect already.
-            if (entry.addRawPresCoinsEffect == null)
-                entry.addRawPresCoinsEffect = Add<AddRawPresCoinsEffect>(Obj("AddRawPresCoinsEffect", hud), new {
-                    text = Formatted(hud, "RawPresCoinsAdded", "+{0} pres coins"), effectDelegate = new UnityEvent() });
             var coinPosition = Obj("CoinPosition", hud);
             Add<CoinTransformProvider>(coinPosition);
             entry.coinPosition = coinPosition.transform;
