@@ -24,7 +24,7 @@ namespace Game.Tests
                 Data.AddCoins(Entry.Instance.gameBalance.GetBallUnlockCost(i));
                 session.Wait(0.05f);
                 Assert.True(session.Click("Unlock " + balls[i].name));
-                session.Wait(15f);
+                WaitFor(session, () => Data.coinsStorage > storage && damage > 0, 60f);
                 Assert.True(Data.coinsStorage > storage, balls[i].name + " earned nothing");
                 // The stickman's health is hit (a healer stickman may heal it back meanwhile).
                 Assert.True(damage > 0, balls[i].name + " hurt nobody");

@@ -34,7 +34,7 @@ namespace Game.Tests
             Assert.Equal(coins + reward, Data.Coins, 6);
             Assert.Equal(raw + 1, Data.RawPresCoins);
             Assert.False(session.Click(card));
-            session.Wait(15f);
+            WaitFor(session, () => Data.coinsStorage > storage, 60f);
             Assert.True(Data.coinsStorage > storage);
 
             Entry.Instance.ballsCorruptionManager.CorruptAllBalls();

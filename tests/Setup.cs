@@ -24,6 +24,12 @@ namespace Game.Tests
             return session;
         }
 
+        /// <summary>Plays on until done holds, at most the given seconds: a weapon that bounces at random may miss a while.</summary>
+        protected static void WaitFor(Session session, Func<bool> done, float seconds)
+        {
+            for (float waited = 0; waited < seconds && !done(); waited += 0.5f) session.Wait(0.5f);
+        }
+
         protected static PlayerData Data => Entry.Instance.playerDataObject.Data;
 
         /// <summary>What the show command prints.</summary>
