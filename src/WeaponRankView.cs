@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Shows a weapon's level as stars and a rank: one star per GameBalance.LevelsPerStar levels,
@@ -18,19 +17,8 @@ public class WeaponRankView : MonoBehaviour {
     [SerializeField]
     private List<GameObject> ranks = new List<GameObject> ();
 
-    [Space]
-    [SerializeField]
-    private UnityEvent onStarGained = new UnityEvent ();
-
-    [SerializeField]
-    private UnityEvent onRankUp = new UnityEvent ();
-
-    private long shownStarsCount = -1;
-    private int shownRank = -1;
-
     /// <summary>
-    /// A silent call only shows the level; otherwise a gain of stars or rank over the last shown
-    /// level raises its event.
+    /// The cards say whether a level is shown silently; the view shows it the same either way.
     /// </summary>
     public void SetLevel (long level, bool silent) {
         long starsCount = level / GameBalance.LevelsPerStar;
@@ -42,15 +30,5 @@ public class WeaponRankView : MonoBehaviour {
 
         for (int i = 0; i < this.ranks.Count; i++)
             this.ranks[i].SetActiveExtend (i == rank);
-
-        if (!silent && this.shownStarsCount >= 0) {
-            if (rank > this.shownRank)
-                this.onRankUp.Invoke ();
-            else if (starsCount > this.shownStarsCount)
-                this.onStarGained.Invoke ();
-        }
-
-        this.shownStarsCount = starsCount;
-        this.shownRank = rank;
     }
 }

@@ -15,9 +15,8 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+        // Nothing is selected: the host taps, it does not select.
+        public GameObject currentSelectedGameObject => null;
 
         protected override void OnEnable()
         {

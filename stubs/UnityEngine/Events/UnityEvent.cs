@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 
         internal List<Delegate> Calls => calls ?? (calls = new List<Delegate>());
 
-        public void RemoveAllListeners() => Calls.Clear();
-
         // The scene's listeners are added by the host like any other, so every listener counts as persistent.
         public int GetPersistentEventCount() => Calls.Count;
     }

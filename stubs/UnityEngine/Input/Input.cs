@@ -1,7 +1,4 @@
-// Stand-in for the engine's Input: the host sets the mouse, touches and tilt; presses over colliders get the mouse messages.
-using System;
-using System.Collections.Generic;
-using System.Linq;
+// Stand-in for the engine's Input: the host sets the mouse; presses over colliders get the mouse messages. No finger touches, no tilt.
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -10,18 +7,15 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
+        public int fingerId { get; }
+        public Vector2 position { get; }
+        public TouchPhase phase { get; }
     }
 
     public static class Input
     {
         static Vector2 mouse;
         static bool pressed, wasPressed, down, up;
-        static readonly Dictionary<int, Vector2> fingers = new Dictionary<int, Vector2>(), lastFingers = new Dictionary<int, Vector2>();
-        static readonly Dictionary<int, Vector2> released = new Dictionary<int, Vector2>();
-        static Touch[] touchList = new Touch[0];
         static Collider2D pressedCollider, hovered;
 
         [ModuleInitializer]
@@ -31,10 +25,6 @@ namespace UnityEngine
             Host.Resetting += () =>
             {
                 pressed = wasPressed = down = up = false;
-                fingers.Clear();
-                lastFingers.Clear();
-                released.Clear();
-                touchList = new Touch[0];
                 pressedCollider = hovered = null;
             };
         }
@@ -46,43 +36,20 @@ namespace UnityEngine
             pressed = down;
         }
 
-        // For the host: a finger held at a point, or lifted.
-        public static void SetTouch(int fingerId, Vector2 position, bool down)
-        {
-            if (down) fingers[fingerId] = position;
-            else if (fingers.Remove(fingerId)) released[fingerId] = position;
-        }
-
-        // For the host: the device's tilt, in g.
-        public static void SetAcceleration(Vector3 value) => acceleration = value;
-
         public static Vector3 mousePosition => mouse;
-        public static Vector3 acceleration { get; private set; }
+        public static Vector3 acceleration => Vector3.zero;
         public static bool GetMouseButton(int button) => button == 0 && pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
-        public static Touch[] touches => (Touch[])touchList.Clone();
-        public static int touchCount => touchList.Length;
-        public static Touch GetTouch(int index) => touchList[index];
+        public static Touch[] touches => new Touch[0];
+        public static int touchCount => 0;
 
         static void Frame()
         {
             down = pressed && !wasPressed;
             up = !pressed && wasPressed;
             wasPressed = pressed;
-
-            var list = new List<Touch>();
-            foreach (var f in fingers)
-                list.Add(new Touch { fingerId = f.Key, position = f.Value,
-                    phase = !lastFingers.TryGetValue(f.Key, out var last) ? TouchPhase.Began : last == f.Value ? TouchPhase.Stationary : TouchPhase.Moved });
-            foreach (var f in lastFingers)
-                if (!fingers.ContainsKey(f.Key))
-                    list.Add(new Touch { fingerId = f.Key, position = released.TryGetValue(f.Key, out var p) ? p : f.Value, phase = TouchPhase.Ended });
-            touchList = list.OrderBy(t => t.fingerId).ToArray();
-            released.Clear();
-            lastFingers.Clear();
-            foreach (var f in fingers) lastFingers[f.Key] = f.Value;
 
             Dispatch();
         }

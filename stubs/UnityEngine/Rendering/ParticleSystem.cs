@@ -1,4 +1,4 @@
-// Stand-in for the engine's ParticleSystem: holds whether it plays, how many particles it emitted and its start colour.
+// Stand-in for the engine's ParticleSystem: holds whether it plays and its start colour; emitted particles are not drawn.
 using System;
 
 namespace UnityEngine
@@ -8,11 +8,10 @@ namespace UnityEngine
         [SerializeField] MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
 
         public bool isPlaying { get; private set; }
-        public int particleCount { get; private set; }
         public MainModule main => new MainModule(this);
 
         public void Play() => isPlaying = true;
-        public void Emit(int count) => particleCount += count;
+        public void Emit(int count) { }
 
         public struct MainModule
         {

@@ -31,28 +31,6 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
-        // Angles in degrees, each in [0, 360), such that Euler(eulerAngles) gives this rotation back.
-        public Vector3 eulerAngles
-        {
-            get {
-                // Entries of the rotation matrix Ry * Rx * Rz: m12 = -sin x, m10 = cos x sin z, m11 = cos x cos z.
-                double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
-                double cx = Math.Sqrt(m10 * m10 + m11 * m11);
-                double ax = Math.Atan2(-m12, cx), ay, az;
-                if (cx > 1e-5) {
-                    ay = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    az = Math.Atan2(m10, m11);
-                } else {
-                    ay = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
-                    az = 0;
-                }
-                return new Vector3(Wrap(ax), Wrap(ay), Wrap(az));
-            }
-            set { this = Euler(value); }
-        }
-
-        static float Wrap(double rad) => Mathf.Repeat((float)(rad * Mathf.Rad2Deg), 360f);
-
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
