@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using FENRADEX.Core.Architecture;
+using FENRADEX.Core.HelperComponent;
 using FMod;
+using TELRANOR;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -65,13 +69,16 @@ namespace Play
             return t.gameObject;
         }
 
-        /// <summary>A tab: its toggle shows its panel while on.</summary>
+        /// <summary>A tab: while on, it shows its panel and its on sprite; its picture and label are tinted together.</summary>
         static Toggle Tab(ToggleGroup group, string name, GameObject panel)
         {
-            var toggle = Add<Toggle>(Obj(name, group.transform), new { m_IsOn = true, m_Group = group });
-            Add<Image>(toggle.gameObject);
-            Label(toggle.transform, name + "Label", name);
-            toggle.onValueChanged.AddListener(panel.SetActive);
+            var go = Obj(name, group.transform);
+            var image = Add<Image>(go);
+            var toggle = Add<MultiGraphicToggle>(go, new {
+                m_IsOn = true, m_Group = group, additionalTargetGraphics = new List<Graphic> { Label(go.transform, name + "Label", name) } });
+            var swap = Activator.CreateInstance(typeof(ToggleObjectSwaper).GetNestedType("SwapObject", BindingFlags.NonPublic));
+            Add<ToggleObjectSwaper>(go, new { toggle, onObject = Set(swap, new { mainObject = panel, targetGraphic = image }) });
+            Add<ToggleSpriteSwaper>(go, new { targetGraphic = image, onSprite = Blank(name + "On"), offSprite = Blank(name + "Off") });
             return toggle;
         }
 
