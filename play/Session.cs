@@ -22,26 +22,12 @@ namespace Play
         {
             Host.Reset();
             Inspector.Assets.Clear();
-            ClearStaticEvents();
             Directory.CreateDirectory(dataDir);
             Host.DataPath = dataDir;
             Host.SceneBuilder = Scenes.Build;
             Host.LoadScene(Scenes.First, () => Scenes.Build(Scenes.First));
             // The engine's start: a few frames, in which a scene that moves straight on does so.
             Wait(0.1f);
-        }
-
-        /// <summary>
-        /// A new run starts as a fresh process would: the game's static events keep no handlers of the
-        /// objects of an earlier run in this process (the ads' mute would otherwise restore the sound twice).
-        /// </summary>
-        static void ClearStaticEvents()
-        {
-            const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            foreach (var type in typeof(Entry).Assembly.GetTypes())
-                foreach (var e in type.GetEvents(flags))
-                    if (type.GetField(e.Name, flags) is { } field && field.GetValue(null) is Delegate handlers)
-                        field.SetValue(null, Delegate.Combine(handlers.GetInvocationList().Where(d => !(d.Target is UnityEngine.Object o) || o != null).ToArray()));
         }
 
         public void Wait(float seconds) => Host.Run(seconds);

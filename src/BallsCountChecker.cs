@@ -2,13 +2,14 @@ using BS;
 
 internal class BallsCountChecker : ConditionChecker
 {
-    // Read at each check: the checkers live for the process, the player data for its scene.
-    private PlayerData playerData => Entry.Instance.playerDataObject.Data;
+    private PlayerData playerData;
     private int ballsCount;
 
     public BallsCountChecker(int ballsCount)
     {
         this.ballsCount = ballsCount;
+
+        playerData = Entry.Instance.playerDataObject.Data;
 
         // Subscribed to a static event for the checker's whole life; any unlock triggers a
         // recheck.

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 public static class TutorialConditionCheckers
 {
     /// <summary>
-    /// Built on first use of this class; each checker reads the player data when it checks.
+    /// Built on first use of this class, so each checker's constructor needs Entry and player data
+    /// already set up.
     /// </summary>
     public static Dictionary<TutorialTopic, ConditionChecker> checkers =
         new Dictionary<TutorialTopic, ConditionChecker>()

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using FMod;
 using Play;
 using UnityEngine;
@@ -14,7 +13,6 @@ namespace Game.Tests
     {
         const string TapAside = "tap 200 1600";
 
-        static string Screen(Session session) { var w = new StringWriter(); session.Show(w); return w.ToString(); }
 
         [Fact]
         public void AWatchedAdAddsAnAdCoinAndShortCoinsOfferPricedPacksWhosePurchaseIsRefused()
@@ -24,7 +22,7 @@ namespace Game.Tests
             Assert.Equal(1, Data.AdCoins);
 
             session.Click("Bloodtrail");
-            var screen = Screen(session);
+            var screen = Show(session);
             Assert.Contains("AdCoinsCost: You need 50 ad coins", screen);
             Assert.Contains("BuyMorePrice_2: 4.99 USD", screen);
             Assert.Contains("AdCoinsPack_3: 300 ad coins", screen);
@@ -54,10 +52,10 @@ namespace Game.Tests
             session.Click("SpendAdCoin");
             Assert.Equal(10, Data.AdCoins);
             Assert.True(Data.PurchasedBloodtrail && Data.EnableBloodtrail);
-            Assert.Contains("BloodtrailState: On", Screen(session));
+            Assert.Contains("BloodtrailState: On", Show(session));
             session.Click("SwitchBloodtrail");
             Assert.False(Data.EnableBloodtrail);
-            Assert.Contains("BloodtrailState: Off", Screen(session));
+            Assert.Contains("BloodtrailState: Off", Show(session));
             session.Click("SwitchBloodtrail");
             session.Click("CloseBloodtrailSetting");
 
@@ -83,7 +81,7 @@ namespace Game.Tests
             session.Click("SpendAdCoin");
             Assert.Equal(0, Data.HoldLevel);
             Assert.Equal(100 - Entry.Instance.gameBalance.holdPrices[0], Data.AdCoins);
-            Assert.Contains("HoldLevel: Lvl 0", Screen(session));
+            Assert.Contains("HoldLevel: Lvl 0", Show(session));
 
             throws = 0;
             session.Command("hold 200 1600 2", TextWriter.Null);
@@ -94,8 +92,6 @@ namespace Game.Tests
         public void ANewStickmanInTheLevelRangeBringsAMutedInterstitialThenItsCoinsPopupPays()
         {
             var session = Start();
-            // The ads' pacing is kept for the process; an earlier test's ad must not hold this one back.
-            typeof(InterstitialAds).GetField("lastShowTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, float.NegativeInfinity);
             Data.AddExp(Entry.Instance.gameBalance.GetLevelMaxExp(0) + Entry.Instance.gameBalance.GetLevelMaxExp(1));
             session.Wait(0.5f);
             Assert.Equal(2, Data.PlayerLevel);
@@ -119,7 +115,7 @@ namespace Game.Tests
         public void NoAdsPacksShowPricesAndBonusesAndOnceBoughtHideThemselvesAndTheAds()
         {
             var session = Start();
-            var screen = Screen(session);
+            var screen = Show(session);
             Assert.Contains("RemoveAdsPrice_3: 11.99 USD", screen);
             Assert.Contains("NoAdsBonus_2: +", screen);
             Assert.Contains(Banners(), b => b.gameObject.activeInHierarchy);
@@ -130,7 +126,7 @@ namespace Game.Tests
             session.Click("BuyRemoveAds_0");
             Assert.False(Ads.EnableInterAndBanner);
             session.Command("quit", TextWriter.Null);
-            session = new Session(DataDir);
+            session = Restart();
             Assert.False(session.Click("BuyRemoveAds_1"));
             Assert.DoesNotContain(Banners(), b => b.gameObject.activeInHierarchy);
         }
@@ -145,9 +141,9 @@ namespace Game.Tests
 
             PromotionManager.State = PromotionManager.PromotionState.NotTaken;
             session.Command("quit", TextWriter.Null);
-            session = new Session(DataDir);
+            session = Restart();
             Assert.True(session.Click("PromotionAdCoins"));
-            Assert.Contains("RewardAdCoins: +20", Screen(session));
+            Assert.Contains("RewardAdCoins: +20", Show(session));
             session.Click("GetRewardAdCoins");
             Assert.Equal(20, Data.AdCoins);
             Assert.Equal(PromotionManager.PromotionState.Taken, PromotionManager.State);

@@ -25,7 +25,7 @@ namespace Game.Tests
             var session = Start();
             Data.StickmanCurrentHat = 3;
             session.Command("quit", TextWriter.Null);
-            session = new Play.Session(DataDir);
+            session = Restart();
             session.Wait(0.6f);
 
             var hats = Manager.CurrentStickman.GetComponentInChildren<StickmanHatsManager>();

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -26,9 +25,7 @@ namespace Game.Tests
             Assert.Equal(balance.freeUpgradeLevelUpReward, Data.UnusedFreeUpgradesCount);
             Assert.Equal(0, Data.FreeMultiplerCount);
             Assert.Equal(balance.minLevelToGetFreeMultiplier, Entry.Instance.targetLevel.CurrentTargetLevel);
-            var screen = new StringWriter();
-            session.Show(screen);
-            Assert.Contains("Level: Level " + balance.levelToGetTrialAdCoins, screen.ToString());
+            Assert.Contains("Level: Level " + balance.levelToGetTrialAdCoins, Show(session));
         }
 
         [Fact]

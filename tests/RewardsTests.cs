@@ -50,8 +50,6 @@ namespace Game.Tests
         [Fact]
         public void WithTheWebServicesTheDailyRewardIsDuePaysThatDayAndTheNextIsDueTheDayAfter()
         {
-            // A new process starts with no request in flight; an earlier test's session may have left one.
-            typeof(InternetTime).GetField("isUpdating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             var services = WebServices.Start("8766", System.IO.Path.Combine(AppContext.BaseDirectory, "versions.json"));
             var prior = Environment.GetEnvironmentVariable("GAME_WEB_SERVICES");
             Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", "http://127.0.0.1:8766");
@@ -63,7 +61,7 @@ namespace Game.Tests
                 Assert.False(session.Click("DailyReward"));
                 UnityEngine.Host.Quit();
 
-                session = new Play.Session(DataDir);
+                session = Restart();
                 Assert.True(session.Click("DailyReward"));
                 Assert.True(session.Click("CollectDailyReward"));
                 Assert.Equal(Entry.Instance.dailyRewardDataSetting.GetRewardData(0).amount, Data.AdCoins);
@@ -73,7 +71,7 @@ namespace Game.Tests
                 // A day later, the next day's reward is due.
                 Data.LastTimeCollectedDailyReward = Data.LastTimeCollectedDailyReward.AddDays(-1);
                 UnityEngine.Host.Quit();
-                session = new Play.Session(DataDir);
+                session = Restart();
                 Assert.Equal(DailyRewardStatus.NotCollected, DailyRewardTracker.Status);
                 Assert.Equal(1, DailyRewardTracker.CurrentConsecutiveDay);
                 Assert.True(session.Click("DailyReward"));

@@ -55,15 +55,12 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", $"http://127.0.0.1:{port}");
             try
             {
-                // An earlier test's game, ended while its check was under way, left the static flag set.
-                typeof(NewVersionDetector).GetProperty(nameof(NewVersionDetector.IsChecking)).SetValue(null, false);
                 var session = Start();
                 for (int i = 0; i < 200 && ActivePopup == null; i++) { Thread.Sleep(10); session.Wait(0.1f); }
                 Assert.Equal("NewVersionPopup", ActivePopup.name);
-                var shown = new StringWriter();
-                session.Show(shown);
-                Assert.Contains("VersionNotes: * Faster weapons", shown.ToString());
-                Assert.DoesNotContain("Old", shown.ToString()); // the installed version's notes
+                var shown = Show(session);
+                Assert.Contains("VersionNotes: * Faster weapons", shown);
+                Assert.DoesNotContain("Old", shown); // the installed version's notes
                 Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=", Logged(() => session.Click("UpdateNow")));
                 Assert.Equal(11, PlayerPrefs.GetInt("LastAcceptedVersion", -1));
                 session.Click("Later");

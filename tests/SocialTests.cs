@@ -22,15 +22,6 @@ namespace Game.Tests
         public SocialTests()
         {
             Console.SetError(log);
-            // A new process starts with these statics clear; the tests share one process.
-            Clear(typeof(UnlockGetSocial), "inited", "unlocked");
-            Clear(typeof(MultiLeaderboard), "sentOnce");
-        }
-
-        static void Clear(Type type, params string[] fields)
-        {
-            foreach (var name in fields)
-                type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
         }
 
         [Fact]

@@ -8,51 +8,48 @@ namespace Game.Tests
     public class StartAndSaveTests : GameTest
     {
         [Fact]
-        public void FirstLaunchMakesTheSaveAndTheNextStartLoadsIt()
+        public void FirstLaunchMakesTheSaveAndTheNextStartAfterAQuitLoadsIt()
         {
-            Start();
+            var session = Start();
             Assert.Equal("main", SceneManager.GetActiveScene().name);
             Assert.True(Entry.Instance.IsFirstLaunch);
             long installTime = Data.InstallTime;
             Assert.True(installTime > 0);
             Assert.True(File.Exists(Path.Combine(DataDir, "PlayerData.dat")));
-            Host.Quit();
+            Data.AddCoins(1234);
+            session.Command("quit", TextWriter.Null);
 
-            var again = new Play.Session(DataDir);
+            Restart();
             Assert.Equal("main", SceneManager.GetActiveScene().name);
             Assert.False(Entry.Instance.IsFirstLaunch);
             Assert.Equal(installTime, Data.InstallTime);
-        }
-
-        [Theory]
-        [InlineData("quit")]
-        [InlineData("focus off")]
-        public void PlayerDataSurvivesASaveAndANewLoad(string saveBy)
-        {
-            var session = Start();
-            Data.AddCoins(1234);
-            Data.AddAdCoins(5);
-            session.Command(saveBy, TextWriter.Null);
-
-            new Play.Session(DataDir);
             Assert.Equal(1234, Data.Coins);
-            Assert.Equal(5, Data.AdCoins);
         }
 
         [Fact]
-        public void SaverWritesWhenAskedAndAddsPlayTime()
+        public void PlayerDataSurvivesLosingFocus()
         {
             var session = Start();
-            float played = Data.TimeSpentInGame;
-            Data.AddCoins(7);
-            Entry.Instance.playerDataSaver.SaveThisFrame = true;
-            session.Wait(1f);
-            Assert.True(Data.TimeSpentInGame >= played + 0.9f);
-            Assert.False(Entry.Instance.playerDataSaver.SaveThisFrame);
+            Data.AddCoins(1234);
+            session.Command("focus off", TextWriter.Null);
 
-            Host.Reset();
-            new Play.Session(DataDir);
-            Assert.Equal(7, Data.Coins);
+            Restart();
+            Assert.Equal(1234, Data.Coins);
+        }
+
+        [Fact]
+        public void AdCoinsAreSavedTheFrameTheyAreEarnedWithThePlayTime()
+        {
+            var session = Start();
+            session.Wait(1f);
+            Assert.True(session.Click("WatchAdForAdCoin"));
+            int adCoins = Data.AdCoins;
+            Assert.True(adCoins > 0);
+
+            // The game ends without a quit: only what was saved is there.
+            Restart();
+            Assert.Equal(adCoins, Data.AdCoins);
+            Assert.True(Data.TimeSpentInGame >= 1f);
         }
     }
 }

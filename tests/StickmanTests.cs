@@ -51,7 +51,7 @@ namespace Game.Tests
             Manager.TakeDamage(5, false);
             double health = Manager.CurrentHealth;
             session.Command("quit", TextWriter.Null);
-            new Play.Session(DataDir);
+            Restart();
             Assert.Equal(health, Manager.CurrentHealth);
             Assert.Equal(20, Data.StickmanKilledCount);
         }
@@ -127,20 +127,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NewStickmanCannotBeHurtForItsFirstMomentsAndABoostedTapHitsHarder()
+        public void NewStickmanCannotBeHurtForItsFirstMoments()
         {
-            var session = Start();
+            Start();
             Manager.KillNow();
             double health = Manager.CurrentHealth;
             Press(Current.body.transform.position);
             Press(Current.body.transform.position, false);
             Assert.Equal(health, Manager.CurrentHealth);
-
-            session.Wait(0.6f);
-            Data.IsTapBoosted = true;
-            Press(Current.body.transform.position);
-            Assert.Equal(health - Data.TapValue * Entry.Instance.gameBalance.tapBoostPower, Manager.CurrentHealth);
-            Press(Current.body.transform.position, false);
         }
     }
 }

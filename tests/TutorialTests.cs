@@ -9,35 +9,28 @@ namespace Game.Tests
 {
     public class TutorialTests : GameTest
     {
-        static string Screen(Session session)
-        {
-            var screen = new StringWriter();
-            session.Show(screen);
-            return screen.ToString();
-        }
-
         [Fact]
         public void HintShowsUntilItsBallsAreUnlockedAndStoryAdvancesOnTaps()
         {
             var session = Start(storySeen: false);
-            Assert.Contains("TutorialHintUnlock_1_Ball", Screen(session));
+            Assert.Contains("TutorialHintUnlock_1_Ball", Show(session));
             Assert.False(Entry.Instance.brickThrower.enabled);
             Assert.True(session.Click("StoryNext"));
-            Assert.Contains("StoryText: Throw bricks at him.", Screen(session));
+            Assert.Contains("StoryText: Throw bricks at him.", Show(session));
             session.Click("StoryNext");
             session.Click("StoryNext");
-            Assert.DoesNotContain("StoryText", Screen(session));
+            Assert.DoesNotContain("StoryText", Show(session));
             Assert.True(Entry.Instance.brickThrower.enabled);
 
             Data.UnlockBall(0);
             session.Wait(0.1f);
-            Assert.DoesNotContain("TutorialHintUnlock_1_Ball", Screen(session));
-            Assert.Contains("TutorialHintUnlock_2_Ball", Screen(session));
+            Assert.DoesNotContain("TutorialHintUnlock_1_Ball", Show(session));
+            Assert.Contains("TutorialHintUnlock_2_Ball", Show(session));
             Host.Quit();
 
-            var again = new Session(DataDir);
-            Assert.DoesNotContain("TutorialHintUnlock_1_Ball", Screen(again));
-            Assert.DoesNotContain("StoryText", Screen(again));
+            var again = Restart();
+            Assert.DoesNotContain("TutorialHintUnlock_1_Ball", Show(again));
+            Assert.DoesNotContain("StoryText", Show(again));
         }
 
         [Fact]
@@ -74,7 +67,7 @@ namespace Game.Tests
             Assert.False(File.Exists(Path.Combine(DataDir, TutorialScene.OldSaveKey + ".dat")));
             Host.Quit();
 
-            new Session(DataDir);
+            Restart();
             Assert.Equal(50, Data.AdCoins);
         }
 
@@ -87,7 +80,7 @@ namespace Game.Tests
             Assert.Equal(0, Data.RawPresCoins);
             Host.Quit();
 
-            var session = new Session(DataDir);
+            var session = Restart();
             session.Wait(0.1f);
             Assert.Equal(2 + 2 * RewardRawPresCoinOnUpgrade.GetPresCoins(1), Data.RawPresCoins);
         }
