@@ -67,6 +67,10 @@ namespace Play
                     Host.Focus(words.Length < 2 || words[1] == "on");
                     Host.Step(Frame);
                     break;
+                case "social":
+                    if (!Social(words[1], string.Join(" ", words.Skip(2)))) output.WriteLine("nothing to " + words[1] + " in a shown social view");
+                    break;
+                case "notify": Notify(line.Substring(line.IndexOf(' ') + 1)); break;
                 case "show": Show(output); break;
                 case "quit": Host.Quit(); return false;
                 default: output.WriteLine("unknown command " + words[0]); break;
@@ -124,6 +128,28 @@ namespace Play
             slider.value = value;
             Host.Step(Frame);
             return true;
+        }
+
+        /// <summary>What the player does in the shown GetSocial view: post TEXT, comment TEXT, tap (a post's action button), close.</summary>
+        public bool Social(string what, string text)
+        {
+            var view = GetSocialSdk.Ui.ViewBuilder.Shown;
+            if (view == null) return false;
+            if (what == "close") view.Close();
+            bool done = what switch { "post" => view.Post(text), "comment" => view.Comment(text), "tap" => view.TapAction(), "close" => true, _ => false };
+            Host.Step(Frame);
+            return done;
+        }
+
+        /// <summary>The service sends the player a notification: "TITLE | TEXT | ACTIONTYPE KEY=VALUE ...".</summary>
+        public void Notify(string notification)
+        {
+            var parts = notification.Split('|');
+            var action = parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var builder = GetSocialSdk.Core.GetSocialAction.CreateBuilder(action[0]);
+            foreach (var pair in action.Skip(1).Select(p => p.Split('=', 2))) builder.AddActionData(pair[0], pair[1]);
+            GetSocialSdk.Core.GetSocial.ReceiveNotification(parts[0].Trim(), parts[1].Trim(), builder.Build());
+            Host.Step(Frame);
         }
 
         /// <summary>Prints each active Text's object name and text, the fill of each bar, then the active popup.</summary>

@@ -1,8 +1,7 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Facebook.Unity;
-using GetSocialSdk.Core;
-using GetSocialSdk.Ui;
 using Xunit;
 
 namespace Game.Tests
@@ -60,6 +59,13 @@ namespace Game.Tests
             Assert.False(session.Click("ShareForFreeUpgrades"));
             Assert.Equal(upgrades + 10, Data.UnusedFreeUpgradesCount);
             Assert.True(Data.SharedFacebookForFreeUpgrade);
+
+            // The login is kept on the device: after a restart the button still asks nothing and pays nothing.
+            session.Command("quit", TextWriter.Null);
+            session = Start();
+            session.Click("Social");
+            Assert.False(Entry.Instance.askLoginFacebookPopupController.gameObject.activeSelf);
+            Assert.Equal(adCoins + 5, Data.AdCoins);
         }
 
         [Fact]
@@ -97,11 +103,20 @@ namespace Game.Tests
             Assert.True(session.Click("OpenChannelGeneral"));
             Assert.Contains("showing activity feed Chanel-General", log.ToString());
 
-            int posted = 0;
-            SocialPopups.UiActionListener(UiAction.PostActivity, () => posted++);
-            SocialPopups.UiActionListener(UiAction.PostActivity, () => posted++);
-            Assert.Equal(1, posted);
+            // One post and three comments in 30 s; past them the game's alert, and nothing is posted.
+            session.Social("post", "First");
+            session.Social("post", "Second");
             Assert.Contains("Alert: Activity limited", log.ToString());
+            for (int i = 0; i < 4; i++) Assert.True(session.Social("comment", "Nice " + i));
+            Assert.Contains("to Chanel-General: First", log.ToString());
+            Assert.DoesNotContain("to Chanel-General: Second", log.ToString());
+            Assert.Equal(3, Regex.Matches(log.ToString(), "GetSocial: commented").Count);
+
+            // A post's action button goes to the game's action handler.
+            session.Click("PostToGlobalVideo");
+            session.Click("OpenGlobalFeed");
+            Assert.True(session.Social("tap", ""));
+            Assert.Contains("Unhandled action type: get-extra-life", log.ToString());
         }
 
         [Fact]
@@ -157,8 +172,7 @@ namespace Game.Tests
             var session = Start();
             session.Click("Social");
             session.Click("NotNow");
-            GetSocial.ReceiveNotification("Gift", "Ad coins for you", GetSocialAction.CreateBuilder("custom")
-                .AddActionData("CustomType", "RewardAdCoin").AddActionData("Amount", "7").Build());
+            session.Command("notify Gift | Ad coins for you | custom CustomType=RewardAdCoin Amount=7", TextWriter.Null);
             int unread = NotificationCenter.UnreadCount, adCoins = Data.AdCoins;
             Assert.True(unread > 0);
             Assert.Contains("UnreadCount: " + unread, Show(session));

@@ -1,6 +1,7 @@
-// Stand-in for the Facebook SDK for Unity: login succeeds as a local user; nothing leaves this machine.
+// Stand-in for the Facebook SDK for Unity: login succeeds as a local user and is kept on the device (the data folder); nothing leaves this machine.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -49,8 +50,10 @@ namespace Facebook.Unity
         const string LocalUserId = "local-user";
         static readonly string LocalUserName = Environment.UserName;
 
-        // A new run of the game in a new data folder is a new install: nobody is logged in.
-        static FB() => Host.Resetting += () => AccessToken.CurrentAccessToken = null;
+        // A new run of the game is a new process: nobody is logged in until Init reads the login kept on the device.
+        static FB() => Host.Resetting += () => { AccessToken.CurrentAccessToken = null; IsInitialized = false; };
+
+        static string LoginPath => Path.Combine(Application.persistentDataPath, "facebook-login.json");
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
@@ -58,6 +61,11 @@ namespace Facebook.Unity
         public static void Init(InitDelegate onInitComplete = null)
         {
             IsInitialized = true;
+            if (File.Exists(LoginPath))
+            {
+                var kept = JsonConvert.DeserializeObject<string[]>(File.ReadAllText(LoginPath));
+                AccessToken.CurrentAccessToken = new AccessToken(kept[0], kept.Skip(1));
+            }
             onInitComplete?.Invoke();
         }
 
@@ -76,6 +84,8 @@ namespace Facebook.Unity
             var old = AccessToken.CurrentAccessToken;
             var granted = (old != null ? old.Permissions : Enumerable.Empty<string>()).Union(permissions);
             AccessToken.CurrentAccessToken = new AccessToken(old?.TokenString ?? Guid.NewGuid().ToString("N"), granted);
+            // The token and its permissions, kept for the next launch.
+            File.WriteAllText(LoginPath, JsonConvert.SerializeObject(new[] { AccessToken.CurrentAccessToken.TokenString }.Concat(AccessToken.CurrentAccessToken.Permissions)));
             Debug.Log("FB: logged in as local user with " + string.Join(",", AccessToken.CurrentAccessToken.Permissions));
             callback?.Invoke(Result.Ok(new Dictionary<string, object> {
                 { "user_id", LocalUserId },

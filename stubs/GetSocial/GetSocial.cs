@@ -79,7 +79,18 @@ namespace GetSocialSdk.Core
             PostActivityToFeed(GlobalFeed, content, onSuccess, onFailure);
         }
 
-        internal static int CountPosts(string feed) => feeds.TryGetValue(feed, out var posts) ? posts.Count : 0;
+        internal static int CountPosts(string feed) => Posts(feed).Count();
+
+        /// <summary>A feed's posts, the newest first.</summary>
+        internal static IEnumerable<ActivityPost> Posts(string feed) => feeds.TryGetValue(feed, out var posts) ? posts.AsEnumerable().Reverse() : Enumerable.Empty<ActivityPost>();
+
+        internal static ActivityPost FindPost(string id) => feeds.Values.SelectMany(posts => posts).FirstOrDefault(post => post.Id == id);
+
+        internal static void CommentOn(ActivityPost post, string text)
+        {
+            post.Comments.Add(text);
+            Debug.Log("GetSocial: commented on " + post.Id + ": " + text);
+        }
 
         public static class User
         {
@@ -216,6 +227,7 @@ namespace GetSocialSdk.Core
     {
         public string Id { get; }
         internal readonly ActivityPostContent Content;
+        internal readonly List<string> Comments = new List<string>();
 
         internal ActivityPost(string id, ActivityPostContent content)
         {

@@ -1,5 +1,8 @@
-// Stand-in for the GetSocial SDK UI: a view that is shown logs, opens, and closes on the next frame; nobody acts in it.
+// Stand-in for the GetSocial SDK UI: a view that is shown logs and opens. A feed or an activity stays shown, one view at a time,
+// until the player closes it, and the player posts, comments and taps a post's action in it (play's social command);
+// the invites view closes on the next frame with nothing sent.
 using System;
+using System.Linq;
 using GetSocialSdk.Core;
 using UnityEngine;
 
@@ -19,7 +22,59 @@ namespace GetSocialSdk.Ui
         public static InvitesViewBuilder CreateInvitesView() => new InvitesViewBuilder();
     }
 
-    public abstract class ViewBuilder<T> where T : ViewBuilder<T>
+    /// <summary>A view as the player sees it once shown.</summary>
+    public abstract class ViewBuilder
+    {
+        /// <summary>The feed or activity view on screen, null when none is.</summary>
+        public static ViewBuilder Shown { get; protected set; }
+
+        static ViewBuilder() => Host.Resetting += () => Shown = null;
+
+        protected UiActionListener uiActionListener;
+        protected ActionListener actionListener;
+
+        /// <summary>Posts to the shown feed; false where there is none to post to.</summary>
+        public virtual bool Post(string text) => false;
+
+        /// <summary>Comments on the shown activity or the feed's newest post; false where there is none.</summary>
+        public virtual bool Comment(string text) => false;
+
+        /// <summary>Taps the action button of the shown activity or of the feed's newest post that has one; false where there is none.</summary>
+        public virtual bool TapAction() => false;
+
+        public abstract void Close();
+
+        /// <summary>The SDK asks the listener first: the pending action posts, and a listener that does not call it cancels the post.</summary>
+        protected void Ask(UiAction action, Action pendingAction)
+        {
+            if (uiActionListener != null)
+                uiActionListener(action, pendingAction);
+            else
+                pendingAction();
+        }
+
+        protected bool CommentOn(ActivityPost post, string text)
+        {
+            if (post == null)
+                return false;
+            Ask(UiAction.PostComment, () => GetSocial.CommentOn(post, text));
+            return true;
+        }
+
+        /// <summary>The game's listener handles the action; one that does not leaves it to the SDK.</summary>
+        protected bool Tap(ActivityPost post)
+        {
+            var action = post?.Content.ButtonAction;
+            if (action == null)
+                return false;
+            Debug.Log("GetSocial UI: tapped " + post.Content.ButtonTitle + " on " + post.Id);
+            if (actionListener == null || !actionListener(action))
+                GetSocial.ProcessAction(action);
+            return true;
+        }
+    }
+
+    public abstract class ViewBuilder<T> : ViewBuilder where T : ViewBuilder<T>
     {
         string title;
         Action onOpen;
@@ -31,8 +86,11 @@ namespace GetSocialSdk.Ui
             return (T)this;
         }
 
-        // Nobody acts inside a stand-in view, so the action listeners are never called.
-        public T SetUiActionListener(UiActionListener listener) => (T)this;
+        public T SetUiActionListener(UiActionListener listener)
+        {
+            uiActionListener = listener;
+            return (T)this;
+        }
 
         public T SetViewStateCallbacks(Action onOpen, Action onClose)
         {
@@ -43,20 +101,35 @@ namespace GetSocialSdk.Ui
 
         public bool Show()
         {
+            Shown?.Close();
             Debug.Log("GetSocial UI: showing " + Describe() + (title != null ? " titled " + title : ""));
             onOpen?.Invoke();
+            if (StaysShown)
+            {
+                Shown = this;
+                return true;
+            }
             // The caller stores Show's result, so the view closes only once Show has returned.
             Action close = null;
             close = () =>
             {
                 Host.BeforeUpdate -= close;
-                Debug.Log("GetSocial UI: closed " + Describe());
-                OnClosing();
-                onClose?.Invoke();
+                Close();
             };
             Host.BeforeUpdate += close;
             return true;
         }
+
+        public override void Close()
+        {
+            if (Shown == this)
+                Shown = null;
+            Debug.Log("GetSocial UI: closed " + Describe());
+            OnClosing();
+            onClose?.Invoke();
+        }
+
+        protected virtual bool StaysShown => true;
 
         protected abstract string Describe();
 
@@ -72,7 +145,21 @@ namespace GetSocialSdk.Ui
             this.feed = feed;
         }
 
-        public ActivityFeedViewBuilder SetActionListener(ActionListener listener) => this;
+        public ActivityFeedViewBuilder SetActionListener(ActionListener listener)
+        {
+            actionListener = listener;
+            return this;
+        }
+
+        public override bool Post(string text)
+        {
+            Ask(UiAction.PostActivity, () => GetSocial.PostActivityToFeed(feed, new ActivityPostContent.Builder().WithText(text).Build(), null, null));
+            return true;
+        }
+
+        public override bool Comment(string text) => CommentOn(GetSocial.Posts(feed).FirstOrDefault(), text);
+
+        public override bool TapAction() => Tap(GetSocial.Posts(feed).FirstOrDefault(post => post.Content.ButtonAction != null));
 
         protected override string Describe() => "activity feed " + feed + " (" + GetSocial.CountPosts(feed) + " posts)";
     }
@@ -86,9 +173,17 @@ namespace GetSocialSdk.Ui
             this.activityId = activityId;
         }
 
-        public ActivityDetailsViewBuilder SetActionListener(ActionListener listener) => this;
+        public ActivityDetailsViewBuilder SetActionListener(ActionListener listener)
+        {
+            actionListener = listener;
+            return this;
+        }
 
-        protected override string Describe() => "activity " + activityId;
+        public override bool Comment(string text) => CommentOn(GetSocial.FindPost(activityId), text);
+
+        public override bool TapAction() => Tap(GetSocial.FindPost(activityId));
+
+        protected override string Describe() => "activity " + activityId + " (" + (GetSocial.FindPost(activityId)?.Comments.Count ?? 0) + " comments)";
     }
 
     public class InvitesViewBuilder : ViewBuilder<InvitesViewBuilder>
@@ -113,6 +208,9 @@ namespace GetSocialSdk.Ui
         }
 
         protected override string Describe() => "invites" + (content != null ? ": " + content.Subject + " / " + content.Text : "");
+
+        // Nobody acts in the invites view.
+        protected override bool StaysShown => false;
 
         // Nothing is sent to anyone, so the invite ends as cancelled.
         protected override void OnClosing() => onCancel?.Invoke("none");
