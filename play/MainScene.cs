@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using static Play.Inspector;
 using static Play.Scenes;
@@ -48,6 +49,9 @@ namespace Play
             Add<AdCoinDisplayer>(Obj("AdCoinsDisplayer", hud), new { text = Label(hud, "AdCoins") });
             Add<AppLifeTimeDisplayer>(Obj("AppLifeTimeDisplayer", hud), new { text = Label(hud, "AppLifeTime"), formatString = "0.00" });
             SettingsScene.Build(entry, hud);
+            // The plain popups, which the popup manager does not queue: while one is open, no interstitial or timed offer comes.
+            Set(entry, new { popups = entry.popupManager.PopupRoot.Cast<Transform>().Select(t => t.gameObject)
+                .Where(go => go.GetComponent<BS.Popup>() == null && go.GetComponent<BS.BlackBackground>() == null).ToList() });
         }
     
         /// <summary>The popup manager, and what asks whether any popup is showing.</summary>
@@ -57,6 +61,7 @@ namespace Play
             var background = Obj("BlackBackground", root);
             var blackBackground = Add<BS.BlackBackground>(background, new {
                 image = Add<UnityEngine.UI.Image>(background), button = Add<UnityEngine.UI.Button>(background) });
+            blackBackground.SetVisible(false); // shown only with a popup that asks for it
             Set(entry, new {
                 popupManager = Add<BS.PopupManager>(Obj("PopupManager"), new { popupRoot = root, blackBackground }),
                 socialPopups = Add<SocialPopups>(Obj("SocialPopups")),
