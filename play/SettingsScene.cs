@@ -91,6 +91,7 @@ namespace Play
             Add<PauseGameManager>(pause.gameObject);
             Button(hud, "Pause", pause.SwitchState);
             Button(pausePopup.Content.transform, "Resume", pause.Unpause);
+            Set(pausePopup, new { onClose = Listen(pause.Unpause) }); // closed any way, the game goes on
 
             var warp = Add<TimeWarpController>(Obj("TimeWarpController"), new { onStartWarp = new UnityEvent(), onFinishWarp = new UnityEvent() });
             Button(hud, "TimeWarp", warp.StartWarp);
