@@ -20,8 +20,6 @@ namespace Play
             var waitingRoot = Obj("WaitingScreens").transform;
             entry.waitingScreenManager = Add<WaitingScreenManager>(Obj("WaitingScreenManager"), new {
                 root = waitingRoot, blackBackground = Obj("WaitingBackground", waitingRoot, false) });
-            var waiting = Obj("WaitingScreen", waitingRoot, false);
-            Add<WaitingScreen>(waiting, new { content = Obj("WaitingContent", waiting.transform) });
             Add<SetScreenNeverSleep>(Obj("ScreenNeverSleep"));
 
             Reminders(entry, hud);

@@ -39,7 +39,9 @@ namespace Play
 
             // GetSocial: started on demand (or at once once the player has posted), logged in as the platform's user.
             var getSocial = Obj("GetSocial");
-            Add<InitGetSocial>(getSocial, new { waitingScreen = Obj("GetSocialWaitingScreen", popups, false) });
+            var waiting = Obj("GetSocialWaitingScreen", null, false);
+            Add<WaitingScreen>(waiting, new { content = Obj("WaitingContent", waiting.transform) });
+            Add<InitGetSocial>(getSocial, new { waitingScreen = waiting });
             Add<LogInToGetSocial>(getSocial);
 
             // The community popup: its channels locked until UnlockGetSocial opens them; invites, the fan page.

@@ -18,15 +18,22 @@ namespace GetSocialSdk.Core
         static readonly List<Notification> notifications = new List<Notification>();
         static NotificationListener notificationListener;
 
+        /// <summary>The service answers over the network, so the callbacks run on a later frame than Init.</summary>
         public static void Init()
         {
-            if (initialized)
-                return;
-            initialized = true;
-            var actions = whenInitialized.ToList();
-            whenInitialized.Clear();
-            foreach (var action in actions)
-                action();
+            Action answer = null;
+            answer = () =>
+            {
+                Host.BeforeUpdate -= answer;
+                if (initialized)
+                    return;
+                initialized = true;
+                var actions = whenInitialized.ToList();
+                whenInitialized.Clear();
+                foreach (var action in actions)
+                    action();
+            };
+            Host.BeforeUpdate += answer;
         }
 
         public static void WhenInitialized(Action action)
