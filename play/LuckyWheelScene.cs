@@ -21,12 +21,13 @@ namespace Play
             var tutorial = Add<LuckyWheelTutorial>(panel, new { tutorialObject = Label(panel.transform, "LuckyWheelTutorial", "Set your bet, then spin").gameObject });
 
             var wheelObject = Obj("LuckyWheel", panel.transform);
-            var onStartSpinning = new UnityEvent();
-            onStartSpinning.AddListener(tutorial.SetCompleted);
+            var onStartSpinning = Listen(tutorial.SetCompleted);
+            var onFinishSpinning = new UnityEvent();
             var wheel = Add<LuckyWheel>(wheelObject, new {
                 slotAngles = Enumerable.Range(0, Slots).Select(i => i * 36f).ToList(),
-                hitSlotAudioSource = Add<AudioSource>(wheelObject), hitSlotSoundFxMinInterval = 0.1f, onStartSpinning,
+                hitSlotAudioSource = Add<AudioSource>(wheelObject), hitSlotSoundFxMinInterval = 0.1f, onStartSpinning, onFinishSpinning,
             });
+            Add<SL.SoundEffectController>(wheelObject);
             var slider = Add<Slider>(Obj("BetSlider", panel.transform));
             slider.value = 0.1f;
             var bet = Label(panel.transform, "Bet");
@@ -38,7 +39,10 @@ namespace Play
                 winValueText = Label(winObject.transform, "WinValue"), loseValueText = Label(loseObject.transform, "LoseValue"),
                 slotTexts = Enumerable.Range(0, Slots).Select(i => Label(wheelObject.transform, "Slot" + i)).ToList(),
             }), "LuckyWheelSpinner");
-            Button(panel.transform, "Spin", spinner.Spin);
+            var spin = Button(panel.transform, "Spin", spinner.Spin);
+            // The Spin button is not usable while the wheel turns.
+            onStartSpinning.AddListener(() => spin.interactable = false);
+            onFinishSpinning.AddListener(() => spin.interactable = true);
             entry.luckyWheelSpinner = spinner;
             Add<LuckyWheelWinCountDisplayer>(Obj("LuckyWheelWinCount", panel.transform), new { text = Label(panel.transform, "LuckyWheelWins") });
             Add<LuckyWheelLoseCountDisplayer>(Obj("LuckyWheelLoseCount", panel.transform), new { text = Label(panel.transform, "LuckyWheelLosses") });

@@ -18,6 +18,7 @@ namespace Game.Tests
             session.Click("LuckyWheel");
             session.Slide("BetSlider", 0.5f);
             session.Click("Spin");
+            session.Click("Spin"); // the turning wheel takes no second bet
             Assert.Equal(500, Data.Coins);
 
             // The wheel stops and the interstitial closes; the result waits for its coins popup.
