@@ -59,6 +59,9 @@ namespace Play
                     text = earned, minDelta = 1d, duration = 0.5f, onStartCounting = new UnityEvent(), onFinishCounting = new UnityEvent() }),
             });
             Button(panel.transform, "CollectOffline", () => miner.Collect());
+            // Or, after a rewarded ad, twice the offline coins.
+            Button(panel.transform, "CollectOfflineX2", Add<FMod.UnityRewardedAdsLauncher>(panel, new {
+                onCompleted = Dispatcher(Listen(() => miner.Collect(2))) }).TryShowAds);
             entry.backgroundMiner = miner;
         }
 

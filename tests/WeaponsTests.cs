@@ -83,6 +83,12 @@ namespace Game.Tests
             Assert.InRange(Data.Coins, expected, expected * 1.001);
             Assert.Equal(0, Data.backgroundStorage);
             Assert.False(session.Click("CollectOffline"));
+
+            // Or twice the offline coins after a rewarded ad.
+            Data.LastTimeSaved = DateTime.Now.AddHours(-1).Ticks;
+            UnityEngine.Host.Focus(true);
+            Assert.True(session.Click("CollectOfflineX2"));
+            Assert.InRange(Data.Coins, 3 * expected, 3 * expected * 1.001);
         }
     }
 }
