@@ -30,8 +30,8 @@ namespace Play
             Set(clearAll, new { theButton = Button(hud, "ClearAllCorruption", clearAll.OnTapTheButton).gameObject });
         }
 
-        /// <summary>A weapon card's corruption: its theme, shown while corrupted, drains as the card is tapped.</summary>
-        public static BallCorruptionController Controller(Transform card)
+        /// <summary>A weapon card's corruption: its theme, shown while corrupted, drains as the card is tapped; the theme covers the picture's Switch.</summary>
+        public static BallCorruptionController Controller(Transform card, Button switchButton)
         {
             var go = Obj("Corruption", card);
             var theme = Obj("CorruptionTheme", go.transform, false);
@@ -39,7 +39,8 @@ namespace Play
             bar.type = Image.Type.Filled;
             var themes = new List<BallCorruptionTheme> { Add<BallCorruptionTheme>(theme, new {
                 progressBar = bar, text = Label(theme.transform, "CorruptedWeapon"), onTap = new UnityEvent(), onRecovered = new UnityEvent() }) };
-            return Add<BallCorruptionController>(go, new { themes, onCorrupted = new UnityEvent(), onTap = new UnityEvent(), onRecovered = new UnityEvent() });
+            return Add<BallCorruptionController>(go, new {
+                themes, onCorrupted = Interactable(switchButton, false), onTap = new UnityEvent(), onRecovered = Interactable(switchButton, true) });
         }
     }
 }

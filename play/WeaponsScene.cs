@@ -92,9 +92,11 @@ namespace Play
             var t = go.transform;
             var title = Label(t, "Title");
             // A tap on the weapon's picture switches it on or off; while locked, the lock pad over it takes the tap,
-            // so here the picture sits under the level text, which the card shows only while unlocked.
+            // so here the picture sits under the level text, which the card shows only while unlocked; while corrupted,
+            // the corruption cover takes it, so here the card's corruption makes the picture unusable until tapped clean.
             var level = Label(t, "Level");
-            var ballImage = Add<Image>(Button(level.transform, "Switch", card.SwitchState).gameObject);
+            var switchButton = Button(level.transform, "Switch", card.SwitchState);
+            var ballImage = Add<Image>(switchButton.gameObject);
             var upgrade = Button(t, "Upgrade", card.UpgradeBall);
             var unlock = Button(t, "Unlock", card.UnlockBall);
             var lockPad = Obj("LockPad", t);
@@ -107,11 +109,12 @@ namespace Play
                 freeMultiplierButton = UpgradesScene.FreeMultiplier(t, card.ApplyMultiplier),
                 onButton = Button(t, "On", card.SwitchState).gameObject, offButton = Button(t, "Off", card.SwitchState).gameObject,
                 killNowButton = Button(t, "KillNow", card.KillNow).gameObject, weaponRankView = Rank(t),
-                ballCorruptionController = CorruptionScene.Controller(t),
+                ballCorruptionController = CorruptionScene.Controller(t, switchButton),
                 lockPad, ballLockedIcon = Add<Image>(Obj("LockedIcon", lockPad.transform)),
                 unavailablePrompt = Label(t, "Unavailable", "Coming soon").gameObject, unavailableStartIndex = GameConst.AllBallsCount,
                 freeUpgradeButton = free.gameObject, freeUpgradeText = free.levels, freeUpgradeNormalCost = free.normalCost,
-                freeUpgradeLeftText = free.left, onStartNewCycle = new UnityEvent(), onUnlocked = new UnityEvent(),
+                freeUpgradeLeftText = free.left, onStartNewCycle = new UnityEvent(),
+                onUnlocked = Interactable(switchButton, true), // a weapon unlocked again after a reset that cleared its corruption
             });
             return card;
         }

@@ -109,9 +109,14 @@ namespace UnityEngine
             if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
             if (value is Delegate d)
             {
-                if (d.GetInvocationList().Length == 1 && d.Target != null && map.TryGetValue(d.Target, out var target))
-                    return Delegate.CreateDelegate(t, target, d.Method);
-                return d;
+                if (d.GetInvocationList().Length != 1 || d.Target == null) return d;
+                if (map.TryGetValue(d.Target, out var target)) return Delegate.CreateDelegate(t, target, d.Method);
+                if (!d.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute))) return d;
+                // A call with an argument (a lambda over the original's parts) calls the clone's parts, as the engine's stored call does.
+                var call = RuntimeHelpers.GetUninitializedObject(d.Target.GetType());
+                foreach (var f in call.GetType().GetFields(Flags))
+                    f.SetValue(call, f.GetValue(d.Target) is Object part && map.TryGetValue(part, out var mapped) ? mapped : f.GetValue(d.Target));
+                return Delegate.CreateDelegate(t, call, d.Method);
             }
             if (value is Array array)
             {
