@@ -17,7 +17,7 @@ namespace Play
         {
             var panel = Obj("LuckyWheelPanel", hud, false);
             Button(hud, "LuckyWheel", () => panel.SetActive(true));
-            Button(panel.transform, "CloseLuckyWheel", () => panel.SetActive(false));
+            var close = Button(panel.transform, "CloseLuckyWheel", () => panel.SetActive(false));
             var tutorial = Add<LuckyWheelTutorial>(panel, new { tutorialObject = Label(panel.transform, "LuckyWheelTutorial", "Set your bet, then spin").gameObject });
 
             var wheelObject = Obj("LuckyWheel", panel.transform);
@@ -40,9 +40,9 @@ namespace Play
                 slotTexts = Enumerable.Range(0, Slots).Select(i => Label(wheelObject.transform, "Slot" + i)).ToList(),
             }), "LuckyWheelSpinner");
             var spin = Button(panel.transform, "Spin", spinner.Spin);
-            // The Spin button is not usable while the wheel turns.
-            onStartSpinning.AddListener(() => spin.interactable = false);
-            onFinishSpinning.AddListener(() => spin.interactable = true);
+            // Spin and close are not usable while the wheel turns (closed, the wheel would stop and never finish its spin).
+            onStartSpinning.AddListener(() => spin.interactable = close.interactable = false);
+            onFinishSpinning.AddListener(() => spin.interactable = close.interactable = true);
             entry.luckyWheelSpinner = spinner;
             Add<LuckyWheelWinCountDisplayer>(Obj("LuckyWheelWinCount", panel.transform), new { text = Label(panel.transform, "LuckyWheelWins") });
             Add<LuckyWheelLoseCountDisplayer>(Obj("LuckyWheelLoseCount", panel.transform), new { text = Label(panel.transform, "LuckyWheelLosses") });
