@@ -20,8 +20,6 @@ namespace Play
             var waitingRoot = Obj("WaitingScreens").transform;
             entry.waitingScreenManager = Add<WaitingScreenManager>(Obj("WaitingScreenManager"), new {
                 root = waitingRoot, blackBackground = Obj("WaitingBackground", waitingRoot, false) });
-            var waiting = Obj("WaitingScreen", waitingRoot, false);
-            Add<WaitingScreen>(waiting, new { content = Obj("WaitingContent", waiting.transform) });
             Add<SetScreenNeverSleep>(Obj("ScreenNeverSleep"));
 
             Reminders(entry, hud);
@@ -91,6 +89,7 @@ namespace Play
             Add<PauseGameManager>(pause.gameObject);
             Button(hud, "Pause", pause.SwitchState);
             Button(pausePopup.Content.transform, "Resume", pause.Unpause);
+            Set(pausePopup, new { onClose = Listen(pause.Unpause) }); // closed any way, the game goes on
 
             var warp = Add<TimeWarpController>(Obj("TimeWarpController"), new { onStartWarp = new UnityEvent(), onFinishWarp = new UnityEvent() });
             Button(hud, "TimeWarp", warp.StartWarp);
