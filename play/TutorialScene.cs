@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using static Play.Inspector;
 using static Play.Scenes;
-using static Play.HelpersScene;
 
 namespace Play
 {

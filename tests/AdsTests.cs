@@ -153,22 +153,15 @@ namespace Game.Tests
         [Fact]
         public void AnalyticsEventsAreLoggedAndWatchedAdsReachTheTutorialAndEngagedMilestonesOnce()
         {
-            var log = new StringWriter();
-            var error = Console.Error;
-            Console.SetError(log);
-            try
-            {
-                var session = Start();
-                session.Click("WatchRewardedVideo");
-                for (int i = 0; i < 9; i++) session.Click("WatchAdForAdCoin");
-                session.Click("WatchAdForAdCoin");
-                for (int i = 0; i < 6; i++) session.Command(TapAside, TextWriter.Null);
-                session.Wait(0.5f);
-                Assert.True(UnityEngine.Object.FindObjectsOfType<CanvasGroup>().Single().alpha < 0.5f);
-            }
-            finally { Console.SetError(error); }
+            var session = Start();
+            session.Click("WatchRewardedVideo");
+            for (int i = 0; i < 9; i++) session.Click("WatchAdForAdCoin");
+            session.Click("WatchAdForAdCoin");
+            for (int i = 0; i < 6; i++) session.Command(TapAside, TextWriter.Null);
+            session.Wait(0.5f);
+            Assert.True(UnityEngine.Object.FindObjectsOfType<CanvasGroup>().Single().alpha < 0.5f);
 
-            var lines = log.ToString().Split('\n');
+            var lines = Log.ToString().Split('\n');
             Assert.Contains(lines, l => l.StartsWith("[Analytics] LoadingTime"));
             Assert.Contains(lines, l => l.StartsWith("[Analytics] WatchedRewardedVideo"));
             Assert.Equal(10, lines.Count(l => l.StartsWith("[Analytics] WatchAdForAdCoin")));

@@ -14,28 +14,20 @@ namespace Game.Tests
             Assert.True(FMod.DevMode.IsInDevMode);
             FMod.Ads.EnableInterAndBanner = false;
 
-            var log = new StringWriter();
-            var stderr = Console.Error;
-            Console.SetError(log);
-            try
-            {
-                foreach (var button in new[] { "PostToGlobalVideo", "ShareFb", "SendTenjinTestEvent", "ShowIDFA", "Ads",
-                    "ShareWonLuckyWheel", "ShareCollectedHat", "ShareBeatSpecialStickman", "Schedule30sNotification" })
-                    Assert.True(session.Click(button));
-                session.Command("focus off", TextWriter.Null);
-            }
-            finally { Console.SetError(stderr); }
+            foreach (var button in new[] { "PostToGlobalVideo", "ShareFb", "SendTenjinTestEvent", "ShowIDFA", "Ads",
+                "ShareWonLuckyWheel", "ShareCollectedHat", "ShareBeatSpecialStickman", "Schedule30sNotification" })
+                Assert.True(session.Click(button));
+            session.Command("focus off", TextWriter.Null);
 
-            Assert.Contains("GetSocial: posted", log.ToString());
-            Assert.Contains("FB: feed share", log.ToString());
-            Assert.Contains("Tenjin event: Test", log.ToString());
-            Assert.Contains("Android Advertising ID:", log.ToString());
-            Assert.Contains("scheduled in 00:00:30: Test Title", log.ToString());
+            Assert.Contains("GetSocial: posted", Log.ToString());
+            Assert.Contains("FB: feed share", Log.ToString());
+            Assert.Contains("Tenjin event: Test", Log.ToString());
+            Assert.Contains("Android Advertising ID:", Log.ToString());
+            Assert.Contains("scheduled in 00:00:30: Test Title", Log.ToString());
             Assert.True(FMod.Ads.EnableInterAndBanner);
-            var screen = new StringWriter();
-            session.Show(screen);
-            Assert.Contains("AdsState: Ads: True", screen.ToString());
-            Assert.Matches(@"LogCounts: (\d+\+? - ){4}[1-9]", screen.ToString());
+            var screen = Show(session);
+            Assert.Contains("AdsState: Ads: True", screen);
+            Assert.Matches(@"LogCounts: (\d+\+? - ){4}[1-9]", screen);
         }
     }
 }

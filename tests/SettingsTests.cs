@@ -16,14 +16,11 @@ namespace Game.Tests
         static Popup ActivePopup => Entry.Instance.popupManager.ActivePopup;
 
         /// <summary>What the game logs while action runs.</summary>
-        static string Logged(Action action)
+        string Logged(Action action)
         {
-            var log = new StringWriter();
-            var error = Console.Error;
-            Console.SetError(log);
-            try { action(); }
-            finally { Console.SetError(error); }
-            return log.ToString();
+            int from = Log.GetStringBuilder().Length;
+            action();
+            return Log.ToString().Substring(from);
         }
 
         static GameObject Hidden(string name) => Entry.Instance.popupManager.PopupRoot.Cast<Transform>().Single(t => t.name == name).gameObject;

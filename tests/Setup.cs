@@ -15,6 +15,12 @@ namespace Game.Tests
     {
         protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>What the game logs (the stand-ins log what reaches the outside services).</summary>
+        protected readonly StringWriter Log = new StringWriter();
+        readonly TextWriter stderr = Console.Error;
+
+        protected GameTest() => Console.SetError(Log);
+
         /// <summary>Starts the game; on the first launch the consent is answered, reaching the main scene.</summary>
         protected Session Start(bool storySeen = true)
         {
@@ -77,6 +83,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            Console.SetError(stderr);
             var errors = Host.Errors.ToArray();
             Host.Reset();
             Directory.Delete(DataDir, true);

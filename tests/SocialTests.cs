@@ -6,23 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class SocialTests : GameTest, IDisposable
+    public class SocialTests : GameTest
     {
-        // What the game logs (the stand-ins log what reaches the outside services).
-        readonly StringWriter log = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-
-        public new void Dispose()
-        {
-            Console.SetError(stderr);
-            base.Dispose();
-        }
-
-        public SocialTests()
-        {
-            Console.SetError(log);
-        }
-
         [Fact]
         public void SocialButtonAsksToLogInThenLoginPaysOnceAndSharingGivesFreeUpgradesOnce()
         {
@@ -92,22 +77,22 @@ namespace Game.Tests
             for (int i = Data.BallsCount; i < 5; i++) Data.UnlockBall(i);
             Assert.True(UnlockGetSocial.Unlocked);
             Assert.True(session.Click("OpenChannelGeneral"));
-            Assert.Contains("showing activity feed Chanel-General", log.ToString());
+            Assert.Contains("showing activity feed Chanel-General", Log.ToString());
 
             // One post and three comments in 30 s; past them the game's alert, and nothing is posted.
             session.Social("post", "First");
             session.Social("post", "Second");
-            Assert.Contains("Alert: Activity limited", log.ToString());
+            Assert.Contains("Alert: Activity limited", Log.ToString());
             for (int i = 0; i < 4; i++) Assert.True(session.Social("comment", "Nice " + i));
-            Assert.Contains("to Chanel-General: First", log.ToString());
-            Assert.DoesNotContain("to Chanel-General: Second", log.ToString());
-            Assert.Equal(3, Regex.Matches(log.ToString(), "GetSocial: commented").Count);
+            Assert.Contains("to Chanel-General: First", Log.ToString());
+            Assert.DoesNotContain("to Chanel-General: Second", Log.ToString());
+            Assert.Equal(3, Regex.Matches(Log.ToString(), "GetSocial: commented").Count);
 
             // A post's action button goes to the game's action handler.
             session.Click("PostToGlobalVideo");
             session.Click("OpenGlobalFeed");
             Assert.True(session.Social("tap", ""));
-            Assert.Contains("Unhandled action type: get-extra-life", log.ToString());
+            Assert.Contains("Unhandled action type: get-extra-life", Log.ToString());
         }
 
         [Fact]
@@ -137,7 +122,7 @@ namespace Game.Tests
 
             Assert.True(session.Click("ShareItem"));
             Assert.Equal(count - 1, SharableCenter.Count);
-            Assert.Contains("GetSocial: posted", log.ToString());
+            Assert.Contains("GetSocial: posted", Log.ToString());
         }
 
         [Fact]
@@ -151,7 +136,7 @@ namespace Game.Tests
             Assert.True(session.Click("TakeScreenshot"));
             session.Wait(0.1f);
             Assert.True(session.Click("ShareScreenshotToCommunity"));
-            Assert.Contains("GetSocial: posted", log.ToString());
+            Assert.Contains("GetSocial: posted", Log.ToString());
             Assert.True(UnlockGetSocial.Unlocked);
             Assert.True(session.Click("ShareScreenshot"));
             Assert.True(File.Exists(Path.Combine(DataDir, "BeatStickman.png")));
@@ -185,11 +170,11 @@ namespace Game.Tests
             var session = Start();
             session.Wait(10.5f);
             foreach (var board in new[] { "LEVEL", "KILLS", "HAT", "DEBRIS" })
-                Assert.Contains("to LEADERBOARD_ID_" + board, log.ToString());
+                Assert.Contains("to LEADERBOARD_ID_" + board, Log.ToString());
             Entry.Instance.stickmanMan.KillNow();
-            Assert.Contains("Social: reported 1 to LEADERBOARD_ID_KILLS", log.ToString());
+            Assert.Contains("Social: reported 1 to LEADERBOARD_ID_KILLS", Log.ToString());
             Assert.True(session.Click("Leaderboard"));
-            Assert.Contains("Social: leaderboard UI shown", log.ToString());
+            Assert.Contains("Social: leaderboard UI shown", Log.ToString());
         }
     }
 }

@@ -41,12 +41,8 @@ namespace Game.Tests
             for (int i = 0; i < 3; i++) Data.UnlockBall(i);
             session.Wait(0.1f);
 
-            var log = new StringWriter();
-            var stderr = Console.Error;
-            Console.SetError(log);
-            try { Assert.True(session.Click("Rate")); }
-            finally { Console.SetError(stderr); }
-            Assert.Contains("OpenURL market://details?id=", log.ToString());
+            Assert.True(session.Click("Rate"));
+            Assert.Contains("OpenURL market://details?id=", Log.ToString());
             session.Wait(0.1f);
             Assert.False(session.Click("Rate"));
         }
