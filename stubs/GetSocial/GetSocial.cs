@@ -21,10 +21,8 @@ namespace GetSocialSdk.Core
         /// <summary>The service answers over the network, so the callbacks run on a later frame than Init.</summary>
         public static void Init()
         {
-            Action answer = null;
-            answer = () =>
+            Host.NextFrame(() =>
             {
-                Host.BeforeUpdate -= answer;
                 if (initialized)
                     return;
                 initialized = true;
@@ -32,8 +30,7 @@ namespace GetSocialSdk.Core
                 whenInitialized.Clear();
                 foreach (var action in actions)
                     action();
-            };
-            Host.BeforeUpdate += answer;
+            });
         }
 
         public static void WhenInitialized(Action action)

@@ -110,13 +110,7 @@ namespace GetSocialSdk.Ui
                 return true;
             }
             // The caller stores Show's result, so the view closes only once Show has returned.
-            Action close = null;
-            close = () =>
-            {
-                Host.BeforeUpdate -= close;
-                Close();
-            };
-            Host.BeforeUpdate += close;
+            Host.NextFrame(Close);
             return true;
         }
 

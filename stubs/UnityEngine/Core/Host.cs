@@ -21,6 +21,18 @@ namespace UnityEngine
         internal static event Action BeforeUpdate;
         internal static event Action Resetting;
 
+        /// <summary>Runs the action once, before the next frame's updates.</summary>
+        internal static void NextFrame(Action action)
+        {
+            Action once = null;
+            once = () =>
+            {
+                BeforeUpdate -= once;
+                action();
+            };
+            BeforeUpdate += once;
+        }
+
         /// <summary>Builds the named scene's objects; SceneManager.LoadScene hands names here.</summary>
         public static Action<string> SceneBuilder { get; set; }
         /// <summary>Exceptions thrown by the game's messages, logged as the engine logs them.</summary>
