@@ -29,6 +29,15 @@ public class ActiveBallsManager : MonoBehaviour
         PlayerData.OnBallRecovered += PlayerData_OnBallRecovered;
     }
 
+    public void OnDestroy()
+    {
+        PlayerData.OnBallsChanged -= PlayerData_OnBallsChanged;
+        Resetter.OnAfterReset -= Resetter_OnAfterReset;
+        Resetter.OnBeforeReset -= Resetter_OnBeforeReset;
+        PlayerData.OnBallCorrupted -= PlayerData_OnBallCorrupted;
+        PlayerData.OnBallRecovered -= PlayerData_OnBallRecovered;
+    }
+
     private void PlayerData_OnBallRecovered(int ballId)
     {
         SetBallEnableState(ballId, true);

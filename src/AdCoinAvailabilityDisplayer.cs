@@ -10,6 +10,11 @@ public class AdCoinAvailabilityDisplayer : MonoBehaviour
         UpdateIndicator();
     }
 
+    public void OnDestroy()
+    {
+        PlayerData.OnAdCoinsChanged -= PlayerData_OnAdCoinsChanged;
+    }
+
     private void PlayerData_OnAdCoinsChanged()
     {
         UpdateIndicator();

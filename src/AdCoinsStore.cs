@@ -40,6 +40,11 @@ public class AdCoinsStore : MonoBehaviour
         RemoteSettings.Updated += RemoteSettings_Updated;
     }
 
+    public void OnDestroy()
+    {
+        RemoteSettings.Updated -= RemoteSettings_Updated;
+    }
+
     private void RemoteSettings_Updated()
     {
         FetchValues();

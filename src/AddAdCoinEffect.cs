@@ -20,6 +20,11 @@ public class AddAdCoinEffect : MonoBehaviour
         PlayerData.OnAdCoinsAdded += PlayerData_OnAdCoinsAdded;
     }
 
+    public void OnDestroy()
+    {
+        PlayerData.OnAdCoinsAdded -= PlayerData_OnAdCoinsAdded;
+    }
+
     private void PlayerData_OnAdCoinsAdded(int amount)
     {
         // Several additions in one frame are summed, so the effect shows their total once.

@@ -7,6 +7,11 @@ public class AddStickmanToSharable : MonoBehaviour
         StickmanManager.OnBeforeNewStickmanBorn += StickmanManager_OnBeforeNewStickmanBorn;
     }
 
+    private void OnDestroy()
+    {
+        StickmanManager.OnBeforeNewStickmanBorn -= StickmanManager_OnBeforeNewStickmanBorn;
+    }
+
     /// <summary>
     /// Records the stickman that is about to be replaced, so a stickman cleared by a reset is never
     /// offered for sharing.

@@ -59,6 +59,11 @@ public class BallCorruptionController : MonoBehaviour, IPointerDownHandler
         listenedToEvents = false;
     }
 
+    private void OnDestroy()
+    {
+        UnlistenToEvents();
+    }
+
     private void HandleTap()
     {
         recoverProgress += recoverPerTap;

@@ -68,6 +68,15 @@ public class BallsCorruptionManager : MonoBehaviour
         DoOfflineCorruption();
     }
 
+    public void OnDestroy()
+    {
+        Resetter.OnBeforeReset -= Resetter_OnBeforeReset;
+        PlayerData.OnBallUnlocked -= PlayerData_OnBallUnlocked;
+        PlayerData.OnBallRecovered -= PlayerData_OnBallRecovered;
+        PlayerData.OnBallUpgraded -= PlayerData_OnBallUpgraded;
+        PlayerData.OnBallCorrupted -= PlayerData_OnBallCorrupted;
+    }
+
     bool inited = false;
     /// <summary>
     /// Guarded so public entry points called before Awake still see playerData and subscribe to

@@ -33,6 +33,13 @@ public class BallsCorruptionNavigator : MonoBehaviour
         PlayerData.OnBallRecovered += PlayerData_OnBallRecovered;
     }
 
+    public void OnDestroy()
+    {
+        Resetter.OnReset -= Resetter_OnReset;
+        PlayerData.OnBallCorrupted -= PlayerData_OnBallCorrupted;
+        PlayerData.OnBallRecovered -= PlayerData_OnBallRecovered;
+    }
+
     public void Update()
     {
         UpdateButtons();

@@ -11,6 +11,11 @@ public class BallsCorruptionRewarder : MonoBehaviour
         PlayerData.OnBallRecovered += PlayerData_OnBallRecovered;
     }
 
+    private void OnDestroy()
+    {
+        PlayerData.OnBallRecovered -= PlayerData_OnBallRecovered;
+    }
+
     private void PlayerData_OnBallRecovered(int ballId)
     {
         PlayerData pd = Entry.Instance.playerDataObject.Data;

@@ -42,6 +42,11 @@ public class BallsEnhancedScrollView : MonoBehaviour, IEnhancedScrollerDelegate
     Resetter.OnAfterReset += Resetter_OnAfterReset;
   }
 
+  public void OnDestroy()
+  {
+    Resetter.OnAfterReset -= Resetter_OnAfterReset;
+  }
+
   [ContextMenu("OnEnable")]
   public void OnEnable()
   {

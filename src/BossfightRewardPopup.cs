@@ -48,6 +48,11 @@ public class BossfightRewardPopup : MonoBehaviour
     Bossfight.OnFinishFight += Bossfight_OnFinishFight;
   }
 
+  public void OnDestroy()
+  {
+    Bossfight.OnFinishFight -= Bossfight_OnFinishFight;
+  }
+
   private void Bossfight_OnFinishFight(Bossfight.BossfightResult bossfightResult)
   {
     Show();

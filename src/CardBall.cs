@@ -93,9 +93,16 @@ public class CardBall : EnhancedUI.EnhancedScroller.EnhancedScrollerCellView
 
         unavailablePrompt.SetActiveExtend(false);
 
-        // Subscribed in Awake and never unsubscribed, so a destroyed cell stays referenced by the
-        // static event.
+        // Subscribed in Awake and removed in OnDestroy.
         Resetter.OnAfterReset += Resetter_OnAfterReset;
+    }
+
+    public void OnDestroy()
+    {
+        Resetter.OnAfterReset -= Resetter_OnAfterReset;
+        PlayerData.OnUpgradeMultiplierChanged -= PlayerData_OnUpgradeMultiplayerChanged;
+        PlayerData.OnFreeUpgradeChanged -= PlayerData_OnFreeUpgradeChanged;
+        PlayerData.OnPresCoinsChanged -= PlayerData_OnPresCoinsChanged;
     }
     #endregion
 
@@ -133,7 +140,7 @@ public class CardBall : EnhancedUI.EnhancedScroller.EnhancedScrollerCellView
 
     bool inited = false;
     /// <summary>
-    /// Static PlayerData events are subscribed once per cell; there is no matching unsubscribe.
+    /// Static PlayerData events are subscribed once per cell and removed in OnDestroy.
     /// </summary>
     public void TryInit()
     {

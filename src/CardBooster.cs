@@ -33,6 +33,11 @@ public abstract class CardBooster : Entry.InactiveUpdatable
         TryInit();
     }
 
+    public void OnDestroy()
+    {
+        Resetter.OnAfterReset -= Resetter_OnAfterReset;
+    }
+
     bool inited = false;
     public void TryInit()
     {

@@ -27,6 +27,11 @@ public class CardFreeUpgrade : MonoBehaviour
         Resetter.OnAfterReset += Resetter_OnAfterReset;
     }
 
+    public void OnDestroy()
+    {
+        Resetter.OnAfterReset -= Resetter_OnAfterReset;
+    }
+
     private void Resetter_OnAfterReset()
     {
         gameObject.SetActive(true);

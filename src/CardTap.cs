@@ -37,11 +37,17 @@ public class CardTap : EnhancedScrollerCellView
     {
         freeUpgradeText.SetText(Entry.Instance.gameBalance.freeUpgradeLevelCount.ToString());
 
-        // These static events are never unsubscribed, so they hold this cell for as long as the
-        // process runs.
+        // These static events hold this cell until it is destroyed.
         PlayerData.OnUpgradeMultiplierChanged += PlayerData_OnUpgradeMultiplayerChanged;
         PlayerData.OnFreeUpgradeChanged += PlayerData_OnFreeUpgradeChanged;
         PlayerData.OnPresCoinsChanged += PlayerData_OnPresCoinsChanged;
+    }
+
+    public void OnDestroy()
+    {
+        PlayerData.OnUpgradeMultiplierChanged -= PlayerData_OnUpgradeMultiplayerChanged;
+        PlayerData.OnFreeUpgradeChanged -= PlayerData_OnFreeUpgradeChanged;
+        PlayerData.OnPresCoinsChanged -= PlayerData_OnPresCoinsChanged;
     }
 
     private void PlayerData_OnPresCoinsChanged()

@@ -31,6 +31,12 @@ public class DailyRewardButton : MonoBehaviour
         DailyRewardTracker.OnCollected += DailyRewardTracker_OnCollected;
     }
 
+    public void OnDestroy()
+    {
+        DailyRewardTracker.OnAvailable -= DailyRewardTracker_OnAvailable;
+        DailyRewardTracker.OnCollected -= DailyRewardTracker_OnCollected;
+    }
+
     private void DailyRewardTracker_OnCollected()
     {
         DailyRewardTracker.OnCollected -= DailyRewardTracker_OnCollected;

@@ -27,6 +27,12 @@ public class DamageRateLogger : MonoBehaviour {
         this.Init ();
     }
 
+    public void OnDestroy () {
+        StickmanManager.OnTakeDamage -= this.StickmanManager_OnTakeDamage;
+        Resetter.OnReset -= this.Resetter_OnReset;
+        Resetter.OnAfterReset -= this.Resetter_OnAfterReset;
+    }
+
     public void Update () {
         // Time only advances while the target can take damage, so idle gaps between targets do not
         // dilute the rate.

@@ -23,6 +23,11 @@ public class EngagedEventLogger : MonoBehaviour
         if (!sentEngagedEvent) ListenToEvents();
     }
 
+    public void OnDestroy()
+    {
+        UnlistenToEvents();
+    }
+
     private void ListenToEvents()
     {
         RemoteSettings.Updated += RemoteSettings_Updated;

@@ -9,9 +9,12 @@ public class FreeMultiplerButtonDisplayer : UnityEngine.MonoBehaviour {
         this.multiplierText.SetText (Entry.Instance.gameBalance.freeMultiplierFactor.ToString ());
         this.numberLeftText.SetText (Entry.Instance.playerDataObject.Data.FreeMultiplerCount.ToString ());
 
-        // Subscribes to a static event and never unsubscribes, so a destroyed display still gets
-        // the callback.
+        // Subscribes to a static event until the display is destroyed.
         PlayerData.OnFreeMultipliersCountChange += this.PlayerData_OnFreeMultipliersCountChange;
+    }
+
+    public void OnDestroy () {
+        PlayerData.OnFreeMultipliersCountChange -= this.PlayerData_OnFreeMultipliersCountChange;
     }
 
     private void PlayerData_OnFreeMultipliersCountChange () {

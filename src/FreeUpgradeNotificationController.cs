@@ -26,6 +26,13 @@ public class FreeUpgradeNotificationController : MonoBehaviour
         PlayerData.OnFreeMultipliersCountChange += PlayerData_OnFreeMultipliersCountChange; 
     }
 
+    public void OnDestroy()
+    {
+        PlayerData.OnFreeUpgradeChanged -= PlayerData_OnFreeUpgradeChanged;
+        PlayerData.OnUnusedFreeUpgradeChanged -= PlayerData_OnUnusedFreeUpgradeChanged;
+        PlayerData.OnFreeMultipliersCountChange -= PlayerData_OnFreeMultipliersCountChange;
+    }
+
     private void PlayerData_OnFreeMultipliersCountChange()
     {
         UpdateInUse();

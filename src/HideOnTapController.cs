@@ -23,6 +23,13 @@ public class HideOnTapController : MonoBehaviour
         TapEngagementTracker.OnStartTapping += TapEngagementTracker_OnStartTapping;
     }
 
+    public void OnDestroy()
+    {
+        TapEngagementTracker.OnEngagedTapping -= TapEngagementTracker_OnEngagedTapping;
+        TapEngagementTracker.OnFinishedTapping -= TapEngagementTracker_OnFinishedTapping;
+        TapEngagementTracker.OnStartTapping -= TapEngagementTracker_OnStartTapping;
+    }
+
     void TapEngagementTracker_OnStartTapping()
     {
         SetDimState();

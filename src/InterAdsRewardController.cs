@@ -25,6 +25,12 @@ public class InterAdsRewardController : MonoBehaviour
 		InterstitialAds.OnCheckAvailability += InterstitialAds_OnCheckAvailability;
 	}
 
+	public void OnDestroy()
+	{
+		InterstitialAds.OnClosedAds -= InterstitialAds_OnClosedAds;
+		InterstitialAds.OnCheckAvailability -= InterstitialAds_OnCheckAvailability;
+	}
+
 	public void ShowInterstitialAds(Action onCloseCallback)
 	{
 		this.onCloseCallback = onCloseCallback;

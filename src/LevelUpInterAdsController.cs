@@ -39,6 +39,12 @@ public class LevelUpInterAdsController : MonoBehaviour
         StickmanManager.OnBeforeNewStickmanBorn += StickmanManager_OnBeforeNewStickmanBorn;
     }
 
+    public void OnDestroy()
+    {
+        RemoteSettings.Updated -= RemoteSettings_Updated;
+        StickmanManager.OnBeforeNewStickmanBorn -= StickmanManager_OnBeforeNewStickmanBorn;
+    }
+
     /// <summary>
     /// Each guard skips the ad while another flow owns the screen. LuckyWheelSpinner.IsSpinning
     /// stays true until the spin result is handled, including while its own ad is open.

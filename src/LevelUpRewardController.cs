@@ -13,6 +13,11 @@ public class LevelUpRewardController : MonoBehaviour
 		PlayerData.OnPlayerLeveledUp += PlayerData_OnPlayerLeveledUp;
 	}
 
+	public void OnDestroy()
+	{
+		PlayerData.OnPlayerLeveledUp -= PlayerData_OnPlayerLeveledUp;
+	}
+
 	/// <summary>
 	/// Trial ad coins are paid only on the exact level. The other rewards repeat on every level-up
 	/// at or above their threshold.

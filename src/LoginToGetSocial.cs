@@ -16,6 +16,12 @@ public class LogInToGetSocial : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        InitGetSocial.OnInitedGetSocial -= LogginUsingUnityLocaluser;
+        FMod.LoginToSocialPlatform.OnUserAuthenticated -= LoginToSocialPlatform_OnUserAuthenticated;
+    }
+
     public const string ProviderUnityLocalUser = "UnityLocalUser";
     public const string UnityLocalUserToken = "dumb";
     public const string LoggedInFacebookKey = "LoggedInFacebookKey";

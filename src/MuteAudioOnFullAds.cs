@@ -17,23 +17,37 @@ public class MuteAudioOnFullAds : MonoBehaviour {
 
 
     public void Awake() {
-        FMod.InterstitialAds.OnShowAds += () => OnShowAds();
-        FMod.InterstitialAds.OnClosedAds += () => OnClosedAds();
-        FMod.RewardedAds.OnClosedAds += (rs) => {
-            // The rewarded ad with id AdCoinRewarded does not mute or restore the sound.
-            if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
-                OnClosedAds();
-            }
-        };
-        FMod.RewardedAds.OnShowAds += () => { if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
-                OnShowAds();
-            } };
+        FMod.InterstitialAds.OnShowAds += OnShowAds;
+        FMod.InterstitialAds.OnClosedAds += OnClosedAds;
+        FMod.RewardedAds.OnClosedAds += RewardedAds_OnClosedAds;
+        FMod.RewardedAds.OnShowAds += RewardedAds_OnShowAds;
 
-        FMod.AdmobReward.OnAdmobRewardedAdsClosed += () => OnClosedAds();
+        FMod.AdmobReward.OnAdmobRewardedAdsClosed += OnClosedAds;
 
         // Defaults taken at start, in case a close arrives before any show.
         savedMusicVolumeScale = SoundManager.MusicVolumeScale;
         savedSfxVolumeScale = SoundManager.EffectVolumeScale;
+    }
+
+    public void OnDestroy() {
+        FMod.InterstitialAds.OnShowAds -= OnShowAds;
+        FMod.InterstitialAds.OnClosedAds -= OnClosedAds;
+        FMod.RewardedAds.OnClosedAds -= RewardedAds_OnClosedAds;
+        FMod.RewardedAds.OnShowAds -= RewardedAds_OnShowAds;
+        FMod.AdmobReward.OnAdmobRewardedAdsClosed -= OnClosedAds;
+    }
+
+    private void RewardedAds_OnClosedAds(bool rs) {
+        // The rewarded ad with id AdCoinRewarded does not mute or restore the sound.
+        if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
+            OnClosedAds();
+        }
+    }
+
+    private void RewardedAds_OnShowAds() {
+        if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
+            OnShowAds();
+        }
     }
 
 

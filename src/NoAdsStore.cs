@@ -41,6 +41,10 @@ public class NoAdsStore : MonoBehaviour {
 
     }
 
+    public void OnDestroy() {
+        RemoteSettings.Updated -= RemoteSettings_Updated;
+    }
+
     // RemoteSettings에 설정된 데이터를 가져오는 핸들러 
     private void RemoteSettings_Updated() {
         FetchValues();

@@ -27,6 +27,11 @@ public class NotificationCenter : MonoBehaviour
         }
     }
 
+    public void OnDestroy()
+    {
+        InitGetSocial.OnInitedGetSocial -= OnGetSocialInited;
+    }
+
     private static void RegisterNotificationsListener()
     {
         GetSocial.SetNotificationListener((notification, wasClicked) =>

@@ -17,6 +17,11 @@ public class OpenSharableCenterButtonController : MonoBehaviour
         SharableCenter.OnChanged += SharableCenter_OnChanged;
     }
 
+    public void OnDestroy()
+    {
+        SharableCenter.OnChanged -= SharableCenter_OnChanged;
+    }
+
     private void SharableCenter_OnChanged()
     {
         UpdateView(SharableCenter.Count);

@@ -26,6 +26,11 @@ public class PromotionButtonController : MonoBehaviour
         }
     }
 
+    public void OnDestroy()
+    {
+        PromotionManager.OnPromotionStateChanged -= PromotionManager_OnPromotionStateChanged;
+    }
+
     private void PromotionManager_OnPromotionStateChanged()
     {
         switch (PromotionManager.State)

@@ -9,6 +9,11 @@ public class ResetSoundAfterPrestige : MonoBehaviour
         Resetter.OnReset += Resetter_OnReset;
     }
 
+    void OnDestroy()
+    {
+        Resetter.OnReset -= Resetter_OnReset;
+    }
+
     /// <summary>
     /// After a prestige reset, resets all channels, sets both volume scales back to 1 and stops
     /// temporary music.

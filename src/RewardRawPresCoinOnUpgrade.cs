@@ -12,6 +12,12 @@ public class RewardRawPresCoinOnUpgrade : MonoBehaviour
         PlayerData.OnTapUpgraded += PlayerData_OnTapUpgraded;
     }
 
+    public void OnDestroy()
+    {
+        PlayerData.OnBallUpgraded -= PlayerData_OnBallUpgraded;
+        PlayerData.OnTapUpgraded -= PlayerData_OnTapUpgraded;
+    }
+
     private void PlayerData_OnTapUpgraded(long oldLevel, long newLevel)
     {
         this.OnUpgrade(oldLevel, newLevel);

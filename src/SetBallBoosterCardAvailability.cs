@@ -29,6 +29,11 @@ public class SetBallBoosterCardAvailability : MonoBehaviour
         Resetter.OnAfterReset += Resetter_OnAfterReset;
     }
 
+    public void OnDestroy()
+    {
+        Resetter.OnAfterReset -= Resetter_OnAfterReset;
+    }
+
     /// <summary>
     /// A reset can bring the ball count back to zero, so polling is turned on again in that case.
     /// </summary>

@@ -46,6 +46,11 @@ public class SharableItemView : EnhancedScrollerCellView
         inited = true;
     }
 
+    private void OnDestroy()
+    {
+        onAnyConfirmationShowed -= SharableItemView_onAnyConfirmationShowed;
+    }
+
     private void SharableItemView_onAnyConfirmationShowed(SharableItemView obj)
     {
         if (obj != this)

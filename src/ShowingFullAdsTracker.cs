@@ -14,13 +14,27 @@ public class ShowingFullAdsTracker : MonoBehaviour
     {
         // Rewarded and interstitial ads both count as full-screen, and DateTime.Now gives local
         // time.
-        FMod.RewardedAds.OnShowAds += () => OnShow();
-        FMod.RewardedAds.OnClosedAds += (bool isCompleted) => OnClose();
+        FMod.RewardedAds.OnShowAds += OnShow;
+        FMod.RewardedAds.OnClosedAds += RewardedAds_OnClosedAds;
 
-        FMod.AdmobReward.OnAdmobRewardedAdsClosed += () => OnClose();
+        FMod.AdmobReward.OnAdmobRewardedAdsClosed += OnClose;
 
-        FMod.InterstitialAds.OnShowAds += () => OnShow();
-        FMod.InterstitialAds.OnClosedAds += () => OnClose();
+        FMod.InterstitialAds.OnShowAds += OnShow;
+        FMod.InterstitialAds.OnClosedAds += OnClose;
+    }
+
+    private void OnDestroy()
+    {
+        FMod.RewardedAds.OnShowAds -= OnShow;
+        FMod.RewardedAds.OnClosedAds -= RewardedAds_OnClosedAds;
+        FMod.AdmobReward.OnAdmobRewardedAdsClosed -= OnClose;
+        FMod.InterstitialAds.OnShowAds -= OnShow;
+        FMod.InterstitialAds.OnClosedAds -= OnClose;
+    }
+
+    private void RewardedAds_OnClosedAds(bool isCompleted)
+    {
+        OnClose();
     }
 
     private void OnShow()

@@ -19,6 +19,11 @@ public class StickmanBloodtrailSpawnController : MonoBehaviour
     StickmanManager.OnTakeDamage += StickmanManager_OnTakeDamage;
   }
 
+  private void OnDestroy()
+  {
+    StickmanManager.OnTakeDamage -= StickmanManager_OnTakeDamage;
+  }
+
   private void StickmanManager_OnTakeDamage(StickmanDamage damamageInfo, double takenDamage)
   {
     if (!playerData.EnableBloodtrail)

@@ -13,6 +13,11 @@ public class StickmanKillsLogger : MonoBehaviour
         StickmanManager.OnBeforeNewStickmanBorn += StickmanManager_OnBeforeNewStickmanBorn;
     }
 
+    public void OnDestroy()
+    {
+        StickmanManager.OnBeforeNewStickmanBorn -= StickmanManager_OnBeforeNewStickmanBorn;
+    }
+
     private void StickmanManager_OnBeforeNewStickmanBorn()
     {
         // Spawning the first figure of a session or after a reset is not a kill and is not

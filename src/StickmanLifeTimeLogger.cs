@@ -23,6 +23,12 @@ public class StickmanLifeTimeLogger : MonoBehaviour
         StickmanManager.OnNewStickmanBorn += StickmanManager_OnNewStickmanBorn;
     }
 
+    public void OnDestroy()
+    {
+        StickmanManager.OnBeforeNewStickmanBorn -= StickmanManager_OnBeforeNewStickmanBorn;
+        StickmanManager.OnNewStickmanBorn -= StickmanManager_OnNewStickmanBorn;
+    }
+
     private void StickmanManager_OnNewStickmanBorn()
     {
         currentStickmanLifeTime = 0f;

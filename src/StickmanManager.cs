@@ -74,6 +74,13 @@ public class StickmanManager : MonoBehaviour
         Resetter.OnBeforeReset += Resetter_OnBeforeReset;
     }
 
+    public void OnDestroy()
+    {
+        PlayerDataSaver.OnBeforeSave -= PlayerDataSaver_OnBeforeSave;
+        Resetter.OnAfterReset -= Resetter_OnAfterReset;
+        Resetter.OnBeforeReset -= Resetter_OnBeforeReset;
+    }
+
     private void Resetter_OnBeforeReset()
     {
         // Makes the next spawn act like a session start, reusing the stored figure id and saved

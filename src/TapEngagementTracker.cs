@@ -38,6 +38,11 @@ public class TapEngagementTracker : MonoBehaviour
         BrickThrower.OnThrowThisFrame += BrickThrower_OnThrowThisFrame;
     }
 
+    public void OnDestroy()
+    {
+        BrickThrower.OnThrowThisFrame -= BrickThrower_OnThrowThisFrame;
+    }
+
     public void Update()
     {
         switch (state)

@@ -10,8 +10,13 @@ public class TapSkinDisplayer : MonoBehaviour
     {
         UpdateImage();
 
-        // The handler is never removed, so a destroyed displayer stays subscribed.
+        // The handler is removed in OnDestroy.
         PlayerData.OnCurrentTapSkinIdChanged += PlayerData_OnCurrentTapSkinIdChanged;
+    }
+
+    public void OnDestroy()
+    {
+        PlayerData.OnCurrentTapSkinIdChanged -= PlayerData_OnCurrentTapSkinIdChanged;
     }
 
     private void PlayerData_OnCurrentTapSkinIdChanged(int currentSkinId)

@@ -66,6 +66,12 @@ public class TargetLevel : MonoBehaviour
         TryInit();
     }
 
+    public void OnDestroy()
+    {
+        RemoteSettings.Updated -= RemoteSettings_Updated;
+        PlayerData.OnPlayerLeveledUp -= PlayerData_OnPlayerLeveledUp;
+    }
+
     private void TryInit()
     {
         if (inited)

@@ -14,9 +14,13 @@ public class TargetLevelDisplayer : MonoBehaviour
     {
         UpdateText();
 
-        // Subscribes in Awake with no matching unsubscribe, so the handler stays attached to the
-        // static event.
+        // Subscribes in Awake and unsubscribes in OnDestroy.
         TargetLevel.OnUpdatedList += TargetLevel_OnUpdatedList;
+    }
+
+    public void OnDestroy()
+    {
+        TargetLevel.OnUpdatedList -= TargetLevel_OnUpdatedList;
     }
 
     private void TargetLevel_OnUpdatedList()

@@ -20,6 +20,11 @@ public class TargetLevelListDisplayer : MonoBehaviour
         TargetLevel.OnUpdatedList += TargetLevel_OnUpdatedList;
     }
 
+    public void OnDestroy()
+    {
+        TargetLevel.OnUpdatedList -= TargetLevel_OnUpdatedList;
+    }
+
     private void TargetLevel_OnUpdatedList()
     {
         UpdateList();

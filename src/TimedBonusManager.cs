@@ -42,6 +42,11 @@ public class TimedBonusManager : MonoBehaviour
         Resetter.OnReset += Resetter_OnReset;
     }
 
+    public void OnDestroy()
+    {
+        Resetter.OnReset -= Resetter_OnReset;
+    }
+
     private void Resetter_OnReset()
     {
         foreach (TimedBonus bonus in timedBonuses)

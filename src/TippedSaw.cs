@@ -40,6 +40,11 @@ public class TippedSaw : MonoBehaviour
         }
     }
 
+    public void OnDisable()
+    {
+        PlayField.OnInited -= PlayField_OnInited;
+    }
+
     private void PlayField_OnInited()
     {
         PlayField.OnInited -= PlayField_OnInited;

@@ -14,12 +14,17 @@ public class Tutorial : MonoBehaviour
     public void OnEnable()
     {
         bool show = Entry.Instance.playerDataObject.Data.PlayerLevel <= maxLevel;
-        // Deactivating itself means no OnDisable work is needed for the hidden case.
+        // Hidden past maxLevel by deactivating itself; OnDisable drops the throw handler.
         gameObject.SetActive(show);
         if (show)
         {
             BrickThrower.OnThrowThisFrame += BrickThrower_OnThrowThisFrame;
         }
+    }
+
+    public void OnDisable()
+    {
+        BrickThrower.OnThrowThisFrame -= BrickThrower_OnThrowThisFrame;
     }
 
     private void BrickThrower_OnThrowThisFrame()

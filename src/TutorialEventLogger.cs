@@ -22,6 +22,11 @@ public class TutorialEventLogger : MonoBehaviour
         if (!sentTutorialEvent) ListenToEvents();
     }
 
+    public void OnDestroy()
+    {
+        UnlistenToEvents();
+    }
+
     private void ListenToEvents()
     {
         RemoteSettings.Updated += RemoteSettings_Updated;

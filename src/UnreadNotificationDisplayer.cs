@@ -19,6 +19,11 @@ public class UnreadNotificationDisplayer : MonoBehaviour
         UpdateNotifications(NotificationCenter.AllCount, NotificationCenter.UnreadCount);
         NotificationCenter.OnNotificationsChanged += NotificationCenter_OnNotificationsChanged;
     }
+
+    public void OnDestroy()
+    {
+        NotificationCenter.OnNotificationsChanged -= NotificationCenter_OnNotificationsChanged;
+    }
     
     private void NotificationCenter_OnNotificationsChanged()
     {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Play;
 using Xunit;
 
@@ -28,6 +29,18 @@ namespace Game.Tests
             var screen = Show(session);
             Assert.Contains("AdsState: Ads: True", screen);
             Assert.Matches(@"LogCounts: (\d+\+? - ){4}[1-9]", screen);
+        }
+
+        [Fact]
+        public void ReloadingTheMainSceneLeavesNoOldObjectOnTheGamesStaticEvents()
+        {
+            var session = Start();
+            Assert.True(session.Click("ReloadMainScene"));
+            session.Wait(0.5f);
+
+            var dead = StaticEventHandlers().SelectMany(e => e.handlers.Where(d => d.Target is UnityEngine.Object o && o == null)
+                .Select(d => e.field.DeclaringType.Name + "." + e.field.Name + ": " + d.Method.DeclaringType.Name));
+            Assert.Empty(dead);
         }
     }
 }

@@ -15,6 +15,8 @@ namespace Game.Tests
         public void ExpPastTheCapRaisesTheLevelAndPaysTheLevelUpRewards()
         {
             var session = Start();
+            // A reload of the scene leaves the rewards paid once.
+            Assert.True(session.Click("ReloadMainScene"));
             var balance = Entry.Instance.gameBalance;
             Data.AddExp(ExpToReach(balance.levelToGetTrialAdCoins) + 1);
             session.Wait(0.1f);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -51,10 +52,8 @@ namespace Game.Tests
         {
             Host.Reset();
             const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-            foreach (var type in typeof(Entry).Assembly.GetTypes())
-                foreach (var e in type.GetEvents(flags))
-                    if (type.GetField(e.Name, flags) is { } field && field.GetValue(null) is Delegate handlers)
-                        field.SetValue(null, Delegate.Combine(handlers.GetInvocationList().Where(d => !(d.Target is UnityEngine.Object o) || o != null).ToArray()));
+            foreach (var (field, handlers) in StaticEventHandlers())
+                field.SetValue(null, Delegate.Combine(handlers.Where(d => !(d.Target is UnityEngine.Object o) || o != null).ToArray()));
             void Set(Type type, string name, object value) => type.GetField(name, flags).SetValue(null, value);
             Set(typeof(InternetTime), "isUpdating", false);
             Set(typeof(FMod.InterstitialAds), "lastShowTime", float.NegativeInfinity);
@@ -63,6 +62,16 @@ namespace Game.Tests
             Set(typeof(MultiLeaderboard), "sentOnce", false);
             typeof(BS.NewVersionDetector).GetProperty(nameof(BS.NewVersionDetector.IsChecking)).SetValue(null, false);
             return new Session(DataDir);
+        }
+
+        /// <summary>The handlers on each static event of the game's classes and the stand-ins'.</summary>
+        protected static IEnumerable<(FieldInfo field, Delegate[] handlers)> StaticEventHandlers()
+        {
+            const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            foreach (var type in typeof(Entry).Assembly.GetTypes().Concat(typeof(RemoteSettings).Assembly.GetTypes()))
+                foreach (var e in type.GetEvents(flags))
+                    if (type.GetField(e.Name, flags) is { } field && field.GetValue(null) is Delegate handlers)
+                        yield return (field, handlers.GetInvocationList());
         }
 
         /// <summary>Plays on until done holds, at most the given seconds: a weapon that bounces at random may miss a while.</summary>

@@ -12,9 +12,13 @@ namespace BS
 
 		public void Awake()
 		{
-			// Subscribed in Awake and never removed, so this object should live as long as the
-			// detector.
+			// Subscribed in Awake and removed in OnDestroy.
 			NewVersionDetector.OnNewVersionAvailable += NewVersionDetector_OnNewVersionAvailable;
+		}
+
+		public void OnDestroy()
+		{
+			NewVersionDetector.OnNewVersionAvailable -= NewVersionDetector_OnNewVersionAvailable;
 		}
 
 		void NewVersionDetector_OnNewVersionAvailable(List<VersionData> newVersionsData)

@@ -11,12 +11,16 @@ namespace BS
 		UnityEvent onUnpaused;
 
 		/// <summary>
-		/// Subscribed in Awake and never removed, so this object should outlive the static pause
-		/// event.
+		/// Subscribed in Awake and removed in OnDestroy.
 		/// </summary>
 		public void Awake()
 		{
 			PauseGameManager.OnStateChanged += this.PauseGameManager_OnStateChanged;
+		}
+
+		public void OnDestroy()
+		{
+			PauseGameManager.OnStateChanged -= this.PauseGameManager_OnStateChanged;
 		}
 
 		void PauseGameManager_OnStateChanged()

@@ -29,6 +29,14 @@ namespace FMod
             RewardedAds.OnClosedAds += OnClosedRewarded;
         }
 
+        public void OnDestroy()
+        {
+            InterstitialAds.OnShowAds -= OnShowedInterAds;
+            InterstitialAds.OnClosedAds -= OnClosedInterAds;
+            RewardedAds.OnShowAds -= OnShowedRewarded;
+            RewardedAds.OnClosedAds -= OnClosedRewarded;
+        }
+
 
         private void TryLogBrokenAds(string suffix = "")
         {
