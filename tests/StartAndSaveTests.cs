@@ -17,13 +17,15 @@ namespace Game.Tests
             Assert.True(installTime > 0);
             Assert.True(File.Exists(Path.Combine(DataDir, "PlayerData.dat")));
             Data.AddCoins(1234);
+            Data.LastKnownPlayerName = "Zoë Łukasz"; // as a social platform names the player
             session.Command("quit", TextWriter.Null);
 
-            Restart();
+            session = Restart();
             Assert.Equal("main", SceneManager.GetActiveScene().name);
             Assert.False(Entry.Instance.IsFirstLaunch);
             Assert.Equal(installTime, Data.InstallTime);
             Assert.Equal(1234, Data.Coins);
+            Assert.Contains("PlayerName: Zoë Łukasz", Show(session));
         }
 
         [Fact]
