@@ -697,6 +697,8 @@ public class PlayerData
 		while (ballsLevel.Count > defaultWeaponsCount) ballsLevel.RemoveAt(ballsLevel.Count - 1);
 		while (ballsEnable.Count > defaultWeaponsCount) ballsEnable.RemoveAt(ballsEnable.Count - 1);
 		while (ballsMultiplier.Count > defaultWeaponsCount) ballsMultiplier.RemoveAt(ballsMultiplier.Count - 1);
+		while (ballsCorruptionThemeId.Count > defaultWeaponsCount) ballsCorruptionThemeId.RemoveAt(ballsCorruptionThemeId.Count - 1);
+		while (ballsRecoverProgress.Count > defaultWeaponsCount) ballsRecoverProgress.RemoveAt(ballsRecoverProgress.Count - 1);
 	}
 	
 	/// <summary>
@@ -947,7 +949,7 @@ public class PlayerData
 		stickmanLastLifeTime = defaultData.stickmanLastLifeTime;
 		stickmanKilledCount = defaultData.stickmanKilledCount;
 		nextStickmanId = defaultData.NextStickmanId;
-		encounteredStickman = defaultData.encounteredStickman;
+		ListHelper.CopyList(ref defaultData.encounteredStickman, ref encounteredStickman);
 		
 		// These go through the setters, so the free-upgrade and free-multiplier change events fire
 		// during the reset.

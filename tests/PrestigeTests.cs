@@ -28,6 +28,12 @@ namespace Game.Tests
             Assert.Equal(1, Data.ResetsCount);
             Assert.Equal(tap * (1 + 10 * Entry.Instance.gameBalance.extraProfitPerPresCoin), Data.TapValue, 6);
             Assert.False(session.Click("Reset"));
+
+            // A stickman met after the reset is the player's: the defaults, read by the next reset, stay as they were.
+            Data.NextStickmanId = 2;
+            Entry.Instance.stickmanMan.KillNow();
+            Assert.True(Data.DidEncounterStickman(2));
+            Assert.False(Entry.Instance.playerDataObject.DefaultData.DidEncounterStickman(2));
         }
     }
 }
