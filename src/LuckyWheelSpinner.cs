@@ -167,6 +167,12 @@ public class LuckyWheelSpinner : MonoBehaviour
         {
             slotFactorSpinsCount = 0;
         }
+        // The factor returns to 1 after the last boosted spin: here once its result is paid, or in
+        // HandleSpinResult when the result waits on an ad.
+        if (slotFactorSpinsCount == 0 && !IsSpinning)
+        {
+            SetSlotFactor(1f, 0);
+        }
     }
 
     private void HandleSpinResult(int slot, double betCoins)
@@ -208,6 +214,11 @@ public class LuckyWheelSpinner : MonoBehaviour
             // For example, a value of 0.75 is shared as 75.
             int resultPercentage = (int)(slotValues[slot].Value * 100);
             SharableCenter.TryAddSharableContent(Entry.Instance.sharableContentBuilder.WonLuckyWheel(resultPercentage, coinsEarnt));
+        }
+
+        if (slotFactorSpinsCount == 0)
+        {
+            SetSlotFactor(1f, 0);
         }
 
         IsSpinning = false;

@@ -46,6 +46,19 @@ namespace Game.Tests
 
             Assert.Equal(5f, Entry.Instance.luckyWheelSpinner.SlotFactor);
             Assert.Equal("+1000%", Shown("Slot9"));
+
+            // Each spin's result waits for the interstitial's coins popup; after the fifth the slots are back to normal.
+            Data.AddCoins(1000);
+            for (int spins = 0; spins < 5; spins++)
+            {
+                Assert.Equal(5f, Entry.Instance.luckyWheelSpinner.SlotFactor);
+                Assert.True(session.Click("Spin"));
+                session.Wait(4f);
+                Assert.True(session.Click("GetInterAdsCoins"));
+            }
+            Assert.Equal(5, Data.LuckyWheelSpinsCount);
+            Assert.Equal(1f, Entry.Instance.luckyWheelSpinner.SlotFactor);
+            Assert.Equal("+200%", Shown("Slot9"));
         }
 
         [Fact]
