@@ -24,8 +24,7 @@ public class AddRawPresCoinsEffect : MonoBehaviour
 
     private void PlayEffect()
     {
-        // The int cast wraps totals above int.MaxValue in the shown text.
-        text.SetText(BigNumberStringUnited.ToLargeNumberString((int)addedRawPresCoins));
+        text.SetText(BigNumberStringUnited.ToLargeNumberString(addedRawPresCoins));
         effectDelegate.Invoke();
         addedRawPresCoins = 0;
     }

@@ -41,6 +41,7 @@ public class CollectCoinsFromStorage : MonoBehaviour
         playerData.AddCoins(coinsStorage);
         // Storage is cleared after it is added, so the amount is not counted twice.
         playerData.coinsStorage = 0d;
+        collectCoolDownTime = minInterval;
 
         Entry.Instance.collectedCoinsEffect.CollectCoins(coinsStorage);
     }

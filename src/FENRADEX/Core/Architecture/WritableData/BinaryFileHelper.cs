@@ -8,7 +8,7 @@ namespace FENRADEX.Core.Architecture.WritableData
         {
             // FileMode.Create truncates an existing file or creates a new one. A missing directory
             // throws.
-            FileStream saveFile = new FileStream(path, FileMode.Create, FileAccess.Write);
+            using FileStream saveFile = new FileStream(path, FileMode.Create, FileAccess.Write);
 
             saveFile.Write(bytes, 0, bytes.Length);
             saveFile.Flush();
@@ -19,7 +19,7 @@ namespace FENRADEX.Core.Architecture.WritableData
         {
             // FileMode.Open throws FileNotFoundException when the path doesn't exist. The buffer
             // is sized to the whole file.
-            FileStream saveFile = new FileStream(path, FileMode.Open, FileAccess.Read);
+            using FileStream saveFile = new FileStream(path, FileMode.Open, FileAccess.Read);
 
             byte[] bytes = new byte[saveFile.Length];
 
