@@ -60,6 +60,7 @@ public class InterAdsRewardController : MonoBehaviour
 		currentCoinsValue = GetCoinsValue();
 		if (currentCoinsValue < 0)
 		{
+			OnClose();
 			return;
 		}
 
@@ -78,12 +79,13 @@ public class InterAdsRewardController : MonoBehaviour
 
 	/// <summary>
 	/// Clamped up to interAdsRewardMin, e.g. unlock cost 1000 at 20% gives 200, raised to 500 if
-	/// the minimum is 500.
+	/// the minimum is 500; a negative value (no reward) is kept.
 	/// </summary>
 	private double GetCoinsValue()
 	{
 		GameBalance gameBalance = Entry.Instance.gameBalance;
-		return Math.Max(GetCoinsValue((float)gameBalance.interAdsRewardPercentage), gameBalance.interAdsRewardMin);
+		double coinsValue = GetCoinsValue((float)gameBalance.interAdsRewardPercentage);
+		return coinsValue < 0 ? coinsValue : Math.Max(coinsValue, gameBalance.interAdsRewardMin);
 	}
 
 	public static double GetCoinsValue(float percentage)
@@ -103,7 +105,10 @@ public class InterAdsRewardController : MonoBehaviour
 		if ((DateTime.Now - lastTimeAddCoin).TotalSeconds > InterstitialAds.Interval)
 		{
 			currentCoinsValue = GetCoinsValue();
-			AddCoins();
+			if (currentCoinsValue >= 0)
+			{
+				AddCoins();
+			}
 			lastTimeAddCoin = DateTime.Now;
 		}
 	}

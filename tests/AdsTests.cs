@@ -109,6 +109,14 @@ namespace Game.Tests
             Assert.True(session.Click("GetInterAdsCoins"));
             Assert.True(Data.Coins >= coins + Entry.Instance.gameBalance.interAdsRewardMin);
             Assert.False(session.Click("GetInterAdsCoins"));
+
+            // With every weapon unlocked there is no reward: the wheel's interstitial brings no popup, and the spin ends.
+            for (int i = Data.BallsCount; i < 27; i++) Data.UnlockBall(i);
+            session.Click("LuckyWheel");
+            session.Click("Spin");
+            session.Wait(4f);
+            Assert.False(session.Click("GetInterAdsCoins"));
+            Assert.False(LuckyWheelSpinner.IsSpinning);
         }
 
         [Fact]
