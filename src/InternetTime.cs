@@ -69,13 +69,17 @@ public class InternetTime : MonoBehaviour
             }
             else
             {
-                // A body that can't be parsed neither signals an update nor schedules a retry.
+                // A body that can't be parsed signals no update and keeps the earlier time; it is retried.
                 if(ProcessDateTimeResult(webRequest.downloadHandler.text))
                 {
                     // The offset keeps the value above zero even at time 0, since readers test for
                     // a value greater than zero.
                     LastUpdated = Time.time + 1f;
                     OnUpdated?.Invoke();
+                }
+                else
+                {
+                    StartCoroutine(RetryUpdate());
                 }
             }
         }
@@ -92,7 +96,11 @@ public class InternetTime : MonoBehaviour
 
     bool ProcessDateTimeResult(string dateTimeResult)
     {
-        bool success = DateTime.TryParse(dateTimeResult, out updatedDateTime);
+        bool success = DateTime.TryParse(dateTimeResult, out DateTime dateTime);
+        if (success)
+        {
+            updatedDateTime = dateTime;
+        }
 
         return success;
     }

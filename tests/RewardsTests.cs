@@ -76,6 +76,14 @@ namespace Game.Tests
                 Assert.Equal(DailyRewardStatus.NotCollected, DailyRewardTracker.Status);
                 Assert.Equal(1, DailyRewardTracker.CurrentConsecutiveDay);
                 Assert.True(session.Click("DailyReward"));
+
+                // A later answer that is no date (here the version file) keeps the date already known.
+                var known = InternetTime.UpdatedDateTime;
+                Environment.SetEnvironmentVariable("GAME_WEB_SERVICES", "http://127.0.0.1:8766/sys/androidvers.json?");
+                UnityEngine.Host.Quit();
+                session = Restart();
+                for (int i = 0; i < 50; i++) { Thread.Sleep(10); session.Wait(0.02f); }
+                Assert.Equal(known, InternetTime.UpdatedDateTime);
             }
             finally
             {
