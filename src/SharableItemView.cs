@@ -80,6 +80,8 @@ public class SharableItemView : EnhancedScrollerCellView
     public void Share()
     {
         onStartSharing?.Invoke();
+        // The shared item, as the cell may show another one by the time the share finishes.
+        SharableContent content = sharableContent;
         
         // The roll suffix is always added to items shared from this list.
         GetSocialSharer.ShareToGameActivities(sharableContent, true, post =>
@@ -88,8 +90,8 @@ public class SharableItemView : EnhancedScrollerCellView
             
             Entry.Instance.socialPopups.ShowActivityPost(post);
             // Removing the item raises OnChanged, so the list reloads after a successful share.
-            Delete();
-            MyAnalytics.LogShareSharableItemSucceeded(sharableContent.contentId);
+            SharableCenter.RemoveSharableContent(content);
+            MyAnalytics.LogShareSharableItemSucceeded(content.contentId);
         }, () =>
         {
             onFailedSharing?.Invoke();

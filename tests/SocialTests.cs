@@ -123,6 +123,8 @@ namespace Game.Tests
             Assert.True(session.Click("ShareItem"));
             Assert.Equal(count - 1, SharableCenter.Count);
             Assert.Contains("GetSocial: posted", Log.ToString());
+            // The item logged as shared is the one shared (the newest, the hat), not the one its cell shows after the reload.
+            Assert.Contains("ShareSharableItemSucceeded {valueToSum: 1, contentId: " + SharableContentBuilder.ContentCollectHat + "}", Log.ToString());
         }
 
         [Fact]
