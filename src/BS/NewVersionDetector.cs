@@ -29,7 +29,7 @@ namespace BS
         {
             get
 			{
-                return AndroidDataUrl;
+                return Application.platform == RuntimePlatform.IPhonePlayer ? IOSDataUrl : AndroidDataUrl;
             }
         }
 		

@@ -1,7 +1,7 @@
 // Stand-in for plain engine enums the game names: platforms, languages, cursor modes.
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android = 11 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
     public enum SystemLanguage
     {
