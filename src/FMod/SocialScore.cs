@@ -36,9 +36,9 @@ namespace FMod
         public void SubmitMostRecentScore(long score)
         {
             // submit score before finishing, because this is final score
-            if (Application.platform == RuntimePlatform.Android || Application.isEditor)
+            if (Application.isEditor)
             {
-                // On Android and in the editor the score is only logged and never reported.
+                // In the editor the score is only logged and never reported.
                 Debug.Log($"Submitted most recent score: {score}");
                 return;
             }
@@ -51,7 +51,7 @@ namespace FMod
         public void SubmitBestScore(long score)
         {
             // submit score before finishing, because this is final score
-            if (Application.platform == RuntimePlatform.Android || Application.isEditor)
+            if (Application.isEditor)
             {
                 Debug.Log($"Submitted best score: {score}");
                 return;
