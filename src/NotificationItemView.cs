@@ -28,6 +28,7 @@ public class NotificationItemView : EnhancedScrollerCellView
         if (notification == null)
         {
             wrappedView.SetActiveExtend(false);
+            this.notification = null;
             return;
         }
         
