@@ -10,8 +10,8 @@ public class AdsSwitcher : MonoBehaviour {
     }
 
     public void Switch () {
-        // Always sets the flag to true, so pressing it again never turns ads off.
-        FMod.Ads.EnableInterAndBanner = true;
+        // Turns ads off when they are on, and on when they are off.
+        FMod.Ads.EnableInterAndBanner = !FMod.Ads.EnableInterAndBanner;
         this.UpdateText ();
     }
 
