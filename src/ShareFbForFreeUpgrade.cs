@@ -37,7 +37,7 @@ public class ShareFbForFreeUpgrade : MonoBehaviour
                 if (!rs.Cancelled && string.IsNullOrEmpty(rs.Error))
                 {
                     gameObject.SetActive(false);
-                    Entry.Instance.playerDataObject.Data.AddUnusedFreeUpgrade(10, true);
+                    Entry.Instance.playerDataObject.Data.AddUnusedFreeUpgrade(freeUpgradesCount, true);
                     // The flag keeps this button hidden on the next Awake.
                     Entry.Instance.playerDataObject.Data.SharedFacebookForFreeUpgrade = true;
 
