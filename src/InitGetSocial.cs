@@ -102,6 +102,7 @@ public class InitGetSocial : MonoBehaviour
 
         OnInitedGetSocial?.Invoke();
         OnInitedGetSocialOnce?.Invoke();
+        OnInitedGetSocialOnce = null;
 
         GetSocial.RegisterForPushNotifications();
 
