@@ -95,11 +95,12 @@ public class NotificationCenter : MonoBehaviour
     }
     public static void ConsumeVisitedNotifications()
     {
+        List<string> consumedIds = new List<string>(visitedNotificationIds);
         GetSocial.User.SetNotificationsStatus(
-            new List<string>(visitedNotificationIds),      //Notification ids
+            consumedIds,                                        //Notification ids
             "consumed",                                         //New status
             () => TryRetrieveNotifications(),                   //On success
-            (GetSocialError error) => { }                       //On error
+            (GetSocialError error) => visitedNotificationIds.UnionWith(consumedIds) //On error, kept to consume later
         );
 
         visitedNotificationIds.Clear();
