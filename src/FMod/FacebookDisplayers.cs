@@ -111,6 +111,7 @@ namespace FMod
 					Debug.LogException(ex);
 				}
 			}
+			www.Dispose();
 		}
 
 		public static void SetAvatar(string userId, Texture2D avatar)

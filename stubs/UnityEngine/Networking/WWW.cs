@@ -22,6 +22,8 @@ namespace UnityEngine
         // The downloaded bytes are not decoded, so the texture keeps its blank content.
         public void LoadImageIntoTexture(Texture2D texture) { }
 
+        public void Dispose() => request.Dispose();
+
         public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s);
     }
 }
