@@ -35,11 +35,11 @@ namespace FMod
 		public string PlayerName {
 			get => playerName;
 			// Also refreshes the escaped copy and sets hasName. LoadCache assigns this on every
-			// start, so hasName is set even when nothing was cached.
+			// start, so hasName stays unset when nothing was cached.
 			private set {
 				playerName = value;
 				PlayerNameEncoded = WWW.EscapeURL(value);
-				hasName = true;
+				hasName = value != null;
 			}
 		}
 		public string PlayerNameEncoded { get; private set; }
@@ -256,6 +256,7 @@ namespace FMod
 				// Stored under the current PlayerId, which is the key PlayerAvatar reads.
 				FacebookAvatars.SetAvatar(PlayerId, www.texture);
 			}
+			www.Dispose();
 		}
 	}
 }
