@@ -89,7 +89,9 @@ public class ShareGamePhoto : MonoBehaviour
         newScreenShot.Apply();
 
         RenderTexture.active = null;
+        screenShotcamera.targetTexture = null;
         renderTexture.Release();
+        Destroy(renderTexture);
 
         finishTakingScreenShot.Invoke();
 
