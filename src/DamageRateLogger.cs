@@ -82,13 +82,13 @@ public class DamageRateLogger : MonoBehaviour {
     }
 
     private void AddSamplePoint (double damage) {
-        // This slot is the oldest sample; after both indices advance it is overwritten, so its
-        // value must be read first.
-        double lastDamage = this.damages[lastIndex];
+        // The first slot is the oldest sample; after both indices advance it is the last slot and
+        // is overwritten, so its value must be read first.
+        double lastDamage = this.damages[firstIndex];
 
         this.lastIndex = this.MoveIndex (this.lastIndex);
         this.firstIndex = this.MoveIndex (this.firstIndex);
-        this.damages[firstIndex] = damage;
+        this.damages[lastIndex] = damage;
 
         // The running total is updated by difference instead of re-summing the list on every
         // sample.

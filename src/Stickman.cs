@@ -199,6 +199,8 @@ public class Stickman : MonoBehaviour
     private void DestroyThisStickman()
     {
         Destroy(gameObject);
+        // Destroy takes effect at the end of the frame; disabled, Update cannot destroy it again.
+        enabled = false;
         // The manager is told the stickman has gone in the same call as Destroy is scheduled.
         Entry.Instance.stickmanMan.StickmanDisappeared();
     }

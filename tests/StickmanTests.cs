@@ -69,6 +69,19 @@ namespace Game.Tests
             Assert.Contains(Object.FindObjectsOfType<FENRADEX.Core.Architecture.Pool.GeneralPoolMember>(), m => m.name.StartsWith("HitEffect"));
             Press(Current.body.transform.position, false);
             Assert.Contains("StickmanHealth: " + Manager.CurrentHealth, Show(session));
+
+            // Tapping on for more than the damage rate's 30 one-second windows, the rate comes to the damage dealt a second.
+            double damage = 0;
+            StickmanManager.TakeDamageHandler count = (hit, _) => damage += hit.notCountInDamageRate ? 0 : hit.amount;
+            StickmanManager.OnTakeDamage += count;
+            for (int i = 0; i < 140; i++)
+            {
+                Press(Current.body.transform.position);
+                Press(Current.body.transform.position, false);
+                session.Wait(0.25f - 2 * Play.Session.Frame);
+            }
+            StickmanManager.OnTakeDamage -= count;
+            Assert.True(Data.CurrentDamageRate > 0.8 * damage / 35, Data.CurrentDamageRate + " for " + damage);
         }
 
         [Fact]
@@ -129,12 +142,20 @@ namespace Game.Tests
         [Fact]
         public void NewStickmanCannotBeHurtForItsFirstMoments()
         {
-            Start();
+            var session = Start();
             Manager.KillNow();
             double health = Manager.CurrentHealth;
             Press(Current.body.transform.position);
             Press(Current.body.transform.position, false);
             Assert.Equal(health, Manager.CurrentHealth);
+
+            // Killed and at once put back in the middle, the new stickman is gone at once: the manager counts the dying one
+            // and the newest.
+            session.Wait(3f);
+            Manager.KillNow();
+            Manager.RecenterCurrentStickman();
+            Host.Step(Play.Session.Frame);
+            Assert.Equal(2, Manager.ExistingStickmanCount);
         }
     }
 }
