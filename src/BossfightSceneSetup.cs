@@ -19,6 +19,7 @@ public class BossfightSceneSetup : MonoBehaviour
     int savedMainCameraCullingMask;
 
     bool isInBossfight = false;
+    Coroutine setupCoroutine;
 
     [ContextMenu("SetUpBossfightScene")]
     public Coroutine SetupBossfightScene()
@@ -29,7 +30,10 @@ public class BossfightSceneSetup : MonoBehaviour
         }
         isInBossfight = true;
 
-        return StartCoroutine(SetupAsync());
+        // Saved before the preparation delay, so UnsetupBossfightScene during it restores this mask.
+        savedMainCameraCullingMask = Camera.main.cullingMask;
+
+        return setupCoroutine = StartCoroutine(SetupAsync());
     }
 
     IEnumerator SetupAsync()
@@ -38,9 +42,6 @@ public class BossfightSceneSetup : MonoBehaviour
 
         bossfightHeader.gameObject.SetActive(true);
 
-        // The main camera mask is saved only after the preparation delay, so UnsetupBossfightScene
-        // restores whatever mask was current when the swap happened.
-        savedMainCameraCullingMask = Camera.main.cullingMask;
         Camera.main.cullingMask = GetMainCameraCullingMaskInBossfight();
 
         bossfightCamera.enabled = true;
@@ -53,6 +54,9 @@ public class BossfightSceneSetup : MonoBehaviour
         {
             return;
         }
+
+        // Stopped if still in the preparation delay, so it does not set the bossfight up later.
+        StopCoroutine(setupCoroutine);
 
         bossfightHeader.gameObject.SetActive(false);
 

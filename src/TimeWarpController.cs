@@ -41,6 +41,11 @@ public class TimeWarpController : MonoBehaviour
     public void StartWarp()
     {
         PauseGameManager.IsPausing = false;
+        // A warp already running keeps the scale saved before it; a second one is not started.
+        if (isWarping)
+        {
+            return;
+        }
         StartCoroutine(Warp());
     }
 

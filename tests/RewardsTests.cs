@@ -126,6 +126,16 @@ namespace Game.Tests
             Assert.True(session.Click("DoubleGift")); // after its ad, the gift doubled
             Assert.InRange(Data.Coins - coins, 110, 150);
             Assert.False(session.Click("GetTheGift"));
+
+            // Torn down during its preparation, the scene keeps the main camera's mask and is not set up later.
+            int mask = UnityEngine.Camera.main.cullingMask;
+            Assert.True(session.Click("StartBossfight"));
+            session.Wait(1f);
+            Entry.Instance.bossfightSceneSetup.UnsetupBossfightScene();
+            Assert.Equal(mask, UnityEngine.Camera.main.cullingMask);
+            session.Wait(2f);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.name == "BossfightTitle" && t.isActiveAndEnabled);
+            Assert.Equal(mask, UnityEngine.Camera.main.cullingMask);
         }
     }
 }

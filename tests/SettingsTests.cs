@@ -118,6 +118,7 @@ namespace Game.Tests
             time = Time.time;
             session.Wait(1f);
             Assert.Equal(3f, Time.time - time, 1);
+            session.Click("TimeWarp"); // pressed again while warping
             session.Wait(12f);
             Assert.Equal(1f, Time.timeScale);
         }
@@ -137,6 +138,14 @@ namespace Game.Tests
             Assert.Equal("NewVersionPopup", ActivePopup.name);
             session.Click("Later");
             Assert.Null(ActivePopup);
+
+            // A popup that comes and goes above another within a frame leaves it under the popup root once closed.
+            session.Click("Settings");
+            UnityEngine.Object.FindObjectsOfType<PauseGameController>().Single().SwitchState(); // the pause's tap, without a frame
+            session.Click("Resume");
+            Assert.Equal("SettingsPopup", ActivePopup.name);
+            session.Click("CloseSettings");
+            Assert.False(Hidden("SettingsPopup").activeSelf);
         }
     }
 }

@@ -52,7 +52,11 @@ namespace BS
 		{
 			this.childrenToRemove.Remove(childTransform);
 
-			this.formerParents[childTransform] = childTransform.parent;
+			// A child re-added before LateUpdate moved it back keeps the parent it had first.
+			if (childTransform.parent != this.transform)
+			{
+				this.formerParents[childTransform] = childTransform.parent;
+			}
 			childTransform.SetParent(this.transform);
 		}
 
