@@ -80,8 +80,9 @@ public class AcidRain : PeriodicBall
             deltaTime += Time.deltaTime;
 
             // Drops are released in whole numbers. The remainder is kept until at least one drop
-            // is due and then reset, so the real rate can fall slightly below dropRate.
-            int count = (int)(dropRate * deltaTime);
+            // is due and carries over after it, so the real rate keeps to dropRate; the cap keeps
+            // the total at dropsCount.
+            int count = Mathf.Min((int)(dropRate * deltaTime), dropsCount - drops);
             if (count > 0)
             {
                 for (int i = 0; i < count; i++)
@@ -89,7 +90,7 @@ public class AcidRain : PeriodicBall
                     Drop(damage);
                 }
                 drops += count;
-                deltaTime = 0.0f;
+                deltaTime -= count / dropRate;
             }
 
             // The loop stops early once the ball is disabled; Finish still runs.

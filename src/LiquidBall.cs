@@ -73,9 +73,9 @@ public class LiquidBall : PeriodicBall
                     SpawnSingleParticle(damageEach);
                 }
                 spawnedParticlesCount += particlesToSpawnCount;
-                // Reset only after spawning so fractional time keeps carrying over between short
-                // frames.
-                deltaTime = 0;
+                // Only the time of the spawned particles is used up, so the leftover carries over
+                // to the next spawn.
+                deltaTime -= particlesToSpawnCount / spawnRate;
             }
             // Stops early if the ball was turned off, but still hides the points and runs the rest
             // and Finish.

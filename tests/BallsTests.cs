@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -28,6 +29,16 @@ namespace Game.Tests
                 Assert.True(Data.coinsStorage > storage, balls[i].name + " earned nothing");
                 // The stickman's health is hit (a healer stickman may heal it back meanwhile).
                 Assert.True(damage > 0, balls[i].name + " hurt nobody");
+                if (balls[i].name == "Acid Rain")
+                {
+                    // A rain pours its 108 drops at 10.8 a second: the time left over after each drop carries over.
+                    var rain = UnityEngine.Object.FindObjectsOfType<global::AcidRain>().Single();
+                    for (int n = 0; n < 300 && rain.IsBallActive; n++) session.Wait(0.05f);
+                    for (int n = 0; n < 300 && !rain.IsBallActive; n++) session.Wait(0.05f);
+                    float start = UnityEngine.Time.time;
+                    for (int n = 0; n < 300 && rain.IsBallActive; n++) session.Wait(0.05f);
+                    Assert.InRange(UnityEngine.Time.time - start, 9.5f, 10.3f);
+                }
             }
 
             Assert.True(session.Click("Switch " + balls[11].name));
