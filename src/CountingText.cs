@@ -45,7 +45,8 @@ public class CountingText : MonoBehaviour
         }
         else
         {
-            text.text = BigNumberStringUnited.ToLargeNumberString(currentEndValue);
+            CurrentValue = currentEndValue;
+            text.text = useFormat ? string.Format(format, BigNumberStringUnited.ToLargeNumberString(CurrentValue)) : BigNumberStringUnited.ToLargeNumberString(CurrentValue);
         }
     }
 

@@ -13,8 +13,8 @@ public class StickmanCollisionExplosion : MonoBehaviour
     [SerializeField] private bool onTriggerer;
 
     /// <summary>
-    /// Serialized but hidden, so a value saved as true in the asset skips Init in Awake.
-    /// SpawnExplosion therefore checks again.
+    /// Serialized but hidden, so a value saved as true in the asset, or copied into a clone of a
+    /// live instance, skips Init in Awake. SpawnExplosion therefore checks for the pool again.
     /// </summary>
     [SerializeField] [HideInInspector] private bool inited;
 
@@ -70,7 +70,7 @@ public class StickmanCollisionExplosion : MonoBehaviour
 
     private void SpawnExplosion(ContactPoint2D[] contacts, int contactsCount)
     {
-        if (!inited)
+        if (generalPool == null)
             Init();
 
         for (int i = 0; i < contactsCount; ++i)

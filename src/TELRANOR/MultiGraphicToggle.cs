@@ -33,11 +33,11 @@ namespace TELRANOR
             if (transition != Transition.ColorTint)
             {
                 base.DoStateTransition(state, instant);
+                return;
             }
 
-            // The base call already tints targetGraphic when transition is ColorTint; here every
-            // mode falls through so the extra graphics are always tinted, and targetGraphic gets a
-            // second tween.
+            // ColorTint is done here instead of in the base call, so targetGraphic and the extra
+            // graphics are tinted together; the other modes are left to the base call.
             Color targetColor;
             switch (state)
             {
