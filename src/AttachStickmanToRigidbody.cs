@@ -20,10 +20,12 @@ public class AttachStickmanToRigidbody : MonoBehaviour
 
     public void TryDetach()
     {
-        // Detaching clears no reference, so a second call detaches the same stickman again.
+        // Detaching clears the reference, so a second call does not detach the stickman from a
+        // rigidbody that another component attached it to.
         if (attachedStickman != null)
         {
             attachedStickman.Detach();
+            attachedStickman = null;
         }
     }
 }

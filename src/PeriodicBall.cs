@@ -112,7 +112,8 @@ public class PeriodicBall : Ball
 
     /// <summary>
     /// Ends a wave: clears the active flag, tells the manager unless the run was forced, and either
-    /// disables the object if the ball was turned off or starts the wait for the next turn.
+    /// disables the object if the ball was turned off, disables this component if Test_Disable
+    /// asked during the wave, or starts the wait for the next turn.
     /// </summary>
     protected void Finish()
     {
@@ -126,6 +127,12 @@ public class PeriodicBall : Ball
         if (!Entry.Instance.playerDataObject.Data.IsBallEnable(BallId))
         {
             gameObject.SetActive(false);
+            return;
+        }
+        if (test_willBeDisableFlag)
+        {
+            test_willBeDisableFlag = false;
+            enabled = false;
             return;
         }
         StartCoroutine(WaitToActivate());

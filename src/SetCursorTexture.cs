@@ -11,6 +11,9 @@ public class SetCursorTexture : MonoBehaviour
 
     public void Awake()
     {
+        if (Application.isEditor && !useInEditor)
+            return;
+
         // hotspot is the pixel in the texture that marks the click point.
         Cursor.SetCursor(texture2D, hotspot, CursorMode.Auto);
     }

@@ -30,6 +30,12 @@ namespace FENRADEX.Core.HelperComponent
             mainMaterial.mainTextureOffset = offset;
         }
 
+        public void OnDestroy()
+        {
+            // The per-renderer instance made in Awake is released with this component.
+            Destroy(mainMaterial);
+        }
+
         public void Reset()
         {
             // The hidden renderer field is filled only here, when the component is added or reset
