@@ -103,6 +103,9 @@ public class LiquidBall : PeriodicBall
             return;
         }
 
+        // The spray is stopped, as AcidRain's TryFinishNow does, so it neither spawns on nor
+        // finishes a second time.
+        StopAllCoroutines();
         foreach (var spawnPoint in spawnPoints)
         {
             spawnPoint.transform.gameObject.SetActive(false);
