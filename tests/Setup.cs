@@ -45,8 +45,8 @@ namespace Game.Tests
 
         /// <summary>
         /// Starts the game in the test's data folder as a new process would: the tests share one process, so the game's
-        /// statics are set back and its static events keep no handlers of an earlier session's objects (the ads' mute would
-        /// otherwise restore the sound twice).
+        /// statics are set back and its static events keep no handlers of an earlier session's objects (those kept for the
+        /// whole run, as the music, never let theirs go).
         /// </summary>
         protected Session Restart()
         {
