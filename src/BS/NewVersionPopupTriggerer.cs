@@ -24,7 +24,7 @@ namespace BS
 		void NewVersionDetector_OnNewVersionAvailable(List<VersionData> newVersionsData)
 		{
 			string allNotes = "";
-			int countVersion = 0;
+			int notesCount = 0;
 
 			for (int k = 0; k < newVersionsData.Count; k++)
 			{
@@ -34,12 +34,12 @@ namespace BS
 					allNotes += "* " + note + "\r\n";
 					// Counts notes, not versions; the fallback text is used only when every
 					// version has no notes.
-					countVersion++;
+					notesCount++;
 				}
 			}
 
 			// Use the backup notes when no notes were found.
-			if (countVersion == 0)
+			if (notesCount == 0)
 			{
 				allNotes = BackupNotes;
 			}
