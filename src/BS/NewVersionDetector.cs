@@ -164,8 +164,8 @@ namespace BS
 
 				try
 				{
-					var N = JSON.Parse(webRequest.downloadHandler.text);
-					string versionStr = N["results"].AsArray[0]["version"].Value;
+					var json = JSON.Parse(webRequest.downloadHandler.text);
+					string versionStr = json["results"].AsArray[0]["version"].Value;
 					NewVersionDetector.LatestVersionAvailable = this.GetVersion(versionStr);
 				} 
                 catch (Exception)
