@@ -91,7 +91,7 @@ namespace BS
 
 		static void OnSucceededLoggingInFacebook()
 		{
-			PlayerPrefs.SetInt("LoggedInFacebookKey", 1);
+			PlayerPrefs.SetInt(LogInToGetSocial.LoggedInFacebookKey, 1);
 
 			if (InitGetSocial.IsInited == false)
 			{

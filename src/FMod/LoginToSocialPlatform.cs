@@ -68,7 +68,7 @@ namespace FMod
 		static void TrySetLastKnownPlayerName()
 		{
 			// only set name if user doesnt log in facebook, because fb name is the priority
-			if (PlayerPrefs.GetInt("LoggedInFacebookKey", 0) == 0)
+			if (PlayerPrefs.GetInt(LogInToGetSocial.LoggedInFacebookKey, 0) == 0)
 			{
 				Entry.Instance.playerDataObject.Data.LastKnownPlayerName = Social.localUser.userName;
 			}
