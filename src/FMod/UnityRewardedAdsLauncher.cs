@@ -16,9 +16,9 @@ namespace FMod
             // When no ad is available, nothing is shown and neither dispatcher fires.
             if (RewardedAds.IsAvailable)
             {
-                RewardedAds.Show(rs => {
+                RewardedAds.Show(isCompleted => {
                     // A true result dispatches onCompleted. A false result dispatches onSkipped.
-                    if (rs)
+                    if (isCompleted)
                     {
                         onCompleted.Dispatch();
                     }
