@@ -74,7 +74,7 @@ public class DailyRewardTracker : MonoBehaviour
         }
 
         // After day 29 (the 30th) the streak starts over at 0. Missed days do not reset it.
-        if (Entry.Instance.playerDataObject.Data.LastDailyRewardConsecutiveDay >= 29)
+        if (Entry.Instance.playerDataObject.Data.LastDailyRewardConsecutiveDay >= GameConst.MaxDailyRewardConsecutiveDay)
         {
             CurrentConsecutiveDay = 0;
         }

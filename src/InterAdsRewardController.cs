@@ -98,7 +98,7 @@ public class InterAdsRewardController : MonoBehaviour
 	{
 		int ballCount = Entry.Instance.playerDataObject.Data.BallsCount;
 		// At exactly 27 balls this returns -1, and callers treat a negative value as no reward.
-		if (ballCount == 27)
+		if (ballCount == GameConst.AllBallsCount)
 		{
 			return -1;
 		}
