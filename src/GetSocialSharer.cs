@@ -13,13 +13,13 @@ public static class GetSocialSharer
     {
         var gameplayScreenshot = Entry.Instance.sharableContentBuilder.GameplayScreenshot(screenshot);
 
-        Share("Chanel-Screenshots", gameplayScreenshot, true, onSuccess, onFailed);
+        Share(FeedChanels.ChanelScreenShot, gameplayScreenshot, true, onSuccess, onFailed);
     }
     
     public static void ShareToGameActivities(SharableContent sharableContent, bool addRoll, Action<ActivityPost> onSuccess,
         Action onFailed)
     {
-        Share("Chanel-General", sharableContent, addRoll, onSuccess, onFailed);
+        Share(FeedChanels.ChanelGeneral, sharableContent, addRoll, onSuccess, onFailed);
     }
 
     public static void Share(string channelId, SharableContent sharableContent, bool addRoll, Action<ActivityPost> onSuccess,
@@ -59,7 +59,7 @@ public static class GetSocialSharer
             var postContext = builder.Build();
             // While Reporter.LockedUI is false, every post goes to "g-global" instead of the
             // requested channel.
-            GetSocial.PostActivityToFeed(Reporter.LockedUI ? channelId : "g-global", postContext, post =>
+            GetSocial.PostActivityToFeed(Reporter.LockedUI ? channelId : FeedChanels.ChanelGlobal, postContext, post =>
             {
                 onSuccess?.Invoke(post);
                 // A successful post also unlocks the social features and turns on auto-init for
