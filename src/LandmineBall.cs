@@ -135,7 +135,7 @@ public class LandmineBall : PeriodicBall
     {
         // The random count is drawn once and the ball's damage is split evenly, e.g. 30 damage
         // over 3 mines gives 10 each; a count of zero divides by zero.
-        int totlalCount = (int)minesCountRange;
+        int totlalCount = minesCountRange;
         double damageEach = EffectiveDamage / totlalCount;
         for (int i = 0; i < totlalCount; i++)
         {
