@@ -84,7 +84,7 @@ public class LuckyWheel : MonoBehaviour
     [ContextMenu("Test_Spin")]
     private void Test_Spin()
     {
-        SpinWith(this.test_targetSlot, 0, (int tsl, double c) =>
+        SpinWith(this.test_targetSlot, 0, (int slot, double coins) =>
         {
             Debug.Log("Finish spinning");
         });
