@@ -113,14 +113,14 @@ public partial class MineField : MonoBehaviour {
             return false;
         }
 
-        int r = UnityEngine.Random.Range(0, availableSlots.Count);
-        Vector2 slot = availableSlots[r];
+        int slotIndex = UnityEngine.Random.Range(0, availableSlots.Count);
+        Vector2 slot = availableSlots[slotIndex];
         Mine newMine = Instantiate(minePrototype);
         var topLeft = GetRandomMineTopLeft(slot);
 
         newMine.StartWith(coinsAmount, slot, topLeft, this);
 
-        availableSlots.RemoveAt(r);
+        availableSlots.RemoveAt(slotIndex);
 
         ++minesCount;
 

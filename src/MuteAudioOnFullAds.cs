@@ -37,7 +37,7 @@ public class MuteAudioOnFullAds : MonoBehaviour {
         FMod.AdmobReward.OnAdmobRewardedAdsClosed -= OnClosedAds;
     }
 
-    private void RewardedAds_OnClosedAds(bool rs) {
+    private void RewardedAds_OnClosedAds(bool isCompleted) {
         // The rewarded ad with id AdCoinRewarded does not mute or restore the sound.
         if (RewardedAds.LastActiveAds.AdId != "AdCoinRewarded") {
             OnClosedAds();

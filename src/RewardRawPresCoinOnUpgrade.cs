@@ -56,9 +56,9 @@ public class RewardRawPresCoinOnUpgrade : MonoBehaviour
     public static long GetPresCoins(long levelsCount)
     {
         long ballLevelsPerRawPresCoins = Entry.Instance.gameBalance.ballLevelsPerRawPresCoin;
-        long novalMaxedLevels = levelsCount > MaxedLevelsThreshold ? MaxedLevelsThreshold : levelsCount;
-        long largeMaxedLevels = levelsCount > MaxedLevelsThreshold ? levelsCount - MaxedLevelsThreshold : 0;
+        long normalLevels = levelsCount > MaxedLevelsThreshold ? MaxedLevelsThreshold : levelsCount;
+        long maxedLevels = levelsCount > MaxedLevelsThreshold ? levelsCount - MaxedLevelsThreshold : 0;
 
-        return (novalMaxedLevels / ballLevelsPerRawPresCoins) + (largeMaxedLevels * 2);
+        return (normalLevels / ballLevelsPerRawPresCoins) + (maxedLevels * 2);
     }
 }
