@@ -60,21 +60,21 @@ public class NotificationCenter : MonoBehaviour
     }
 
     /// <summary>
-    /// Return notification at index id
+    /// Return notification at index
     /// </summary>
-    public static Notification TryGetNotification(int id)
+    public static Notification TryGetNotification(int index)
     {
         if (notifications == null)
         {
             return null;
         }
 
-        if(notifications.Count <= id)
+        if(notifications.Count <= index)
         {
             return null;
         }
 
-        return notifications[id];
+        return notifications[index];
     }
 
     public static void TryAddToVisitedList(string notificationId)

@@ -641,7 +641,7 @@ public class PlayerData
 	/// <summary>
 	/// Ids are stored at most once.
 	/// </summary>
-	public void SetStickmanAdEncountered(int stickmanId)
+	public void SetStickmanAsEncountered(int stickmanId)
 	{
 		if (DidEncounterStickman(stickmanId)) return;
 		encounteredStickman.Add(stickmanId);

@@ -37,7 +37,7 @@ public class RedLaserBall : LaserBall
         // Field size may not be known yet, so setup waits for the field's init event when needed.
         if (Entry.Instance.playField.Inited)
         {
-            GetThrowPositionParameters();
+            GetScanParameters();
             SetupInitialPosition();
         }
         else
@@ -50,11 +50,11 @@ public class RedLaserBall : LaserBall
     private void PlayField_OnInited()
     {
         PlayField.OnInited -= PlayField_OnInited;
-        GetThrowPositionParameters();
+        GetScanParameters();
         SetupInitialPosition();
     }
 
-    private void GetThrowPositionParameters()
+    private void GetScanParameters()
     {
         PlayField playField = Entry.Instance.playField;
         playFieldCenter = playField.transform.position;

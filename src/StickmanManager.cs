@@ -274,7 +274,7 @@ public class StickmanManager : MonoBehaviour
             onSpawnSpecialStickman?.Invoke();
         }
 
-        playerData.SetStickmanAdEncountered(CurrentStickmanInfo.Id);
+        playerData.SetStickmanAsEncountered(CurrentStickmanInfo.Id);
     }
 
     private void GetStickmanInfo(int newStickmanId = -1)

@@ -74,7 +74,7 @@ namespace Game.Tests
         public void SummonedStickmanIsTheNextToSpawn()
         {
             var session = Start();
-            Data.SetStickmanAdEncountered(2);
+            Data.SetStickmanAsEncountered(2);
             Data.AddAdCoins(60);
             session.Click("Summons");
             Assert.Contains("StickmanName: Tough Stickman", Show(session));
