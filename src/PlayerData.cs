@@ -896,7 +896,7 @@ public class PlayerData
 	{
 		HoldLevel += levelsCount;
 
-		if (holdLevel > 4) holdLevel = 4;
+		if (holdLevel > GameBalance.HoldLevelMax) holdLevel = GameBalance.HoldLevelMax;
 	}
 
 	public void UncorruptBall(int ballId)

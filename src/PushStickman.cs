@@ -14,7 +14,7 @@ public class PushStickman : MonoBehaviour
         // Points from the stickman toward the field centre, scaled by a random magnitude from the
         // range.
         Vector2 direction = playFieldPosition - currentStickman.body.transform.position;
-        direction = direction.normalized * (float)magnitudeRange;
+        direction = direction.normalized * magnitudeRange;
 
         // Motion is cleared first so the push result does not depend on earlier velocity or spin.
         currentStickman.bodyRigidbody2D.velocity = Vector2.zero;

@@ -138,7 +138,7 @@ public class RedLaserBall : LaserBall
     {
         float t = 0;
         // Keeps the last hit point as the start of the pull-back.
-        Vector3 startPos = (Vector3)RaycastHit2D.point;
+        Vector3 startPos = RaycastHit2D.point;
         Vector3 finishPos = ScanTransform.position;
 
         while (t < disappearDuration)
