@@ -693,7 +693,7 @@ public class PlayerData
 
 	private void RemoveRedundantWeapons()
 	{
-		const int defaultWeaponsCount = 27;
+		const int defaultWeaponsCount = GameConst.AllBallsCount;
 		while (ballsLevel.Count > defaultWeaponsCount) ballsLevel.RemoveAt(ballsLevel.Count - 1);
 		while (ballsEnable.Count > defaultWeaponsCount) ballsEnable.RemoveAt(ballsEnable.Count - 1);
 		while (ballsMultiplier.Count > defaultWeaponsCount) ballsMultiplier.RemoveAt(ballsMultiplier.Count - 1);

@@ -44,7 +44,7 @@ public class RawPresCoinProgressDisplayer : ValueDisplayer<double>
 
         // The bar is full at 25 percent, the same threshold ShouldResetNotification.ShouldReset
         // uses. Keep the two in step.
-        float progressFill = percentProgress / 25f;
+        float progressFill = percentProgress / (float)GameBalance.MinRawPresCoinsPercentageToReset;
         image.fillAmount = progressFill;
 
         if (progressFill >= 1.0f)

@@ -59,6 +59,6 @@ public class RewardRawPresCoinOnUpgrade : MonoBehaviour
         long normalLevels = levelsCount > MaxedLevelsThreshold ? MaxedLevelsThreshold : levelsCount;
         long maxedLevels = levelsCount > MaxedLevelsThreshold ? levelsCount - MaxedLevelsThreshold : 0;
 
-        return (normalLevels / ballLevelsPerRawPresCoins) + (maxedLevels * 2);
+        return (normalLevels / ballLevelsPerRawPresCoins) + (maxedLevels * GameBalance.RawPresCoinPerMaxedLevel);
     }
 }
