@@ -73,11 +73,11 @@ public partial class MineField : MonoBehaviour {
         // mine 행렬 ~ List<List>
         mines = new List<List<Mine>>();
         for (int i = 0; i < mineColumns; i++) {
-            var row = new List<Mine>();
+            var column = new List<Mine>();
             for (int j = 0; j < mineRows; j++) {
-                row.Add(null);
+                column.Add(null);
             }
-            mines.Add(row);
+            mines.Add(column);
         }
 
         // Every cell starts free as a (column, row) pair. A mine takes its slot when spawned and
