@@ -73,11 +73,11 @@ public partial class MineField : MonoBehaviour {
         // mine 행렬 ~ List<List>
         mines = new List<List<Mine>>();
         for (int i = 0; i < mineColumns; i++) {
-            var row = new List<Mine>();
+            var column = new List<Mine>();
             for (int j = 0; j < mineRows; j++) {
-                row.Add(null);
+                column.Add(null);
             }
-            mines.Add(row);
+            mines.Add(column);
         }
 
         // Every cell starts free as a (column, row) pair. A mine takes its slot when spawned and
@@ -113,14 +113,14 @@ public partial class MineField : MonoBehaviour {
             return false;
         }
 
-        int r = UnityEngine.Random.Range(0, availableSlots.Count);
-        Vector2 slot = availableSlots[r];
+        int slotIndex = UnityEngine.Random.Range(0, availableSlots.Count);
+        Vector2 slot = availableSlots[slotIndex];
         Mine newMine = Instantiate(minePrototype);
         var topLeft = GetRandomMineTopLeft(slot);
 
         newMine.StartWith(coinsAmount, slot, topLeft, this);
 
-        availableSlots.RemoveAt(r);
+        availableSlots.RemoveAt(slotIndex);
 
         ++minesCount;
 

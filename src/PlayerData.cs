@@ -641,7 +641,7 @@ public class PlayerData
 	/// <summary>
 	/// Ids are stored at most once.
 	/// </summary>
-	public void SetStickmanAdEncountered(int stickmanId)
+	public void SetStickmanAsEncountered(int stickmanId)
 	{
 		if (DidEncounterStickman(stickmanId)) return;
 		encounteredStickman.Add(stickmanId);
@@ -693,7 +693,7 @@ public class PlayerData
 
 	private void RemoveRedundantWeapons()
 	{
-		const int defaultWeaponsCount = 27;
+		const int defaultWeaponsCount = GameConst.AllBallsCount;
 		while (ballsLevel.Count > defaultWeaponsCount) ballsLevel.RemoveAt(ballsLevel.Count - 1);
 		while (ballsEnable.Count > defaultWeaponsCount) ballsEnable.RemoveAt(ballsEnable.Count - 1);
 		while (ballsMultiplier.Count > defaultWeaponsCount) ballsMultiplier.RemoveAt(ballsMultiplier.Count - 1);
@@ -896,7 +896,7 @@ public class PlayerData
 	{
 		HoldLevel += levelsCount;
 
-		if (holdLevel > 4) holdLevel = 4;
+		if (holdLevel > GameBalance.HoldLevelMax) holdLevel = GameBalance.HoldLevelMax;
 	}
 
 	public void UncorruptBall(int ballId)

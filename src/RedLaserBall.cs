@@ -37,7 +37,7 @@ public class RedLaserBall : LaserBall
         // Field size may not be known yet, so setup waits for the field's init event when needed.
         if (Entry.Instance.playField.Inited)
         {
-            GetThrowPositionParameters();
+            GetScanParameters();
             SetupInitialPosition();
         }
         else
@@ -50,11 +50,11 @@ public class RedLaserBall : LaserBall
     private void PlayField_OnInited()
     {
         PlayField.OnInited -= PlayField_OnInited;
-        GetThrowPositionParameters();
+        GetScanParameters();
         SetupInitialPosition();
     }
 
-    private void GetThrowPositionParameters()
+    private void GetScanParameters()
     {
         PlayField playField = Entry.Instance.playField;
         playFieldCenter = playField.transform.position;
@@ -138,7 +138,7 @@ public class RedLaserBall : LaserBall
     {
         float t = 0;
         // Keeps the last hit point as the start of the pull-back.
-        Vector3 startPos = (Vector3)RaycastHit2D.point;
+        Vector3 startPos = RaycastHit2D.point;
         Vector3 finishPos = ScanTransform.position;
 
         while (t < disappearDuration)
