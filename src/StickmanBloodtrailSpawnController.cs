@@ -24,7 +24,7 @@ public class StickmanBloodtrailSpawnController : MonoBehaviour
     StickmanManager.OnTakeDamage -= StickmanManager_OnTakeDamage;
   }
 
-  private void StickmanManager_OnTakeDamage(StickmanDamage damamageInfo, double takenDamage)
+  private void StickmanManager_OnTakeDamage(StickmanDamage damageInfo, double takenDamage)
   {
     if (!playerData.EnableBloodtrail)
     {

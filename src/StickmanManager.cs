@@ -42,7 +42,7 @@ public class StickmanManager : MonoBehaviour
     public static event Action OnBeforeNewStickmanBorn;
     public static event TakeDamageHandler OnTakeDamage;
 
-    public delegate void TakeDamageHandler(StickmanDamage damamageInfo, double takenDamage);
+    public delegate void TakeDamageHandler(StickmanDamage damageInfo, double takenDamage);
 
     public StickmanInfo CurrentStickmanInfo { get; private set; }
     /// <summary>

@@ -8,7 +8,7 @@ public class StickmanTapDamageTaker : MonoBehaviour
     private GeneralPoolMember hitEffectPrototype;
 
     private PlayerData playerData;
-    private StickmanManager stickman;
+    private StickmanManager stickmanMan;
     private GeneralPool generalPool;
 
     [SerializeField]
@@ -16,17 +16,17 @@ public class StickmanTapDamageTaker : MonoBehaviour
 
     public void Awake()
     {
-        Entry e = Entry.Instance;
-        if (e == null)
+        Entry entry = Entry.Instance;
+        if (entry == null)
         {
             enabled = false;
             Debug.LogWarning("StickmanTapDamageTaker - Entry not found");
             return;
         }
 
-        stickman = e.stickmanMan;
-        playerData = e.playerDataObject.Data;
-        generalPool = e.GeneralPool;
+        stickmanMan = entry.stickmanMan;
+        playerData = entry.playerDataObject.Data;
+        generalPool = entry.GeneralPool;
 
         // Registers the effect prototype only once, since several instances may share the pool.
         if (!generalPool.ContainsPrototype(hitEffectPrototype.PrototypeId))
@@ -45,7 +45,7 @@ public class StickmanTapDamageTaker : MonoBehaviour
             damage *= Entry.Instance.gameBalance.tapBoostPower;
         }
 
-        stickman.TakeDamage(damage, toStorage: false);
+        stickmanMan.TakeDamage(damage, toStorage: false);
 
         Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Z is flattened so the effect sits on the 2D plane and not at the camera depth.
