@@ -12,10 +12,10 @@ public class SharableCenter : MonoBehaviour
 
     public static int Count => sharableContents.Count;
 
-    public static SharableContent GetSharableContent(int id)
+    public static SharableContent GetSharableContent(int index)
     {
         // The index comes from the scroller, so it must be below Count.
-        return sharableContents[id];
+        return sharableContents[index];
     }
 
     public static void TryAddSharableContent(SharableContent sharableContent)

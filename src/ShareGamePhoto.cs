@@ -102,9 +102,9 @@ public class ShareGamePhoto : MonoBehaviour
 
     private IEnumerator ShareAsync()
     {
-        yield return StartCoroutine(TakeScreenshotAsync((Texture2D Texture2D) => 
+        yield return StartCoroutine(TakeScreenshotAsync((Texture2D texture2D) => 
         {
-            capturedScreenshot = Texture2D;
+            capturedScreenshot = texture2D;
         }));
 
         // Runs after the capture coroutine finishes, so capturedScreenshot is already assigned.

@@ -82,7 +82,7 @@ public class SocialActionHandler : MonoBehaviour
     /// <summary>
     /// Convert a string to a type
     /// </summary>
-    public static T TryParse<T>(string inValue)
+    public static T Parse<T>(string inValue)
     {
         var converter = TypeDescriptor.GetConverter(typeof(T));
         var value = (T)converter.ConvertFromString(null, CultureInfo.InvariantCulture, inValue);
@@ -95,7 +95,7 @@ public class SocialActionHandler : MonoBehaviour
         {
             try
             {
-                return TryParse<T>(value);
+                return Parse<T>(value);
             }
             catch (Exception)
             {

@@ -43,15 +43,15 @@ public class StickmanAnimatedHealthBar : MonoBehaviour
     {
         // The step is divided by the remaining gap, so large gaps move in smaller steps. Example:
         // timeToFull 1, dt 0.02 and gap 0.5 give a step of 0.04.
-        var value = 1 / timeToFull * Time.deltaTime;
+        var step = 1 / timeToFull * Time.deltaTime;
 
         var delta = Mathf.Abs(currentDisplayValue - lastValue);
 
         if (delta != 0)
-            value /= delta;
+            step /= delta;
 
 
-        currentDisplayValue = Mathf.MoveTowards(currentDisplayValue, lastValue, value);
+        currentDisplayValue = Mathf.MoveTowards(currentDisplayValue, lastValue, step);
         healthBar.fillAmount = currentDisplayValue;
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SummonItemView : EnhancedScrollerCellView
 {
-    private const string UnvailableName = "???";
+    private const string UnavailableName = "???";
 
     [SerializeField]
     private Image thumbnailImage;
@@ -153,7 +153,7 @@ public class SummonItemView : EnhancedScrollerCellView
         if (!isAvailable)
         {
             thumbnailImage.material = unavailableThumbnailMaterial;
-            nameText.text = UnvailableName;
+            nameText.text = UnavailableName;
 
             summonButton.SetActiveExtend(false);
             summonedPrompt.SetActiveExtend(false);

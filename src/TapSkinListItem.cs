@@ -95,7 +95,7 @@ public class TapSkinListItem : EnhancedScrollerCellView
     public void TryUnlock()
     {
         // The callback gets whether the ad reward finished; the skin unlocks only if it did.
-        Entry.Instance.adCoinReward.Show(skinInfo.cost, FinishAdCoiReward);
+        Entry.Instance.adCoinReward.Show(skinInfo.cost, FinishAdCoinReward);
     }
 
     public void Use()
@@ -105,7 +105,7 @@ public class TapSkinListItem : EnhancedScrollerCellView
         MyAnalytics.LogUseTapSkin(skinId);
     }
 
-    private void FinishAdCoiReward(bool isCompleted)
+    private void FinishAdCoinReward(bool isCompleted)
     {
         if (isCompleted)
         {

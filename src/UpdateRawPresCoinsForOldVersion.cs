@@ -28,15 +28,15 @@ public class UpdateRawPresCoinsForOldVersion : MonoBehaviour
     {
         PlayerData playerData = Entry.Instance.playerDataObject.Data;
 
-        long rpc = 0;
+        long rawPresCoins = 0;
 
         // One per ball, plus the reward for each ball's level and every hat owned.
-        rpc += playerData.BallsCount;
+        rawPresCoins += playerData.BallsCount;
 
         for (int i = 0; i < playerData.BallsCount; i++)
         {
             // Level is passed plus one.
-            rpc += RewardRawPresCoinOnUpgrade.GetPresCoins(playerData.GetBallLevel(i) + 1);
+            rawPresCoins += RewardRawPresCoinOnUpgrade.GetPresCoins(playerData.GetBallLevel(i) + 1);
         }
 
         List<int> hats = playerData.HatsCount;
@@ -44,9 +44,9 @@ public class UpdateRawPresCoinsForOldVersion : MonoBehaviour
         for (int i = 0; i < hats.Count; i++)
         {
             // Assumes hatsSetting.hats has at least as many entries as HatsCount.
-            rpc += hatsSetting.hats[i].RawPresCoinsReward * hats[i];
+            rawPresCoins += hatsSetting.hats[i].RawPresCoinsReward * hats[i];
         }
 
-        return rpc;
+        return rawPresCoins;
     }
 }
