@@ -136,7 +136,7 @@ public class StickmanBodyPart : MonoBehaviour
             // As the existing count nears the threshold, decay speeds up to dyingTime times
             // normal, so a crowded field clears faster.
             var speedMultiplier =
-                Mathf.Lerp(1, dyingTime, (float)stickmanMan.ExistingStickmanCount / (float)stickmanMan.ExistingStickmanThreshold);
+                Mathf.Lerp(1, dyingTime, (float)stickmanMan.ExistingStickmanCount / stickmanMan.ExistingStickmanThreshold);
 
             t = Mathf.MoveTowards(t, dyingTime, Time.deltaTime * speedMultiplier);
 

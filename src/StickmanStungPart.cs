@@ -26,7 +26,7 @@ public class StickmanStungPart : MonoBehaviour
             {
                 // A new random peak scale is picked only when a stun begins, not on every frame of
                 // it.
-                maxScale = (float)maxScaleRange;
+                maxScale = maxScaleRange;
             }
 
             // Scale shrinks linearly with the stun time left: half the time gives half the peak.

@@ -40,7 +40,7 @@ public class TargetLevelItemDisplayer : MonoBehaviour
         // Fraction of the way from the previous milestone to this one, e.g. levels 10 to 20 at
         // level 15 gives 0.5. Equal levels divide by zero in float and Clamp01 then decides the
         // fill.
-        float progress = (float)(currentLevel - lastLevel) / (float)(targetLevel - lastLevel);
+        float progress = (float)(currentLevel - lastLevel) / (targetLevel - lastLevel);
         progress = Mathf.Clamp01(progress);
 
         progressImage.fillAmount = progress;

@@ -58,7 +58,7 @@ public class ThrowingBall : PeriodicBall
 
     private System.Collections.IEnumerator ThrowBricks()
     {
-        int bricksCount = (int)bricksCountRange;
+        int bricksCount = bricksCountRange;
 
         // Damage per brick, e.g. 21 over 7 bricks gives 3; the count is drawn once per wave.
         double damageEach = EffectiveDamage / bricksCount;

@@ -27,7 +27,7 @@ public class UpgradeMultiplierController : MonoBehaviour
     /// </summary>
     public void NextMultiplier()
     {
-        if ((int)playerData.UpgradeMultiplier < (int)UpgradeMultiplier.Max)
+        if (playerData.UpgradeMultiplier < UpgradeMultiplier.Max)
         {
             playerData.UpgradeMultiplier++;
         }
