@@ -47,8 +47,7 @@ public class ShouldResetNotification : ValueDisplayer<double>
                 : (int)(rawPresCoins / presCoins * 100);
 
         float progressFill = percentProgress / 25f;
-        bool isOk = progressFill >= 1.0f;
-        return isOk;
+        return progressFill >= 1.0f;
     }
 
     public static bool ShouldReset()

@@ -85,8 +85,7 @@ public class SocialActionHandler : MonoBehaviour
     public static T Parse<T>(string inValue)
     {
         var converter = TypeDescriptor.GetConverter(typeof(T));
-        var value = (T)converter.ConvertFromString(null, CultureInfo.InvariantCulture, inValue);
-        return value;
+        return (T)converter.ConvertFromString(null, CultureInfo.InvariantCulture, inValue);
     }
 
     private static T GetValue<T>(GetSocialAction getSocialAction, string key, T defaultValue = default)

@@ -30,8 +30,8 @@ public class StickmanBloodtrailSpawner : MonoBehaviour
   private void SpawnAt(Transform bloodPoint)
   {
     // Parented to the blood point, so the trail follows it.
-    GameObject instance = Instantiate(bloodTrailPrototype, bloodPoint); ;
-    instance.gameObject.SetActive(true);
+    GameObject instance = Instantiate(bloodTrailPrototype, bloodPoint);
+    instance.SetActive(true);
   }
 
 

@@ -28,9 +28,8 @@ public class StickmanDetachableHead : StickmanDetachable {
             if (Time.realtimeSinceStartup - startTime < this.minTimeToDrop)
                 return 0f;
 
-            var showingFullAdsTracker = Entry.Instance.showingFullAdsTracker;
             // No drops while a full-screen ad shows, so the player sees every drop.
-            if (showingFullAdsTracker.IsShowingFullAds)
+            if (Entry.Instance.showingFullAdsTracker.IsShowingFullAds)
                 return 0;
             
             // Before the first hat drop a separate weight is used, which can make it likelier.

@@ -18,7 +18,6 @@ public class StickmanShake : MonoBehaviour
 
         // Device tilt pushes the body every frame until it dies, with the force scaled by
         // shakeFactor.
-        Vector2 velocity = Input.acceleration * shakeFactor;
-        rigidbody.AddForce(velocity);
+        rigidbody.AddForce(Input.acceleration * shakeFactor);
     }
 }

@@ -14,9 +14,7 @@ public class UpdateRawPresCoinsForOldVersion : MonoBehaviour
         bool hasNoPresCoins = (playerData.PresCoins + playerData.RawPresCoins) <= 0;
         if (hasBall && hasNoPresCoins)
         {
-            long rawPresCoins = CalculateRawPresCoins();
-
-            playerData.RawPresCoins = rawPresCoins;
+            playerData.RawPresCoins = CalculateRawPresCoins();
         }
         else
         {
