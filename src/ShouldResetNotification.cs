@@ -46,7 +46,7 @@ public class ShouldResetNotification : ValueDisplayer<double>
                 ((rawPresCoins == 0) ? 0 : 100)
                 : (int)(rawPresCoins / presCoins * 100);
 
-        float progressFill = percentProgress / 25f;
+        float progressFill = percentProgress / (float)GameBalance.MinRawPresCoinsPercentageToReset;
         return progressFill >= 1.0f;
     }
 
