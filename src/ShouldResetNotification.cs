@@ -46,9 +46,8 @@ public class ShouldResetNotification : ValueDisplayer<double>
                 ((rawPresCoins == 0) ? 0 : 100)
                 : (int)(rawPresCoins / presCoins * 100);
 
-        float progressFill = percentProgress / 25f;
-        bool isOk = progressFill >= 1.0f;
-        return isOk;
+        float progressFill = percentProgress / (float)GameBalance.MinRawPresCoinsPercentageToReset;
+        return progressFill >= 1.0f;
     }
 
     public static bool ShouldReset()
