@@ -100,7 +100,7 @@ public class CardBall : EnhancedUI.EnhancedScroller.EnhancedScrollerCellView
     public void OnDestroy()
     {
         Resetter.OnAfterReset -= Resetter_OnAfterReset;
-        PlayerData.OnUpgradeMultiplierChanged -= PlayerData_OnUpgradeMultiplayerChanged;
+        PlayerData.OnUpgradeMultiplierChanged -= PlayerData_OnUpgradeMultiplierChanged;
         PlayerData.OnFreeUpgradeChanged -= PlayerData_OnFreeUpgradeChanged;
         PlayerData.OnPresCoinsChanged -= PlayerData_OnPresCoinsChanged;
     }
@@ -148,7 +148,7 @@ public class CardBall : EnhancedUI.EnhancedScroller.EnhancedScrollerCellView
 
         freeUpgradeText.SetText(freeUpgradeLevelsCount.ToString());
 
-        PlayerData.OnUpgradeMultiplierChanged += PlayerData_OnUpgradeMultiplayerChanged;
+        PlayerData.OnUpgradeMultiplierChanged += PlayerData_OnUpgradeMultiplierChanged;
         PlayerData.OnFreeUpgradeChanged += PlayerData_OnFreeUpgradeChanged;
         PlayerData.OnPresCoinsChanged += PlayerData_OnPresCoinsChanged;
 
@@ -170,7 +170,7 @@ public class CardBall : EnhancedUI.EnhancedScroller.EnhancedScrollerCellView
     /// Recomputes cost and levels for the new multiplier so UpgradeBall spends and applies the
     /// matching amounts.
     /// </summary>
-    private void PlayerData_OnUpgradeMultiplayerChanged(UpgradeMultiplier obj)
+    private void PlayerData_OnUpgradeMultiplierChanged(UpgradeMultiplier upgradeMultiplier)
     {
         var ballLevel = playerData.GetBallLevel(BallId);
 

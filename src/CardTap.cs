@@ -38,14 +38,14 @@ public class CardTap : EnhancedScrollerCellView
         freeUpgradeText.SetText(Entry.Instance.gameBalance.freeUpgradeLevelCount.ToString());
 
         // These static events hold this cell until it is destroyed.
-        PlayerData.OnUpgradeMultiplierChanged += PlayerData_OnUpgradeMultiplayerChanged;
+        PlayerData.OnUpgradeMultiplierChanged += PlayerData_OnUpgradeMultiplierChanged;
         PlayerData.OnFreeUpgradeChanged += PlayerData_OnFreeUpgradeChanged;
         PlayerData.OnPresCoinsChanged += PlayerData_OnPresCoinsChanged;
     }
 
     public void OnDestroy()
     {
-        PlayerData.OnUpgradeMultiplierChanged -= PlayerData_OnUpgradeMultiplayerChanged;
+        PlayerData.OnUpgradeMultiplierChanged -= PlayerData_OnUpgradeMultiplierChanged;
         PlayerData.OnFreeUpgradeChanged -= PlayerData_OnFreeUpgradeChanged;
         PlayerData.OnPresCoinsChanged -= PlayerData_OnPresCoinsChanged;
     }
@@ -83,7 +83,7 @@ public class CardTap : EnhancedScrollerCellView
         UpdateFreeUpgradeButton();
     }
 
-    private void PlayerData_OnUpgradeMultiplayerChanged(UpgradeMultiplier obj)
+    private void PlayerData_OnUpgradeMultiplierChanged(UpgradeMultiplier upgradeMultiplier)
     {
         // The cost depends on the chosen multiplier, so both the cost and the level count must be
         // recomputed before the text is shown.
