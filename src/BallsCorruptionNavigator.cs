@@ -71,21 +71,21 @@ public class BallsCorruptionNavigator : MonoBehaviour
     public void GoPrevious ()
     {
         int currentStartIndex = scroller.StartCellViewIndex - 1;
-        int nextIndex = -1;
+        int previousIndex = -1;
 
         // Searched from the end to find the nearest corrupted ball before the visible start.
         for (int i = corruptedBalls.Count - 1; i >= 0; i--)
         {
             if (corruptedBalls[i] < currentStartIndex)
             {
-                nextIndex = corruptedBalls[i];
+                previousIndex = corruptedBalls[i];
                 break;
             }
         }
 
-        if (nextIndex >= 0)
+        if (previousIndex >= 0)
         {
-            scroller.JumpToDataIndex(nextIndex + 1, 0.5f, 0.5f);
+            scroller.JumpToDataIndex(previousIndex + 1, 0.5f, 0.5f);
         }
     }
 
