@@ -18,11 +18,11 @@ public class BallsCorruptionRewarder : MonoBehaviour
 
     private void PlayerData_OnBallRecovered(int ballId)
     {
-        PlayerData pd = Entry.Instance.playerDataObject.Data;
+        PlayerData playerData = Entry.Instance.playerDataObject.Data;
 
         // 600 seconds of background mining income as computed by backgroundMiner.
         double reward = Entry.Instance.backgroundMiner.GetBackgroundCoins(600.0f, true);
-        pd.AddCoins(reward);
+        playerData.AddCoins(reward);
 
         Entry.Instance.collectedCoinsEffect.CollectCoins(reward);
         Entry.Instance.addRawPresCoinsEffect.AddRawPresCoins(1);

@@ -31,7 +31,7 @@ public class BrickThrower : MonoBehaviour
 
     List<Vector3> throwPoints = new List<Vector3>();
 
-    StickmanManager stickman;
+    StickmanManager stickmanManager;
     GeneralPool generalPool;
     PlayerData playerData;
     PlayField playField;
@@ -44,7 +44,7 @@ public class BrickThrower : MonoBehaviour
     {
         var entry = Entry.Instance;
 
-        stickman = entry.stickmanMan;
+        stickmanManager = entry.stickmanMan;
         generalPool = entry.GeneralPool;
         playerData = entry.playerDataObject.Data;
         playField = entry.playField;
