@@ -110,8 +110,7 @@ public class AcidRain : PeriodicBall
         Vector3 spawnPosition = new Vector3(0.0f, 0.0f, 0.0f);
         spawnPosition.y = UnityEngine.Random.Range(minSpawnY, maxSpawnY);
         spawnPosition.x = UnityEngine.Random.Range(playFieldX - playFieldHalfWidth, playFieldX + playFieldHalfWidth);
-        var instantiable = generalPool.TakeInstance(dropPrototype.PrototypeId, true);
-        Drop drop = instantiable as Drop;
+        Drop drop = generalPool.TakeInstance(dropPrototype.PrototypeId, true) as Drop;
         // Damage is set before the drop is moved to its spawn point.
         drop.StartWith(damage);
         drop.transform.position = spawnPosition;

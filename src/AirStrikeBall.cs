@@ -69,9 +69,8 @@ public class AirStrikeBall : PeriodicBall
         while (t < duration)
         {
             t = Mathf.MoveTowards(t, duration, Time.deltaTime);
-            float x = Mathf.Lerp(startLocalX, endLocalX, t / duration);
             Vector3 pos = airCraft.transform.localPosition;
-            pos.x = x;
+            pos.x = Mathf.Lerp(startLocalX, endLocalX, t / duration);
             airCraft.transform.localPosition = pos;
 
             if (playerData.IsBallEnable(BallId) == false)
@@ -101,8 +100,7 @@ public class AirStrikeBall : PeriodicBall
 
     private void DropBomb()
     {
-        var instantiable = generalPool.TakeInstance(bombPrototype.PrototypeId, true);
-        Brick bomb = instantiable as Brick;
+        Brick bomb = generalPool.TakeInstance(bombPrototype.PrototypeId, true) as Brick;
         bomb.StartWith(dropBombTransform.position, bombDamage, true);
     }
 }

@@ -28,7 +28,6 @@ public class ClearAllCorruptedBallsButtonController : MonoBehaviour
     {
         PlayerData playerData = Entry.Instance.playerDataObject.Data;
         int ballsCount = playerData.BallsCount;
-        ActiveBallsManager activeBallsManager = Entry.Instance.activeBallsManager;
         for (int i = 0; i < ballsCount; i++)
         {
             if (playerData.IsBallCorrupted(i))

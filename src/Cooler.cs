@@ -46,8 +46,7 @@ public class Cooler : MonoBehaviour
         // Real time, so the fade runs while the game is paused.
         float t = (Time.realtimeSinceStartup - startCoolTime) / coolTime;
         Color color = graphic.color;
-        float a = Mathf.Lerp(maxAlpha, 0f, t);
-        color.a = a;
+        color.a = Mathf.Lerp(maxAlpha, 0f, t);
         graphic.color = color;
 
         if(t >= 1f)
