@@ -27,7 +27,7 @@ public class BossfightRewarder : MonoBehaviour
 
   /// <summary>
   /// Each gift rolls and displays its value in Prepare, can be doubled, and pays out in ApplyGift.
-  /// Weight feeds GD.Weighter.
+  /// Weight feeds TELRANOR.Weighter.
   /// </summary>
   [Serializable]
   private abstract class Gift : TELRANOR.IWeighted
